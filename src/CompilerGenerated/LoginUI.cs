@@ -1,0 +1,62 @@
+using UnityEngine;
+
+namespace CompilerGenerated {
+	[System.Serializable]
+	internal sealed class ej {
+		protected eh target;
+		
+		public ej(eh from) {
+			this.target = from;
+		}
+		
+		/// <summary>
+		/// The field name and value are discarded; only the wrapped callback runs, so any field
+		/// change triggers the same action.
+		/// </summary>
+		public void Invoke(string fieldName, string value) {
+			target.Invoke();
+		}
+		
+		public static System.Action<string, string> Adapt(eh from) {
+			return new System.Action<string, string>(new ej(from).Invoke);
+		}
+	}
+	[System.Serializable]
+	internal sealed class ek {
+		protected eh target;
+		
+		public ek(eh from) {
+			this.target = from;
+		}
+		
+		/// <summary>
+		/// The tile index is ignored; every selection runs the wrapped callback unchanged.
+		/// </summary>
+		public void Invoke(int selectedTile) {
+			target.Invoke();
+		}
+		
+		public static System.Action<int> Adapt(eh from) {
+			return new System.Action<int>(new ek(from).Invoke);
+		}
+	}
+}
+
+[System.Serializable]
+public enum eFieldType {
+	Normal,
+	Required,
+	Email,
+	RequiredEmail,
+	Verify,
+	ReadOnly,
+}
+
+[System.Serializable]
+public enum eWindowMode {
+	Choice,
+	Login,
+	Create,
+	Details,
+	Waiting,
+}

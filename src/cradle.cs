@@ -1,0 +1,57 @@
+using UnityEngine;
+
+public class cradle : MonoBehaviour {
+
+	public GameObject ij;
+	private GameObject sleepingRobot;
+	public gc gc;
+	public bool cradlePaused;
+	public float cradleSpeed;
+
+	public void Start () {
+		
+		cradlePaused = false;
+		cradleSpeed = 0;
+		
+	}
+
+	public void FixedUpdate () {
+		
+		// Pause and unpause act once per transition, tracked by cradlePaused, so the saved speed
+		// is not overwritten by the zero it set.
+		if (gc.gameplayPaused) {
+			if (!cradlePaused) {
+				cradlePaused = true;
+				if (ij.animation["cradleSwing"].speed != 0) {
+					cradleSpeed = ij.animation["cradleSwing"].speed;
+					ij.animation["cradleSwing"].speed = 0;
+					}
+				}
+			} else {
+				if (cradlePaused) {
+					cradlePaused = false;
+					// A zero saved speed means the swing was not running at pause, so nothing is
+					// restored.
+					if (cradleSpeed != 0) {
+						ij.animation["cradleSwing"].speed = cradleSpeed;
+						}
+					}
+			}
+		
+	}
+
+	public void AttachRobot(GameObject robot) {
+
+		sleepingRobot = robot;
+
+	}
+
+	public void LaunchRobot() {
+		
+		// Cradle and robot play the same clip name together so the robot rides the cradle swing.
+		ij.animation.Play("cradleSwing");
+		sleepingRobot.animation.Play("cradleSwing");
+		sleepingRobot.SendMessage("TurnOnCollider");
+		
+	}
+}

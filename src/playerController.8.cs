@@ -1,0 +1,559 @@
+using UnityEngine;
+using System.Collections;
+
+public partial class playerController : MonoBehaviour
+{
+
+        /// <summary>
+        /// Runs one auto-move command until it arrives or a later command takes over. Each frame it
+        /// sets autoPilotVert (+1 climb, -1 descend) and autoPilotHoriz (+1 right, -1 left) from
+        /// the player's tile and the target tile. A column is 4 world units wide and a row is 7
+        /// units tall.
+        /// </summary>
+        public IEnumerator AutoMove(int commandOrder)
+        {
+
+            autoPilotVert = 0;
+            autoPilotHoriz = 0;
+            // Converts the exact target position to grid cells, with a 2.5 offset on the vertical
+            // axis. For example, exactY = 30 gives (30 - 2.5) / 7 ≈ 3.93, which rounds to row 4.
+            // Mathf.Round rounds halves to even, so exactX = 10 gives column 2, not 3.
+            targetX = (int)Mathf.Round(exactX / 4);
+            targetY = (int)Mathf.Round((exactY - 2.5f) / 7);
+            bool lockOnX = true;
+            bool lockOnY = true;
+            bool commandActive = true;
+
+
+            while (commandActive && autoPilotActive) {
+
+                bool completed = false;
+
+                // A newer command has already run a frame, so this coroutine stops after the
+                // current pass and leaves the steering to it.
+                if (commandMoveCompleted > commandOrder) {
+                    completed = true;
+                    commandActive = false;
+                }
+                else {
+                    autoPilotVert = 0;
+                    autoPilotHoriz = 0;
+                }
+
+                // lockOnX means climb (autoPilotVert = 1) and lockOnY means descend (autoPilotVert
+                // = -1). When both are false the character walks horizontally to exactX. The
+                // branches below only choose among these three modes.
+                if (gc.tileData[playerX, playerY, 0] == ladder) {
+                    if (playerY == targetY) {
+                        // Already on the target row: if within 0.2 units of the row's height, walk
+                        // off. Otherwise move vertically back onto the row.
+                        if (Mathf.Abs(transform.position.y - playerY * 7) < 0.2f) {
+                            lockOnX = false;
+                            lockOnY = false;
+                        }
+                        else if (transform.position.y > playerY * 7) {
+                            lockOnX = false;
+                            lockOnY = true;
+                        }
+                        else {
+                            lockOnX = true;
+                            lockOnY = false;
+                        }
+                    }
+                    else if (playerStatus == climbing) {
+                        // Keeps climbing down while above the target and not yet resting on this
+                        // ladder's bottom cell. A bottom cell still counts as blocking only once
+                        // the character is within 0.2 units of its row.
+                        if (transform.position.y > (targetY * 7) && (gc.tileData[playerX, playerY, 2] != atBottom || Mathf.Abs(transform.position.y - playerY * 7) > 0.2f)) {
+                            lockOnX = false;
+                            lockOnY = true;
+                        }
+                        else if (transform.position.y < (targetY * 7) && (gc.tileData[playerX, playerY, 2] != atTop || (playerY * 7) - transform.position.y > 0.2f)) {
+                            lockOnX = true;
+                            lockOnY = false;
+                        }
+                        else {
+                            lockOnX = false;
+                            lockOnY = false;
+                        }
+                    }
+                    else {
+                        // When true, the character stays on this row and walks toward the target
+                        // instead of climbing here. It is set only when a ladder or pole stands at
+                        // the target column, or one column short of it, that can be used in the
+                        // needed vertical direction, and no empty (0) cell lies between. Starting
+                        // at playerX and stopping before targetX keeps the index at targetX - 1
+                        // within the grid, because targetX > playerX here.
+                        bool preciousButtonPresent = true;
+                        if (targetX > playerX) {
+                            if ((gc.tileData[targetX, playerY, 0] == ladder || gc.tileData[targetX, playerY, 0] == pole) && (targetY > playerY && gc.tileData[targetX, playerY, 2] != 1 || targetY < playerY && gc.tileData[targetX, playerY, 2] != -1)
+                            || (gc.tileData[targetX - 1, playerY, 0] == ladder || gc.tileData[targetX - 1, playerY, 0] == pole) && (targetY > playerY && gc.tileData[targetX - 1, playerY, 2] != 1 || targetY < playerY && gc.tileData[targetX - 1, playerY, 2] != -1)) {
+                                for (int fy = playerX; fy < targetX; fy++) {
+                                    if (gc.tileData[fy, playerY, 0] == 0) {
+                                        preciousButtonPresent = false;
+                                        break;
+                                    }
+                                }
+                            }
+                            else
+                                preciousButtonPresent = false;
+                        }
+                        else if (targetX < playerX) {
+                            // Mirror of the rightward case. targetX + 1 is in range because
+                            // targetX < playerX.
+                            if ((gc.tileData[targetX, playerY, 0] == ladder || gc.tileData[targetX, playerY, 0] == pole) && (targetY > playerY && gc.tileData[targetX, playerY, 2] != 1 || targetY < playerY && gc.tileData[targetX, playerY, 2] != -1)
+                            || (gc.tileData[targetX + 1, playerY, 0] == ladder || gc.tileData[targetX + 1, playerY, 0] == pole) && (targetY > playerY && gc.tileData[targetX + 1, playerY, 2] != 1 || targetY < playerY && gc.tileData[targetX + 1, playerY, 2] != -1)) {
+                                for (int fy = playerX; fy > targetX; fy--) {
+                                    if (gc.tileData[fy, playerY, 0] == 0) {
+                                        preciousButtonPresent = false;
+                                        break;
+                                    }
+                                }
+                            }
+                            else
+                                preciousButtonPresent = false;
+                        }
+                        else
+                            preciousButtonPresent = false;
+
+                        // Climb here only when no better ladder was found along the row. The 0.2
+                        // tolerance works the same way as in the climbing case above.
+                        if (transform.position.y > (targetY * 7) && (gc.tileData[playerX, playerY, 2] != atBottom || Mathf.Abs(transform.position.y - playerY * 7) > 0.2f) && preciousButtonPresent == false) {
+                            lockOnX = false;
+                            lockOnY = true;
+                        }
+                        else if (transform.position.y < (targetY * 7) && (gc.tileData[playerX, playerY, 2] != atTop || (playerY * 7) - transform.position.y > 0.2f) && preciousButtonPresent == false) {
+                            lockOnX = true;
+                            lockOnY = false;
+                        }
+                        else {
+                            lockOnX = false;
+                            lockOnY = false;
+                        }
+
+                    }
+
+                }
+                else if (gc.tileData[playerX, playerY, 0] == pole) {
+                    // Layer 3 of a pole cell holds its direction of travel (compare goingUp and
+                    // goingDown). This branch handles the target row, or a target that lies
+                    // against the pole's direction, where only alignment or walking off is
+                    // possible.
+                    if (playerY == targetY || (gc.tileData[playerX, playerY, 3] == 1 && targetY < playerY || gc.tileData[playerX, playerY, 3] == -1 && targetY > playerY)) {
+                        // The second test stops a character already at the row height from
+                        // counting as arrived while exactY is still more than half a row (3.5
+                        // units) away.
+                        if (Mathf.Abs(transform.position.y - playerY * 7) < 0.2f && Mathf.Abs(transform.position.y - exactY) <= 3.5f) {
+                            lockOnX = false;
+                            lockOnY = false;
+                        }
+                        else if (transform.position.y > (targetY * 7) && (gc.tileData[playerX, playerY, 2] != atBottom || transform.position.y - playerY * 7 > 0.2f) && (playerStatus == climbing || gc.tileData[playerX, playerY, 3] == goingDown)) {
+                            lockOnX = false;
+                            lockOnY = true;
+                        }
+                        else if (transform.position.y < (targetY * 7) && (gc.tileData[playerX, playerY, 2] != atTop || (playerY * 7) - transform.position.y > 0.2f) && (playerStatus == climbing || gc.tileData[playerX, playerY, 3] == goingUp)) {
+                            lockOnX = true;
+                            lockOnY = false;
+                        }
+                        else {
+                            lockOnX = false;
+                            lockOnY = false;
+                        }
+                    }
+                    else {
+                        bool preciousButtonPresent = true;
+                        // While sliding, lockOnX and lockOnY are not changed here. They keep the
+                        // values from the previous frame.
+                        if (playerStatus != sliding) {
+                            if (targetX > playerX) {
+                                // Unlike the ladder search, only layer 2 against 1 is checked,
+                                // whichever way the target lies.
+                                if ((gc.tileData[targetX, playerY, 0] == ladder || gc.tileData[targetX, playerY, 0] == pole) && gc.tileData[targetX, playerY, 2] != 1
+                                || (gc.tileData[targetX - 1, playerY, 0] == ladder || gc.tileData[targetX - 1, playerY, 0] == pole) && gc.tileData[targetX - 1, playerY, 2] != 1) {
+                                    for (int fy = playerX; fy < targetX; fy++) {
+                                        if (gc.tileData[fy, playerY, 0] == 0) {
+                                            preciousButtonPresent = false;
+                                            break;
+                                        }
+                                    }
+                                }
+                                else
+                                    preciousButtonPresent = false;
+                            }
+                            else if (targetX < playerX) {
+                                if ((gc.tileData[targetX, playerY, 0] == ladder || gc.tileData[targetX, playerY, 0] == pole) && gc.tileData[targetX, playerY, 2] != 1
+                                || (gc.tileData[targetX + 1, playerY, 0] == ladder || gc.tileData[targetX + 1, playerY, 0] == pole) && gc.tileData[targetX + 1, playerY, 2] != 1) {
+                                    for (int fy = playerX; fy > targetX; fy--) {
+                                        if (gc.tileData[fy, playerY, 0] == 0) {
+                                            preciousButtonPresent = false;
+                                            break;
+                                        }
+                                    }
+                                }
+                                else
+                                    preciousButtonPresent = false;
+                            }
+                            else
+                                preciousButtonPresent = false;
+
+                            // On a pole the character moves vertically only in the pole's own
+                            // direction (layer 3 equal to -1 for down, 1 for up).
+                            if (transform.position.y > (targetY * 7) && gc.tileData[playerX, playerY, 2] != atBottom && gc.tileData[playerX, playerY, 3] == -1 && preciousButtonPresent == false) {
+                                lockOnX = false;
+                                lockOnY = true;
+                            }
+                            else if (transform.position.y < (targetY * 7) && gc.tileData[playerX, playerY, 2] != atTop && gc.tileData[playerX, playerY, 3] == 1 && preciousButtonPresent == false) {
+                                lockOnX = true;
+                                lockOnY = false;
+                            }
+                            else {
+                                lockOnX = false;
+                                lockOnY = false;
+                            }
+                        }
+                    }
+                }
+
+                else {
+                    lockOnX = false;
+                    lockOnY = false;
+                }
+
+                if (lockOnX)
+                {
+                    // Arrival needs both the right column and the vertical position within 0.2
+                    // units of exactY.
+                    if (Mathf.Abs(exactY - transform.position.y) <= 0.2f && playerX == targetX)
+                    {
+                            // A sliding character cannot stop, so it keeps following the pole
+                            // direction. The autopilot stays active for a later frame.
+                            if (playerStatus == sliding) {
+                                autoPilotVert = gc.tileData[playerX, playerY, 3];
+                                completed = true;
+                        }
+                            else {
+                                // Snaps y exactly onto the target before going idle, so leftover
+                                // drift of up to 0.2 units does not stay.
+                                Vector3 arrivedPos = transform.position;
+                                arrivedPos.y = exactY;
+                                transform.position = arrivedPos;
+                                autoPilotVert = 0;
+                                autoPilotHoriz = 0;
+                                GoIdle();
+                                autoPilotActive = false;
+                                completed = true;
+
+                            }
+                        }
+                    else
+                    {
+                        if (playerStatus == sliding)
+                        {
+                            autoPilotVert = 1;
+                            completed = true;
+                        }
+                        else if (Mathf.Abs((playerX * 4) - transform.position.x) <= 0.24f)
+                        {
+                            Vector3 alignedPos = transform.position;
+                            alignedPos.x = playerX * 4;
+                            transform.position = alignedPos;
+                            autoPilotVert = 1;
+                            completed = true;
+                        }
+                        else if (transform.position.x < playerX * 4)
+                        {
+                            autoPilotHoriz = 1;
+                            completed = true;
+                        }
+                        else
+                        {
+                            autoPilotHoriz = -1;
+                            completed = true;
+                        }
+                    }
+                }
+                else  if (lockOnY)
+                {
+                    if (Mathf.Abs(exactY - transform.position.y ) <= 0.2f && playerX == targetX)
+                    {
+                            if (playerStatus == sliding) {
+                                autoPilotVert = gc.tileData[playerX, playerY, 3];
+                                completed = true;
+                            }
+                        else {
+                            Vector3 arrivedPos = transform.position;
+                            arrivedPos.y = exactY;
+                            transform.position = arrivedPos;
+                            autoPilotVert = 0;
+                            autoPilotHoriz = 0;
+                            GoIdle();
+                            autoPilotActive = false;
+                            completed = true;
+                        }
+                    }
+                    else
+                    {
+                        autoPilotVert = -1;
+                        completed = true;
+                    }
+                }
+                else
+                {
+                    // Same 0.24 tolerance as the column alignment. The snap removes the leftover
+                    // offset before idling.
+                    if (Mathf.Abs(exactX - transform.position.x) < 0.24f)
+                    {
+                        Vector3 arrivedPos = transform.position;
+                        arrivedPos.x = exactX;
+                        transform.position = arrivedPos;
+                        autoPilotVert = 0;
+                        autoPilotHoriz = 0;
+                        GoIdle();
+                        autoPilotActive = false;
+                        completed = true;
+                    }
+                    else if(exactX > transform.position.x)
+                    {
+                        autoPilotHoriz = 1;
+                        completed = true;
+                    }
+                    else
+                    {
+                        autoPilotHoriz = -1;
+                        completed = true;
+                    }
+                }
+                // Marks this command as the latest one to have steered. An older coroutine still
+                // running sees a larger value and quits on its next pass.
+                if(commandOrder > commandMoveCompleted)
+                        commandMoveCompleted = commandOrder;
+                yield return null;
+
+            }
+
+            // The cursor is hidden only when this command ended by arriving, not when a newer
+            // command replaced it.
+            if(autoPilotActive == false)
+                cursor.SetActiveRecursively(false);
+        }
+
+        /// <summary>
+        /// Moves the character forward out of a hiding spot along z at playerMoveDistance units per
+        /// second until z reaches 0, then goes idle. While gameplay is paused it only yields, so no
+        /// movement happens.
+        /// </summary>
+        public IEnumerator ExitHiding()
+        {
+            MonoBehaviour.print("exiting hiding place");
+
+			leavingHiding = true;
+			enteringHiding = false;
+			if(crateOwned != null)
+            crateOwned.SendMessage("RenderOn");
+            // The character's mesh is shown again before the walk-out starts.
+            playerGeo.renderer.enabled = true;
+            
+            
+			Vector3 startAngles = transform.eulerAngles;
+			startAngles.y = 0;
+			transform.eulerAngles = startAngles;
+            while (leavingHiding) {
+
+                // Restores audio that was muted to 0 while hidden. Any other volume is left
+                // unchanged.
+                if (audio.volume == 0)
+                    audio.volume = 1;
+
+                if (gc.gameplayPaused == false) {
+				if(crateOwned && !animation.IsPlaying("runningWithCrate")) {
+					animation.Play("runningWithCrate");
+					if(crateOwned != null)
+						crateOwned.BroadcastMessage("PlayerIdleAnim");
+				}
+				if(!crateOwned && !animation.IsPlaying("running"))
+				animation.Play("running");
+
+                    float moveSpeed = playerMoveDistance;
+
+                    Vector3 bodyPos = rigidbody.transform.position;
+                    bodyPos.z = bodyPos.z - moveSpeed * Time.deltaTime;
+                    rigidbody.transform.position = bodyPos;
+
+                    // Clamps z to exactly 0, because the last frame's step can overshoot past it.
+                    if (rigidbody.transform.position.z <= 0) {
+
+                        bodyPos = rigidbody.transform.position;
+                        bodyPos.z = 0;
+                        rigidbody.transform.position = bodyPos;
+					if(crateOwned) {
+						animation.CrossFade("idleWithCrate", 0.1f);
+						if(crateOwned != null)
+							crateOwned.BroadcastMessage("PlayerIdleAnim");
+					}
+					else
+						animation.CrossFade("idle", 0.1f);
+                        leavingHiding = false;
+                        playerStatus = idle;
+						GoIdle();
+                        currentAnim = "idle";
+
+                    }
+                }
+                yield return null;
+            }
+        }
+        /// <summary>
+        /// Turns the character to face 180 degrees and walks into the transporter along +z at twice
+        /// the normal speed. Once z reaches 4.5 it hands over to ExitTransporter.
+        /// </summary>
+        public IEnumerator EnterTransporter() {
+
+            // The column is captured at the start, so centring below uses the entry column even if
+            // playerX changes meanwhile.
+            int playerXT = playerX;
+            playerStatus = transporting;
+            enteringTransporter = true;
+            leavingTransporter = false;
+            audio.PlayOneShot(transporterSound);
+
+            while (enteringTransporter) {
+
+                if (gc.gameplayPaused == false) {
+
+				if(transform.eulerAngles.y != 180) {
+					Vector3 turnAngles = transform.eulerAngles;
+					// Turns at most 30 degrees per frame and snaps to 180 once closer than 30, so
+					// it cannot overshoot back and forth.
+					if(Mathf.Abs(transform.eulerAngles.y - 180) < 30) {
+						turnAngles.y = 180;
+					}
+					else if(transform.eulerAngles.y < 180) {
+						turnAngles.y = transform.eulerAngles.y + 30;
+					}
+					else if(transform.eulerAngles.y > 180) {
+						turnAngles.y = transform.eulerAngles.y - 30;
+					}
+					transform.eulerAngles = turnAngles;
+
+				}
+
+                if (crateOwned && !animation.IsPlaying("runningWithCrate")) {
+                    animation.CrossFade("runningWithCrate", 0.3f);
+                    if (crateOwned != null)
+                        crateOwned.BroadcastMessage("RunWithCrate");
+                }
+				if(!crateOwned && !animation.IsPlaying("running"))
+				animation.CrossFade("running", 0.3f);
+
+                Vector3 bodyPos = rigidbody.transform.position;
+                if (transform.position.x > playerXT * 4) {
+                    // Moves a quarter of the remaining x offset toward the column centre each
+                    // frame. For example, an offset of 2 becomes 1.5, then 1.125, and so on,
+                    // approaching the centre without a hard snap.
+                    bodyPos.x = rigidbody.transform.position.x - (transform.position.x - playerXT * 4) * 0.25f;
+                    rigidbody.transform.position = bodyPos;
+                }
+                else if (transform.position.x < playerXT * 4) {
+                    bodyPos.x = rigidbody.transform.position.x + (playerXT * 4 - transform.position.x) * 0.25f;
+                    rigidbody.transform.position = bodyPos;
+                }
+
+
+
+                float moveSpeed = playerMoveDistance * 2;
+
+                bodyPos = rigidbody.transform.position;
+                bodyPos.z = bodyPos.z + moveSpeed * Time.deltaTime;
+                rigidbody.transform.position = bodyPos;
+
+                // 4.5 is the same depth at which ExitTransporter places the character at the other
+                // transporter.
+                if (rigidbody.transform.position.z >= 4.5f) {
+                    enteringTransporter = false;
+                    StartCoroutine(ExitTransporter());
+                }
+
+            }
+                yield return null;
+            }
+        }
+		/// <summary>
+		/// Moves the character to the transporter of the pair that it is not standing on. It then
+		/// walks the character back out along -z from depth 4.5 to 0 at twice the normal speed.
+		/// transporterList must hold at least two entries.
+		/// </summary>
+		public IEnumerator ExitTransporter() {
+
+			int destX = 0;
+			int destY = 0;
+			// Compares in grid cells (x / 4, y / 7). If entry 0 is not the player's own cell,
+			// entry 0 becomes the destination; otherwise entry 1 does.
+			if (Mathf.Round(gc.transporterList[0].transform.position.x / 4) != playerX
+			|| Mathf.Round(gc.transporterList[0].transform.position.y / 7) != playerY) {
+				destX = (int)gc.transporterList[0].transform.position.x;
+				destY = (int)gc.transporterList[0].transform.position.y;
+			}
+			else {
+				destX = (int)gc.transporterList[1].transform.position.x;
+				destY = (int)gc.transporterList[1].transform.position.y;
+			}
+
+            // The grid position is updated before the walk-out so that tile lookups elsewhere use
+            // the destination cell.
+            playerX = (int)Mathf.Round(destX / 4);
+            playerY = (int)Mathf.Round(destY / 7);
+
+            playerStatus = transporting;
+            leavingTransporter = true;
+			// Faces the character toward the camera side (yaw 0) before it steps out.
+			Vector3 startAngles = transform.eulerAngles;
+			startAngles.y = 0;
+			transform.eulerAngles = startAngles;
+            transform.position = new Vector3(destX, destY, 4.5f);
+
+
+			while (leavingTransporter) {
+
+			if (gc.gameplayPaused == false) {
+				if(crateOwned && !animation.IsPlaying("runningWithCrate")) {
+					animation.CrossFade("runningWithCrate", 0.1f);
+					if(crateOwned != null)
+
+						crateOwned.BroadcastMessage("RunWithCrate");
+				}
+				else if(!crateOwned && !animation.IsPlaying("running"))
+				animation.CrossFade("running", 0.1f);
+
+			Vector3 bodyPos = rigidbody.transform.position;
+			bodyPos.z = bodyPos.z - 2 * playerMoveDistance * Time.deltaTime;
+			rigidbody.transform.position = bodyPos;
+
+
+			
+			
+
+			// Goes idle once z reaches 0. Unlike ExitHiding, z is not clamped, so a small
+			// overshoot below 0 can remain.
+			if (rigidbody.transform.position.z <= 0) {
+				if(crateOwned) {
+						animation.CrossFade("idleWithCrate", 0.1f);
+						if(crateOwned != null)
+							crateOwned.BroadcastMessage("PlayerIdleAnim");
+					}
+					else
+			animation.CrossFade("idle", 0.1f);
+			Vector3 endAngles = transform.eulerAngles;
+			endAngles.z = 0;
+			transform.eulerAngles = endAngles;
+			leavingTransporter = false;
+			playerStatus = idle;
+			GoIdle();
+            currentAnim = "idle";
+			
+			
+		}}
+		yield return null;
+		}
+			}
+
+}

@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+[Serializable]
+public class z_deletemeFilter : MonoBehaviour
+{
+    public virtual void Main()
+    {
+    }
+}
