@@ -6,13 +6,13 @@ public class bouncingArrow : MonoBehaviour {
 	public float startingX;
 	public float startingY;
 	public int direction;
-	public GameController gameControl;
+	public gc gameControl;
 	
 	public void Start () {
 	}
 	
 	public void FixedUpdate () {
-		if (!GameController.gameplayPaused) {
+		if (!gc.gameplayPaused) {
 			// The arrow swings ±1 unit around its start point with a period of 2π/10, about 0.63
 			// seconds. A direction other than 1 or 2 leaves it still.
 			if (direction == 1) transform.localPosition = new Vector3(transform.localPosition.x, startingY + Mathf.Sin (Time.time * 10), transform.localPosition.z);

@@ -326,7 +326,7 @@ public class mainMenu : MonoBehaviour {
 	/// <summary>
 	/// The stored flag is checked first, so the ad is only removed once.
 	/// </summary>
-	void ShutOffAds () {
+	public void ShutOffAds () {
 		if(PlayerPrefs.GetString("showAds", "true") == "true"){
 			PlayerPrefs.SetString("showAds", "false");
 			
@@ -334,7 +334,7 @@ public class mainMenu : MonoBehaviour {
 		}
 	}
 	
-	void RepositionButtons () {
+	public void RepositionButtons () {
 		donationButton.SetActive(false);
 		thanksButton.SetActive(true);
 	}

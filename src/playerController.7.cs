@@ -768,10 +768,24 @@ public partial class playerController : MonoBehaviour
 
 			internal playerController self_;
 
+			internal IEnumerator body;
+
 			public CommandEnumerator(int command, playerController self_)
 			{
 				this.command = command;
 				this.self_ = self_;
+			}
+
+			/// <summary>
+			/// Runs the MovingPlayerTo(command) coroutine that this enumerator is the shell of.
+			/// </summary>
+			public override bool MoveNext()
+			{
+				if (body == null)
+				{
+					body = self_.MovingPlayerTo(command);
+				}
+				return body.MoveNext() && Yield(1, body.Current);
 			}
 		}
 	}

@@ -1,6 +1,11 @@
 using UnityEngine;
 
 namespace CompilerGenerated {
+	/// <summary>
+	/// The parameterless callback that the adapters below wrap.
+	/// </summary>
+	internal delegate void eh();
+
 	[System.Serializable]
 	internal sealed class ej {
 		protected eh target;

@@ -6,7 +6,7 @@ using Boo.Lang;
 
 
 [Serializable]
-public class AdManager : MonoBehaviour {
+public class ads : MonoBehaviour {
 	public new bool testMode = false;
 	
 	public bool permitBanner = true;
@@ -122,7 +122,7 @@ public class AdManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Static, so the value is shared by every AdManager instance and survives scene loads.
+	/// Static, so the value is shared by every ads instance and survives scene loads.
 	/// </summary>
 	[NonSerialized] public static bool restoreBannerAfterInterstitial = false;
 	IEnumerator RequestInterstitial () {
@@ -550,5 +550,20 @@ public class AdManager : MonoBehaviour {
 
 	public void myShowNotificationBadgeCountMethod() {
 		Debug.Log("More Games button is ready!");
+	}
+}
+
+/// <summary>
+/// One network's entry in the ad schedule: its name and its banner and interstitial weights.
+/// </summary>
+public class adFields {
+	public string network;
+	public int banner;
+	public int interstitial;
+
+	public adFields (string network, int banner, int interstitial) {
+		this.network = network;
+		this.banner = banner;
+		this.interstitial = interstitial;
 	}
 }
