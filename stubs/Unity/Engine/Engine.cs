@@ -61,9 +61,18 @@ namespace UnityEngine
 			return objects.FirstOrDefault(o => !o.destroyed && o.name == name && o.activeInHierarchy);
 		}
 
+		/// <summary>For the host: makes the object a prefab, an asset kept across scene loads whose copies are in the scene.</summary>
+		public static GameObject Prefab(GameObject go)
+		{
+			go.asset = true;
+			go.keptOnLoad = true;
+			return go;
+		}
+
 		/// <summary>The first object of that name, active or not (for the host).</summary>
 		public static GameObject FindAny(string name) => objects.FirstOrDefault(o => !o.destroyed && o.name == name);
 		public static IEnumerable<GameObject> All => objects.Where(o => !o.destroyed).ToArray();
+		public static IEnumerable<Component> ComponentsOf(GameObject go) => go.components.Where(c => !c.destroyed).ToArray();
 
 		/// <summary>Scene building: callbacks wait until the whole scene stands, as when the engine loads one.</summary>
 		public static void BeginBuild() => building++;

@@ -46,6 +46,8 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool activeSelf = true;
 		internal bool keptOnLoad;
+		/// <summary>A prefab: an asset that is never in the scene itself; its copies are.</summary>
+		internal bool asset;
 		public Transform transform { get; }
 		public GameObject gameObject => this;
 
@@ -64,7 +66,7 @@ namespace UnityEngine
 			components.Add(c);
 		}
 
-		public bool activeInHierarchy => activeSelf && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+		public bool activeInHierarchy => activeSelf && !destroyed && (transform.parent == null ? !asset : transform.parent.gameObject.activeInHierarchy);
 		/// <summary>The engine's older flag: reads as active in the hierarchy, writes like SetActive.</summary>
 		public bool active { get => activeInHierarchy; set => SetActive(value); }
 		public int layer { get; set; }

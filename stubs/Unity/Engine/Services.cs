@@ -24,7 +24,7 @@ namespace UnityEngine
 		internal static void BeginFrame(float step)
 		{
 			if (frameCount > 0) time += step * timeScale;
-			deltaTime = frameCount > 0 ? step * timeScale : 0f;
+			deltaTime = step * timeScale;
 			frameCount++;
 		}
 	}

@@ -1,0 +1,126 @@
+// The host: plays the engine's part. It builds the scenes (Scenes/), runs the frame loop, takes
+// the typed commands of a player (taps, fingers, keys, typing, contacts, waiting) and prints what
+// the game shows. Tests drive it through the same Run calls.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+public class GameHost
+{
+	bool stopped;
+	readonly List<(GameObject a, GameObject b, bool trigger)> contacts = new List<(GameObject, GameObject, bool)>();
+
+	public GameHost(TextWriter output = null)
+	{
+		Engine.Out = output ?? Console.Out;
+		Engine.Reset();
+		Engine.SceneBuilder = Scenes.Build;
+	}
+
+	public bool Stopped => stopped || Engine.QuitRequested;
+
+	public void Start(string scene)
+	{
+		Engine.LoadScene(scene);
+		Frame();
+	}
+
+	/// <summary>One frame, with the contacts that stay delivered as the engine's physics would.</summary>
+	public void Frame()
+	{
+		Engine.Frame();
+		foreach (var (a, b, trigger) in contacts.ToArray())
+		{
+			if (!a || !b) { contacts.Remove((a, b, trigger)); continue; }
+			Engine.Notify(a, trigger ? "OnTriggerStay" : "OnCollisionStay", trigger ? (object)b.collider : new Collision(b));
+			Engine.Notify(b, trigger ? "OnTriggerStay" : "OnCollisionStay", trigger ? (object)a.collider : new Collision(a));
+		}
+	}
+
+	public void Frames(float seconds)
+	{
+		int n = Math.Max(1, (int)Math.Round(seconds / Engine.FrameStep));
+		for (int i = 0; i < n && !Stopped; i++) Frame();
+	}
+
+	/// <summary>Runs one typed command.</summary>
+	public void Run(string line)
+	{
+		string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0) return;
+		string rest = line.Trim().Substring(words[0].Length).Trim();
+		try { Command(words[0].ToLowerInvariant(), words.Skip(1).ToArray(), rest); }
+		catch (Exception e) { Engine.Print($"[host] {e.Message}"); }
+	}
+
+	void Command(string verb, string[] args, string rest)
+	{
+		switch (verb)
+		{
+			case "tap":
+				{
+					GameObject target = Active(args[0]);
+					Vector2? at = Position(args);
+					FingerGestures.Down(target, at);
+					Frame();
+					FingerGestures.Up(target, at);
+					FingerGestures.Tap(target, at);
+					Frame();
+					break;
+				}
+			case "down": FingerGestures.Down(Active(args[0]), Position(args)); Frame(); break;
+			case "move": FingerGestures.Move(Active(args[0]), Position(args)); Frame(); break;
+			case "up": FingerGestures.Up(Active(args[0]), Position(args)); Frame(); break;
+			case "key": Input.Press(Key(rest)); Frame(); Input.Release(Key(rest)); Frame(); break;
+			case "hold": Input.Press(Key(rest)); Frame(); break;
+			case "release": Input.Release(Key(rest)); Frame(); break;
+			case "type":
+				Focused().Text += rest;
+				Frame();
+				break;
+			case "enter": Focused().Commit(); Frame(); break;
+			case "contact": Contact(Active(args[0]), Active(args[1]), true); Frame(); break;
+			case "apart": Contact(Active(args[0]), Active(args[1]), false); Frame(); break;
+			case "wait": Frames(float.Parse(rest, CultureInfo.InvariantCulture)); break;
+			case "show": Show(rest); break;
+			case "quit": stopped = true; break;
+			default: Engine.Print($"[host] unknown command: {verb}"); break;
+		}
+	}
+
+	static GameObject Active(string name) =>
+		GameObject.Find(name) ?? throw new ArgumentException($"no active object named {name}");
+
+	/// <summary>An optional screen position after the name: NAME X Y.</summary>
+	static Vector2? Position(string[] args) =>
+		args.Length >= 3 ? new Vector2(float.Parse(args[1], CultureInfo.InvariantCulture), float.Parse(args[2], CultureInfo.InvariantCulture)) : null;
+
+	static KeyCode Key(string name) => Enum.Parse<KeyCode>(name, true);
+
+	static UITextField Focused() =>
+		UIManager.instance.FocusObject as UITextField ?? throw new ArgumentException("no text field has the focus");
+
+	/// <summary>A contact of two objects, delivered to both: triggers if either collider is one.</summary>
+	void Contact(GameObject a, GameObject b, bool begins)
+	{
+		bool trigger = (a.GetComponent<Collider>()?.isTrigger ?? false) || (b.GetComponent<Collider>()?.isTrigger ?? false);
+		string message = trigger ? (begins ? "OnTriggerEnter" : "OnTriggerExit") : (begins ? "OnCollisionEnter" : "OnCollisionExit");
+		if (begins) contacts.Add((a, b, trigger));
+		else contacts.RemoveAll(c => (c.a == a && c.b == b) || (c.a == b && c.b == a));
+		Engine.Notify(a, message, trigger ? (object)b.collider : new Collision(b));
+		Engine.Notify(b, message, trigger ? (object)a.collider : new Collision(a));
+	}
+
+	static void Show(string name)
+	{
+		GameObject go = Engine.FindAny(name);
+		if (!go) { Engine.Print($"[show] {name}: none"); return; }
+		string text = go.GetComponent<SpriteText>() is SpriteText s ? $", text \"{s.Text}\"" : "";
+		if (go.GetComponent<GUIText>() is GUIText g) text += $", text \"{g.text}\"";
+		string audio = go.GetComponent<AudioSource>() is AudioSource a ? $", audio {(a.isPlaying ? "playing" : "stopped")} at volume {a.volume}" : "";
+		Engine.Print($"[show] {name}: position {go.transform.position}, {(go.activeInHierarchy ? "active" : "inactive")}{text}{audio}");
+	}
+}
