@@ -5,7 +5,7 @@ public partial class levelData : MonoBehaviour {
 
 	/// <summary>
 	/// Static so every scene object shares one grid; NonSerialized keeps Unity from saving it with
-	/// the component, so it is null until some code allocates it.
+	/// the component. The static constructor allocates it as totalX by totalY by five.
 	/// </summary>
 	[System.NonSerialized]
 	public static int[,,] tileData;

@@ -223,9 +223,8 @@ public class levelSelectionMenu : MonoBehaviour {
 		PlayerPrefs.SetInt("levelsDisplayed",1);
 		
 		for (int i = 0; i < totalBasicLevels; i++) {
-			// UpdateStars is sent with no argument, while levelSelectButton.UpdateStars takes a
-			// level name; a receiver with that parameter may not be matched.
-			basicLevels[i].SendMessage("UpdateStars");
+			// UpdateStars takes the level name, which is the button's name.
+			basicLevels[i].SendMessage("UpdateStars", basicLevels[i].name);
 		}
 		
 	}
@@ -236,10 +235,10 @@ public class levelSelectionMenu : MonoBehaviour {
 		PlayerPrefs.SetInt("levelsDisplayed",2);
 		
 		for (int i = 0; i < totalAdvancedTutorialLevels; i++) {
-			advancedTutorialLevels[i].SendMessage("UpdateStars");
+			advancedTutorialLevels[i].SendMessage("UpdateStars", advancedTutorialLevels[i].name);
 		}
 		for (int i = 0; i < totalAdvancedLevels; i++) {
-			advancedLevels[i].SendMessage("UpdateStars");
+			advancedLevels[i].SendMessage("UpdateStars", advancedLevels[i].name);
 		}
 		
 	}

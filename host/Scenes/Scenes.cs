@@ -12,6 +12,9 @@ public static partial class Scenes
 	static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>
 	{
 		["mainMenu"] = MainMenu,
+		["intro"] = Intro,
+		["outro"] = Outro,
+		["loader"] = Loader,
 	};
 
 	/// <summary>Builds the named scene; false when there is no such scene.</summary>
@@ -60,6 +63,7 @@ public static partial class Scenes
 	static readonly HashSet<string> runtimeFields = new HashSet<string>
 	{
 		"mainMenu.uniBill", "mainMenu.ads", "mainMenu.uniBillScript", "mainMenu.adsScript",
+		"levelSelectionMenuGS.uniBill", "levelSelectionMenuGS.ads", "levelSelectionMenuGS.uniBillScript", "levelSelectionMenuGS.adsScript",
 	};
 
 	/// <summary>Every object, component or asset field that a builder left unset gets a blank placeholder

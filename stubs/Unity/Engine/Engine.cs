@@ -69,8 +69,13 @@ namespace UnityEngine
 			return go;
 		}
 
-		/// <summary>The first object of that name, active or not (for the host).</summary>
-		public static GameObject FindAny(string name) => objects.FirstOrDefault(o => !o.destroyed && o.name == name);
+		/// <summary>The first object of that name (or path of names split by '/'), active or not (for the host).</summary>
+		public static GameObject FindAny(string name)
+		{
+			string[] parts = name.Split('/', 2);
+			GameObject go = objects.FirstOrDefault(o => !o.destroyed && !o.asset && o.name == parts[0]);
+			return parts.Length == 1 || !go ? go : go.transform.Find(parts[1])?.gameObject;
+		}
 		public static IEnumerable<GameObject> All => objects.Where(o => !o.destroyed).ToArray();
 		public static IEnumerable<Component> ComponentsOf(GameObject go) => go.components.Where(c => !c.destroyed).ToArray();
 

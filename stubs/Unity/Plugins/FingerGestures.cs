@@ -30,7 +30,7 @@ public class FingerGestures
 
 	static void Reach<TDetector>(string message, object gesture) where TDetector : Component
 	{
-		foreach (var go in Engine.All.Where(o => o.activeInHierarchy && o.GetComponent<TDetector>() != null))
+		foreach (var go in Engine.All.Where(o => o.activeInHierarchy && o.GetComponent<TDetector>() != null).ToArray())
 			Engine.Notify(go, message, gesture);
 	}
 
