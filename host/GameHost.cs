@@ -34,11 +34,14 @@ public class GameHost
 		Engine.Frame();
 		foreach (var (a, b, trigger) in contacts.ToArray())
 		{
-			if (!a || !b) { contacts.Remove((a, b, trigger)); continue; }
+			// A contact ends quietly when either side leaves the physics (inactive, or its collider off).
+			if (!Touchable(a) || !Touchable(b)) { contacts.Remove((a, b, trigger)); continue; }
 			Engine.Notify(a, trigger ? "OnTriggerStay" : "OnCollisionStay", trigger ? (object)b.collider : new Collision(b));
 			Engine.Notify(b, trigger ? "OnTriggerStay" : "OnCollisionStay", trigger ? (object)a.collider : new Collision(a));
 		}
 	}
+
+	static bool Touchable(GameObject go) => go && go.activeInHierarchy && (go.GetComponent<Collider>()?.enabled ?? true);
 
 	public void Frames(float seconds)
 	{

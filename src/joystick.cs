@@ -17,6 +17,16 @@ public float triggerL;
 public float triggerR;
 public float triggerThreshold;
 
+	/// <summary>
+	/// Fills the state from the engine's input each frame: the stick from the Horizontal and
+	/// Vertical axes, button1 from the confirm button and button4 from the back button.
+	/// </summary>
+	public virtual void Update () {
+		joystick1 = new Vector2(Input.GetAxis("Horizontal"), Input.GetAxis("Vertical"));
+		button1 = Input.GetKey(KeyCode.JoystickButton14);
+		button4 = Input.GetKey(KeyCode.JoystickButton13);
+	}
+
 	public virtual void Main () {
 	}
 }

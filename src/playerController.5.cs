@@ -518,7 +518,7 @@ public partial class playerController : MonoBehaviour
 		crateOwned.transform.parent = transform; 
 		pickingUpCrate = true; 
 		
-		iTween.MoveTo (crateOwned, iTween.Hash ("position", new Vector3(0, 0, 0), "time", 0.3f, "islocal", true, "delay", 0.1f, "oncomplete", "CratePickUpComplete"));
+		iTween.MoveTo (crateOwned, iTween.Hash ("position", new Vector3(0, 0, 0), "time", 0.3f, "islocal", true, "delay", 0.1f, "oncompletetarget", gameObject, "oncomplete", "CratePickUpComplete"));
 		crateOwned.transform.eulerAngles = gameObject.transform.eulerAngles;
 		crateOwned.BroadcastMessage("PlayerPickedUpCrate"); 
 		crateAvailable = null;  

@@ -15,6 +15,7 @@ public static partial class Scenes
 		["intro"] = Intro,
 		["outro"] = Outro,
 		["loader"] = Loader,
+		["testLevel"] = TestLevel,
 	};
 
 	/// <summary>Builds the named scene; false when there is no such scene.</summary>
@@ -64,10 +65,16 @@ public static partial class Scenes
 	{
 		"mainMenu.uniBill", "mainMenu.ads", "mainMenu.uniBillScript", "mainMenu.adsScript",
 		"levelSelectionMenuGS.uniBill", "levelSelectionMenuGS.ads", "levelSelectionMenuGS.uniBillScript", "levelSelectionMenuGS.adsScript",
+		"gc.ads", "gc.adsScript", "touchInput.playerObject", "touchInput.playerController", "microphone.player",
+		"playerController.crateAvailable", "playerController.crateOwned", "playerController.computerContact1", "playerController.computerContact2",
+		"crate.robotOwner", "crate.theColliderObject", "crate.touchingStuckCrate", "crateGroup.robotOwner",
+		"inGameTutorialMenu.playerObject", "inGameTutorialMenu.playerScript", "powerUpIcon.decoyObject", "updateDatabase.levelSelect",
 	};
 
 	/// <summary>Every object, component or asset field that a builder left unset gets a blank placeholder
-	/// named after the field: an inactive object (with the component the field needs), or a blank asset.</summary>
+	/// named after the field: an inactive object (with the component the field needs), or a blank asset.
+	/// A placeholder object of a prefab is its child, so that each copy has its own. Fields that hold
+	/// one of the game's scripts stay unset, as in a prefab, which cannot point into a scene.</summary>
 	public static void FillBlanks(IEnumerable<GameObject> built)
 	{
 		foreach (var script in built.SelectMany(Engine.ComponentsOf).OfType<MonoBehaviour>().ToArray())
@@ -76,16 +83,17 @@ public static partial class Scenes
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
 				{
 					if (f.GetValue(script) != null || runtimeFields.Contains($"{t.Name}.{f.Name}")) continue;
-					object blank = Blank(f.FieldType, f.Name);
+					object blank = Blank(f.FieldType, f.Name, Engine.IsPrefab(script.gameObject) ? script.gameObject : null);
 					if (blank != null) f.SetValue(script, blank);
 				}
 		}
 	}
 
-	static object Blank(Type type, string name)
+	static object Blank(Type type, string name, GameObject prefab)
 	{
-		if (type == typeof(GameObject)) return Obj(name, active: false);
-		if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) return Obj(name, active: false).AddComponent(type);
+		if (type == typeof(GameObject)) return Obj(name, prefab, active: false);
+		if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && type.Assembly != typeof(gc).Assembly)
+			return Obj(name, active: false).AddComponent(type);
 		if (type == typeof(AudioClip)) return Clip(name);
 		if (type == typeof(Texture)) return new Texture { name = name };
 		if (type == typeof(Material)) return new Material { name = name };

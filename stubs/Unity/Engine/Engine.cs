@@ -69,11 +69,13 @@ namespace UnityEngine
 			return go;
 		}
 
+		public static bool IsPrefab(GameObject go) => go.transform.root.gameObject.asset;
+
 		/// <summary>The first object of that name (or path of names split by '/'), active or not (for the host).</summary>
 		public static GameObject FindAny(string name)
 		{
 			string[] parts = name.Split('/', 2);
-			GameObject go = objects.FirstOrDefault(o => !o.destroyed && !o.asset && o.name == parts[0]);
+			GameObject go = objects.Where(o => !o.destroyed && !o.asset && o.name == parts[0]).OrderBy(o => o.activeInHierarchy ? 0 : 1).FirstOrDefault();
 			return parts.Length == 1 || !go ? go : go.transform.Find(parts[1])?.gameObject;
 		}
 		public static IEnumerable<GameObject> All => objects.Where(o => !o.destroyed).ToArray();

@@ -1,0 +1,347 @@
+// The testLevel scene, where every level is played: the game controller, the level manager with
+// every prefab it builds a level from, the level data, the camera rig, the HUD (touch d-pad, zoom
+// bar, in-game menu, win and lose menu, tutorial text), the joystick and the music.
+using System;
+using UnityEngine;
+
+public static partial class Scenes
+{
+	/// <summary>A prefab with the named script, built further by the setup.</summary>
+	static GameObject Prefab<T>(string name, Action<GameObject, T> setup = null) where T : MonoBehaviour
+	{
+		GameObject prefab = Prefab(name);
+		T script = prefab.AddComponent<T>();
+		setup?.Invoke(prefab, script);
+		return prefab;
+	}
+
+	/// <summary>A prefab of one piece of the level with a collider, as a trigger or not.</summary>
+	static GameObject Piece(string name, bool trigger = false)
+	{
+		GameObject prefab = Prefab(name);
+		prefab.collider.isTrigger = trigger;
+		return prefab;
+	}
+
+	/// <summary>An object with a renderer, for the scripts that ask for it by GetComponent.</summary>
+	static GameObject Visible(string name, GameObject parent)
+	{
+		GameObject go = Obj(name, parent);
+		go.renderer.enabled = true;
+		return go;
+	}
+
+	/// <summary>A copy of a prefab as a child of another.</summary>
+	static GameObject Instance(GameObject prefab, GameObject parent)
+	{
+		var copy = (GameObject)UnityEngine.Object.Instantiate(prefab);
+		copy.name = prefab.name;
+		copy.transform.parent = parent.transform;
+		return copy;
+	}
+
+	/// <summary>The HUD icon of a computer's running timer.</summary>
+	static GameObject TimerIcon() => Prefab<timerGroup>("timerIcon", (p, t) =>
+	{
+		t.groupColor = Obj("groupColor", p);
+		t.groupColor.renderer.materials = new[] { new Material { name = "colorIndicatorScreen" } };
+	});
+
+	/// <summary>A renderer whose materials include the "core" one that crates and cages colour.</summary>
+	static void CoreMaterials(GameObject go) =>
+		go.renderer.materials = new[] { new Material { name = "shell" }, new Material { name = "core" } };
+
+	static void TestLevel()
+	{
+		GameObject hud = Obj("HUD_camera", y: 200, z: -10);
+		Add<Camera>(hud, c => c.orthographic = true);
+		GameObject mainCamera = MainCamera(44, 43, -138);
+		GameObject dolly = Obj("cameraDolly");
+		GameObject earth = Obj("earth", z: 200);
+		Add<earth>(earth);
+		GameObject music = Music();
+		Add<music>(music);
+		Add<joystick>(Obj("joystick"), j => j.deadzone = 0.2f);
+		Add<microphone>(Obj("microphone"));
+		Add<cursor>(Obj("cursorGroup", active: false));
+		levelData data = Add<levelData>(Obj("levelData"));
+		GameObject colorGroups = Obj("colorIndicatorGroup");
+		GameObject robotGroup = Obj("robotGroup");
+		GameObject blackTransparent = Obj("blackTransparent", hud, z: 1, active: false);
+		GameObject fingerPressSquare = Obj("fingerPressSquare", hud, z: 1);
+		GameObject loadingText = Obj("loadingText", hud, active: false);
+		SpriteText loadingPercent = Text("loadingPercentText", loadingText);
+
+		// The HUD: the d-pad, the zoom bar and the menu buttons.
+		GameObject zoomGroup = Obj("zoomGroup", hud, z: 1);
+		GameObject zoomBar = Obj("zoomBar", zoomGroup, -0.3f);
+		GameObject zoomButton = Obj("zoomButton", zoomGroup, -0.3f);
+		GameObject directionGroup = Obj("directionControllerGroup", hud, z: 1);
+		GameObject scale = Obj("gameControllerScale", directionGroup);
+		GameObject directionController = Obj("directionController", scale, -0.2f, -0.1f);
+		var pad = new GameObject[9];
+		for (int i = 0; i < 9; i++)
+		{
+			float angle = (i - 1) * Mathf.PI / 4;
+			pad[i] = i == 0 ? Obj("controllerButton0", directionController)
+				: Obj($"controllerButton{i}", directionController, 0.03f * (float)Math.Sin(angle), 0.03f * (float)Math.Cos(angle));
+		}
+		GameObject menuButtonsGroup = Obj("menuButtonsGroup", hud, z: 1);
+		GameObject menuButtons = Obj("menuButtons", menuButtonsGroup, active: false);
+		Obj("pauseButton", menuButtonsGroup, 0.2f, 0.1f);
+		Obj("retryButton", menuButtonsGroup, 0.2f, 0.05f);
+
+		GameObject inGameMenu = Obj("inGameMenu", hud, z: 0.9f, active: false);
+		GameObject nonControls = Obj("nonControlsMenuGroup", inGameMenu);
+		GameObject controlsMenu = Obj("inGameControlsMenu", hud, z: 0.9f, active: false);
+		Obj("controlsAdjustDoneButton", controlsMenu);
+		Obj("controlsLargeButton", controlsMenu);
+		Obj("controlsSmallButton", controlsMenu);
+		GameObject gcObject = Obj("gameController");
+		GameObject touchObject = Obj("touchInput");
+
+		// The win and lose menu.
+		GameObject winLose = Obj("winLoseMenu", hud, z: 0.8f);
+		GameObject winButtons = Obj("winButtons", winLose, active: false);
+		Obj("nextLevelButton", winButtons, 0.05f);
+		Obj("levelSelectText", winButtons, -0.05f);
+		GameObject loseButtons = Obj("loseButtons", winLose, active: false);
+		Obj("retryLevelButton", loseButtons);
+
+		gc game = Add<gc>(gcObject, g =>
+		{
+			g.robotGroup = robotGroup;
+			g.musicObject = music;
+			g.lockedTextGroup = Obj("lockedTextGroup", hud, z: 1);
+			g.lockedText = Text("lockedText", g.lockedTextGroup);
+			g.loadingMessage = Obj("loadingMessage", hud, active: false);
+			g.colorIndicatorGroup = colorGroups;
+			g.directionController = directionController;
+			g.winLoseMenu = winLose;
+			g.fingerPressSquare = fingerPressSquare;
+			g.playbackMessage = Obj("playbackMessage", hud, active: false);
+			g.touchInput = touchObject;
+			g.loadingText = loadingText;
+			g.loadingPercentText = loadingPercent;
+		});
+
+		Add<inGameMenu>(inGameMenu, m =>
+		{
+			m.HUDcamera = hud;
+			m.restartLevelObject = Text("restartLevelText", nonControls, "RESTART LEVEL").gameObject;
+			m.showSolutionObject = Text("showSolutionText", nonControls, "SHOW SOLUTION").gameObject;
+			m.levelMenuObject = Text("levelSelectText", nonControls, "LEVEL SELECT").gameObject;
+			m.showControlsObject = Text("controlsText", nonControls, "CONTROLS").gameObject;
+			Text("continueText", nonControls, "CONTINUE");
+			m.controlsMenu = controlsMenu;
+			m.gc = game;
+		});
+
+		Add<winLoseMenuScript>(winLose, w =>
+		{
+			w.menu = Obj("menu", winLose, active: false);
+			w.winButtons = winButtons;
+			w.loseButtons = loseButtons;
+			w.starHolderGroup = Obj("starHolderGroup", winLose, active: false);
+			w.star1 = Obj("winStar1", w.starHolderGroup, active: false);
+			w.star2 = Obj("winStar2", w.starHolderGroup, active: false);
+			w.star3 = Obj("winStar3", w.starHolderGroup, active: false);
+			w.niceText = Obj("niceText", winLose, active: false);
+			w.greatText = Obj("greatText", winLose, active: false);
+			w.perfectText = Obj("perfectText", winLose, active: false);
+			w.failText = Obj("failText", winLose, active: false);
+			w.solutionUsed = Obj("solutionUsed", winLose, active: false);
+			w.tipGroup = Obj("tipGroup", winLose, active: false);
+			w.tipText = Text("tipText", w.tipGroup);
+			w.blackTransparent = blackTransparent;
+			w.gc = game;
+		});
+
+		camera cameraScript = Add<camera>(mainCamera, c =>
+		{
+			c.cameraDolly = dolly;
+			c.zoomButton = zoomButton;
+			c.earth = earth;
+			c.gc = game;
+		});
+
+		Add<touchInput>(touchObject, t =>
+		{
+			t.HUDcamera = hud.camera;
+			t.cameraScript = cameraScript;
+			t.gc = game;
+			t.gameController = gcObject;
+			t.gameControllerScale = scale;
+			t.zoomBar = zoomBar;
+			t.zoomButton = zoomButton;
+			t.zoomGroup = zoomGroup;
+			t.directionControllerGroup = directionGroup;
+			t.directionController = directionController;
+			t.controllerStick = Obj("controllerStick", directionController);
+			t.dragController = Obj("dragController", directionGroup);
+			for (int i = 1; i <= 8; i++) typeof(touchInput).GetField($"button{i}").SetValue(t, pad[i]);
+			t.menuButtonsGroup = menuButtonsGroup;
+			t.menuButtons = menuButtons;
+			t.menuRequestButton = Obj("menuRequestButton", menuButtonsGroup);
+			t.inGameMenu = inGameMenu;
+			t.inGameControlsMenu = controlsMenu;
+			t.nonControlsMenuGroup = nonControls;
+			t.loadingText = loadingText;
+			t.loadingPercentText = loadingPercent;
+			t.levelDataScript = data;
+		});
+
+		Add<levelManager>(Obj("levelManager"), l =>
+		{
+			// Read by the level build before levelManager.Start runs, as the scene had them wired.
+			l.gc = game;
+			l.activateColorIndicator = new bool[9];
+			l.levelDataScript = data;
+			l.cameraScript = cameraScript;
+			l.HUDcamera = hud;
+			l.earth = earth;
+			l.blackTransparent = blackTransparent;
+			l.fingerPressSquare = fingerPressSquare;
+			l.floorGroup = Obj("floorGroup");
+			l.tubeBaseGroup = Obj("tubeBaseGroup");
+			foreach (string colour in new[] { "Red", "Green", "Blue", "Yellow", "Purple", "LtBlue", "White", "Grey", "Orange" })
+			{
+				GameObject group = Obj("colorIndicatorGroup" + colour, colorGroups);
+				Add<CombineChildren>(group, c => c.enabled = false);
+				typeof(levelManager).GetField("colorIndicatorGroupObject" + colour).SetValue(l, group);
+			}
+			LevelPrefabs(l, game);
+		});
+	}
+
+	/// <summary>The pieces and objects a level is built from.</summary>
+	static void LevelPrefabs(levelManager l, gc game)
+	{
+		l.floorObject = Piece("floor");
+		foreach (string name in new[] { "floorLadder", "floorPole", "floorTube", "ladder", "ladderMidway", "ladderHalf", "ladderGap",
+			"poleBottom", "poleHalf", "poleGap", "poleGapTop", "poleMidway", "tubeUpper", "tubeLower", "tubeMidway", "tubeBottom",
+			"tubeGap", "tubeGapTop", "tubeBase", "tubeBaseUpper", "floorTrigger", "floorDoor", "floorCrusher", "floorTreadmill" })
+			typeof(levelManager).GetField(name + "Object").SetValue(l, Piece(name));
+		l.edgeLeftObject = Piece("floorSideLeft");
+		l.edgeRightObject = Piece("floorSideRight");
+		l.hidingObject = Piece("hiding", true);
+		l.gapBeamObject = Prefab<gapBeam>("gapBeam", (p, g) => p.collider.isTrigger = true);
+		l.cameraTarget = Prefab<cameraTarget>("cameraTarget");
+		l.alienFighter = Prefab("alienFighter");
+
+		l.playerObject = Prefab<playerController>("player", (p, c) =>
+		{
+			p.collider.isTrigger = false;
+			p.rigidbody.constraints = RigidbodyConstraints.FreezeRotation | RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezePositionY;
+			c.playerMoveDistance = 8;
+			c.shadow = Obj("shadow", p);
+			c.playerArrow = Obj("playerArrow", p);
+			c.playerGeo = Obj("playerGeo", p);
+			c.spineBone = Obj("spine", p).transform;
+			c.keyboardSmoke = Prefab("keyboardSmoke");
+			c.playerBeamsIn = Prefab("playerBeamsIn");
+		});
+
+		l.crateObject = Prefab<crateGroup>("crateGroup", (p, g) =>
+		{
+			p.collider.isTrigger = true;
+			GameObject crateObject = Obj("crate", p);
+			CoreMaterials(crateObject);
+			Add<Animation>(crateObject);
+			Add<AudioSource>(crateObject);
+			crateObject.collider.isTrigger = false;
+			g.crate = crateObject;
+			g.crateScript = Add<crate>(crateObject, c => { c.crateGroup = p; c.crateGroupScript = g; });
+			g.shadow = Obj("shadow", p);
+			g.flare = Visible("flare", p);
+			g.smoke = Obj("smoke", p);
+			Add<crateTrigger>(Obj("crateTrigger", p), t => t.crate = crateObject).collider.isTrigger = true;
+		});
+
+		l.crateCageObject = Prefab<crateArms>("crateCage", (p, a) =>
+		{
+			p.collider.isTrigger = true;
+			CoreMaterials(p);
+			a.flare = Visible("flare", p);
+			a.gc = game;
+			Add<crateClamps>(Obj("crateClamps", p), c => Add<Animation>(c.gameObject));
+		});
+
+		l.colorIndicatorObject = Prefab<colorIndicator>("colorIndicator", (p, c) => c.gc = game);
+		GameObject flare = Prefab<particle>("flare");
+		l.robotObject = Prefab<robotController>("robot", (p, r) =>
+		{
+			p.collider.isTrigger = false;
+			r.robotStatus = 1;
+			r.spineBone = Obj("spine", p).transform;
+			r.robotExplodes = Prefab<robotExplosion>("robotExplosion");
+			r.robotDebris = Prefab<robotDebris>("robotDebris", (d, s) => s.groupController = true);
+		});
+		l.computerObject = Prefab<computer>("computer", (p, c) =>
+		{
+			p.collider.isTrigger = true;
+			GameObject screen = Obj("screen", p);
+			screen.renderer.materials = new[] { new Material { name = "screen" } };
+			c.screenObject = screen;
+			c.screenObjectScript = Add<computerScreen>(screen);
+			c.computerObject = Obj("computerObject", p);
+			Add<computerAnimation>(c.computerObject);
+			c.flare = Instance(flare, p);
+			c.timerIcon = TimerIcon();
+		});
+		l.wallObject = Prefab<wall>("wall", (p, w) => p.collider.isTrigger = false);
+		l.coinObject = Prefab<coin>("coin", (p, c) => { p.collider.isTrigger = true; c.flare = Instance(flare, p); });
+		l.triggerObject = Prefab<trigger>("trigger", (p, t) => p.collider.isTrigger = true);
+		l.zapperObject = Prefab<electricity>("zapper", (p, e) => p.collider.isTrigger = true);
+		l.doorObject = Prefab<door>("door", (p, d) =>
+		{
+			p.collider.isTrigger = false;
+			d.doorPanel = Obj("doorPanel", p);
+			Add<doorObject>(d.doorPanel, o => o.door = p);
+		});
+		l.crusherObject = Prefab<crusher>("crusher", (p, c) => c.theCollider = Add<BoxCollider>(p));
+		l.meteorObject = Prefab<meteor>("meteor", (p, m) =>
+		{
+			p.collider.isTrigger = true;
+			m.meteorDebris = Prefab<robotDebris>("meteorDebris", (d, s) => s.groupController = true);
+		});
+		l.treadmillObject = Prefab<movingFloor>("treadmill", (p, f) => p.collider.isTrigger = true);
+		l.cradleObject = Prefab<cradle>("cradle");
+		l.transporterObject = Prefab<transporter>("transporter", (p, t) =>
+		{
+			p.collider.isTrigger = true;
+			Add<transporterBeam>(Obj("transporterBeam", p));
+		});
+		l.powerUpObject = Prefab<powerUpIcon>("powerUp", (p, u) =>
+		{
+			p.collider.isTrigger = true;
+			u.flare = Instance(flare, p);
+		});
+		l.hammerObject = Prefab<hammer>("hammer");
+		l.magnetObject = Prefab<magnet>("magnet");
+		l.decoyObject = Prefab<decoy>("decoy");
+		for (int n = 2; n <= 9; n++)
+		{
+			typeof(levelManager).GetField($"tube{n}Seg").SetValue(l, Prefab<tubeBeam>("tube"));
+			typeof(levelManager).GetField($"crates{n}Seg").SetValue(l, Prefab<crateTube>("crateTube"));
+		}
+		l.crateTubeTop = Prefab<crateTube>("crateTube");
+		l.crateTubeMiddle = Prefab<crateTube>("crateTube");
+		l.crateTubeBottom = Prefab<crateTube>("crateTube");
+		l.inGameTutorialMenuPrefab = Prefab<inGameTutorialMenu>("inGameTutorialMenu", (p, m) =>
+		{
+			m.gc = game;
+			m.tutorialMenu = Obj("tutorialPanel", p);
+			m.tutorialTextObject = Obj("tutorialTextObject", p);
+			m.tutorialText = Add<SpriteText>(m.tutorialTextObject);
+			m.flarePrefab = Prefab("flare");
+			m.arrowPrefab = Prefab<bouncingArrow>("arrow", (a, b) => b.gameControl = game);
+		});
+		l.tutorialMenuPrefab = Prefab<tutorialMenu>("tutorialMenuPrefab", (p, m) =>
+		{
+			Obj("tutorialMenu", p);
+			m.ScreenRaycasterScript = p.GetComponent<ScreenRaycaster>();
+			m.tutorialText = Text("tutorialText", p);
+		});
+	}
+}
