@@ -161,9 +161,9 @@ public class ads : MonoBehaviour {
 	/// </summary>
 	public void RemoveAd() {
 		if (bannerActive) {
-			// currentBanner is valid here because bannerActive is set only after RequestAd has
-			// chosen a slot.
-			string networkName = bannerList[currentBanner];
+			// bannerNetwork is set with bannerActive by RequestAd: the banner's own network, even
+			// if the schedule has since changed its slot.
+			string networkName = bannerNetwork;
 			if (networkName == "admob") {
 				AdMob.destroyBanner();
 			}
@@ -187,7 +187,7 @@ public class ads : MonoBehaviour {
 			if (currentBanner == 10) currentBanner = 0;
 			PlayerPrefs.SetInt("currentBanner", currentBanner);
 			
-			string networkName = bannerList[currentBanner];
+			string networkName = bannerNetwork = bannerList[currentBanner];
 			if (networkName == "admob") {
 				Debug.Log("request admob banner");
 				if (!admobInitialized) AdMob.init(admobTokenAndroid, admobTokenApple);

@@ -501,11 +501,7 @@ public class uniBill : MonoBehaviour
     public virtual void CompletePurchase()
     {
         UpdateDonationPage();
-        if (PlayerPrefs.GetString("showAds", "true") == "true")
-        {
-            PlayerPrefs.SetString("showAds", "false");
-            adsScript.RemoveAd();
-        }
+        TurnOffAds();
         donationsFull = true;
         {
             string _switch13 = availableScript;

@@ -74,8 +74,8 @@ public static partial class Scenes
 			m.loadingText = loadingText;
 			m.loadingPercentText = Text("loadingPercentText", loadingText);
 			m.musicObject = music;
-			m.uniBillPrefab = UniBillPrefab();
 			m.adsPrefab = AdsPrefab();
+			m.uniBillPrefab = UniBillPrefab(m.adsPrefab);
 		});
 	}
 }
