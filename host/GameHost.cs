@@ -123,7 +123,7 @@ public class GameHost
 		if (!go) { Engine.Print($"[show] {name}: none"); return; }
 		string text = go.GetComponent<SpriteText>() is SpriteText s ? $", text \"{s.Text}\"" : "";
 		if (go.GetComponent<GUIText>() is GUIText g) text += $", text \"{g.text}\"";
-		string audio = go.GetComponent<AudioSource>() is AudioSource a ? $", audio {(a.isPlaying ? "playing" : "stopped")} at volume {a.volume}" : "";
+		string audio = go.GetComponent<AudioSource>() is AudioSource a ? $", audio {(a.isPlaying ? "playing " + a.clip.name : "stopped")} at volume {a.volume}" : "";
 		Engine.Print($"[show] {name}: position {go.transform.position}, {(go.activeInHierarchy ? "active" : "inactive")}{text}{audio}");
 	}
 }

@@ -487,8 +487,8 @@ public class touchInput : MonoBehaviour
         if (obj)
         {
             // The solution is stored under "s_" plus the current level name; when none is stored
-            // the menu stays open and nothing is queued. It is not offered while the editor is in
-            // use.
+            // the menu stays open and nothing is queued. Otherwise the level restarts and plays it
+            // back. It is not offered while the editor is in use.
             if ((obj.name == "showSolutionText") && (PlayerPrefs.GetString("editorInUse", "false") == "false")) {
 				audio.PlayOneShot(menuSelect);
 				string solutionHolder = PlayerPrefs.GetString("s_"+PlayerPrefs.GetString("currentLevel", ""),"");
@@ -496,6 +496,7 @@ public class touchInput : MonoBehaviour
                     PlayerPrefs.SetString("solution", solutionHolder);
                     PlayerPrefs.SetInt("playSolution", 1);
 					inGameMenu.SetActiveRecursively(false);			
+					RetryLevel();
 				}
             } else if ((obj.name == "restartLevelText") || (obj.name == "retryButton")) {
             	inGameMenu.SetActiveRecursively(false);

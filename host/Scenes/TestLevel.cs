@@ -23,14 +23,6 @@ public static partial class Scenes
 		return prefab;
 	}
 
-	/// <summary>An object with a renderer, for the scripts that ask for it by GetComponent.</summary>
-	static GameObject Visible(string name, GameObject parent)
-	{
-		GameObject go = Obj(name, parent);
-		go.renderer.enabled = true;
-		return go;
-	}
-
 	/// <summary>A copy of a prefab as a child of another.</summary>
 	static GameObject Instance(GameObject prefab, GameObject parent)
 	{
@@ -63,7 +55,7 @@ public static partial class Scenes
 		Add<music>(music);
 		Add<joystick>(Obj("joystick"), j => j.deadzone = 0.2f);
 		Add<microphone>(Obj("microphone"));
-		Add<cursor>(Obj("cursorGroup", active: false));
+		Add<cursor>(Obj("cursorGroup"));
 		levelData data = Add<levelData>(Obj("levelData"));
 		GameObject colorGroups = Obj("colorIndicatorGroup");
 		GameObject robotGroup = Obj("robotGroup");
@@ -229,6 +221,7 @@ public static partial class Scenes
 		l.cameraTarget = Prefab<cameraTarget>("cameraTarget");
 		l.alienFighter = Prefab("alienFighter");
 
+		GameObject flare = Prefab<particle>("flare", (p, f) => p.renderer.enabled = true);
 		l.playerObject = Prefab<playerController>("player", (p, c) =>
 		{
 			p.collider.isTrigger = false;
@@ -253,7 +246,7 @@ public static partial class Scenes
 			g.crate = crateObject;
 			g.crateScript = Add<crate>(crateObject, c => { c.crateGroup = p; c.crateGroupScript = g; });
 			g.shadow = Obj("shadow", p);
-			g.flare = Visible("flare", p);
+			g.flare = Instance(flare, p);
 			g.smoke = Obj("smoke", p);
 			Add<crateTrigger>(Obj("crateTrigger", p), t => t.crate = crateObject).collider.isTrigger = true;
 		});
@@ -262,13 +255,12 @@ public static partial class Scenes
 		{
 			p.collider.isTrigger = true;
 			CoreMaterials(p);
-			a.flare = Visible("flare", p);
+			a.flare = Instance(flare, p);
 			a.gc = game;
 			Add<crateClamps>(Obj("crateClamps", p), c => Add<Animation>(c.gameObject));
 		});
 
 		l.colorIndicatorObject = Prefab<colorIndicator>("colorIndicator", (p, c) => c.gc = game);
-		GameObject flare = Prefab<particle>("flare");
 		l.robotObject = Prefab<robotController>("robot", (p, r) =>
 		{
 			p.collider.isTrigger = false;
