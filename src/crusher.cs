@@ -152,11 +152,11 @@ public void  UpdateCrusherEditor (){
 		// three are cleared regardless.
 		if(contact1){
 			// The rounded world x, not the grid cell, is sent with the message.
-			contact1.SendMessage("CollisionCleared", Mathf.Round(this.transform.position.x));
+			contact1.SendMessage("CollisionCleared", Mathf.RoundToInt(this.transform.position.x));
 			if(contact2){
-				contact2.SendMessage("CollisionCleared", Mathf.Round(this.transform.position.x));
+				contact2.SendMessage("CollisionCleared", Mathf.RoundToInt(this.transform.position.x));
 				if(contact3)
-					contact3.SendMessage("CollisionCleared", Mathf.Round(this.transform.position.x));
+					contact3.SendMessage("CollisionCleared", Mathf.RoundToInt(this.transform.position.x));
 			}
 		}
 		contact1 = null;

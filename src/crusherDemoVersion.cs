@@ -127,11 +127,11 @@ public class crusherDemoVersion : MonoBehaviour {
 	public void  ClearContacts (){
 		// A gap in the slots ends the notices early; all slots are cleared afterwards.
 		if(this.contact1){
-			this.contact1.SendMessage("CollisionCleared", Mathf.Round(this.transform.position.x));
+			this.contact1.SendMessage("CollisionCleared", Mathf.RoundToInt(this.transform.position.x));
 			if(this.contact2){
-				this.contact2.SendMessage("CollisionCleared", Mathf.Round(this.transform.position.x));
+				this.contact2.SendMessage("CollisionCleared", Mathf.RoundToInt(this.transform.position.x));
 				if(this.contact3)
-					this.contact3.SendMessage("CollisionCleared", Mathf.Round(this.transform.position.x));
+					this.contact3.SendMessage("CollisionCleared", Mathf.RoundToInt(this.transform.position.x));
 			}
 		}
 		this.contact1 = null;

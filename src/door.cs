@@ -115,11 +115,11 @@ public class door : MonoBehaviour {
 	public void  ClearContacts (){
 		// Notices stop at the first empty slot; all slots are cleared.
 		if(contact1){
-			contact1.SendMessage("CollisionCleared", Mathf.Round(this.transform.position.x));
+			contact1.SendMessage("CollisionCleared", Mathf.RoundToInt(this.transform.position.x));
 			if(contact2){
-				contact2.SendMessage("CollisionCleared", Mathf.Round(this.transform.position.x));
+				contact2.SendMessage("CollisionCleared", Mathf.RoundToInt(this.transform.position.x));
 				if(contact3)
-					contact3.SendMessage("CollisionCleared", Mathf.Round(this.transform.position.x));
+					contact3.SendMessage("CollisionCleared", Mathf.RoundToInt(this.transform.position.x));
 			}
 		}
 		contact1 = null;

@@ -412,6 +412,7 @@ public class gc : MonoBehaviour {
             fingerPressSquare.active = false;
             playerObject.BroadcastMessage ("DisablePlayer");
             gameStatus = 1;
+            updateDatabase.SendMessage ("UpdateDatabase2");
             musicObject.SendMessage ("PlayWinMusic");
             Camera.main.BroadcastMessage ("StopTrackingPlayer");
 
@@ -507,7 +508,7 @@ public class gc : MonoBehaviour {
             if (failOnLadder == 1)
                 iTween.ValueTo (gameObject, iTween.Hash("from", 0, "to", 1, "time", 1, "onupdate", "ITweenUpdate", "onComplete", "ShowFailedMessage"));
             else
-                if (failOnLadder == 2)
+                if (failOnLadder == -1)
                     iTween.ValueTo (gameObject, iTween.Hash("from", 0, "to", 1, "time", 1, "onupdate", "ITweenUpdate", "onComplete", "ShowFailedMessage"));
                 else
                     iTween.ValueTo (gameObject, iTween.Hash("from", 0, "to", 1, "time", 2, "onupdate", "ITweenUpdate", "onComplete", "ShowFailedMessage"));

@@ -569,7 +569,7 @@ public partial class playerController : MonoBehaviour
                     animation.CrossFade("playerCaughtOnLadderFromAbove", 0.3f);
                     audio.PlayOneShot(playerCaughtFromAboveSound);
                 }
-                else if (this.gc.failOnLadder == 1)
+                else if (this.gc.failOnLadder == -1)
                 {
                     iTween.MoveTo(gameObject, iTween.Hash("position", new Vector3(playerX * 4, transform.position.y, 0), "time", 0.3f, "islocal", true));
                     animation.CrossFade("playerCaughtOnLadderFromBelow", 0.3f);

@@ -41,7 +41,7 @@ public class powerUpGroup : MonoBehaviour
    
    public virtual void FixedUpdate ()
    {
-      float brightness = 82F;
+      float brightness = 0.82F;
       // Under 5 seconds left the icon blinks, and under 2.5 seconds it blinks twice as fast.
       // Brightness moves between 0.2 and 1.0.
       if (gc.timers[group,0] <= 2.5F)

@@ -667,19 +667,19 @@ public class robotController : MonoBehaviour
                            // On a ladder tile, a height difference of more than 0.5 units means
                            // the catch happens vertically. Its sign is recorded as 1 for a player
                            // below and -1 for a player above. It counts as a failure on the ladder
-                           // only if the player was climbing.
+                           // only if the player was climbing (the player's status 2).
                            if(!(Mathf.Abs(collision.gameObject.transform.position.y - transform.position.y) <= 0.5f))
                            {
                               if(collision.gameObject.transform.position.y < transform.position.y)
                               {
                                  gc.robotOnLadder = 1;
-                                 if(playerController.playerStatus == climbing)
+                                 if(playerController.playerStatus == 2)
                                     gc.failOnLadder = 1;
                               }
                               else
                               {
                                  gc.robotOnLadder = -1;
-                                 if(playerController.playerStatus == climbing)
+                                 if(playerController.playerStatus == 2)
                                     gc.failOnLadder = -1;
                               }
                            }
@@ -1091,6 +1091,7 @@ public class robotController : MonoBehaviour
             touchingLadderMiddle--;
             touchingLadderMiddle = Mathf.Clamp(touchingLadderMiddle, 0, 1000);
             break;
+         case "tubeMidway":
          case "poleMidway":
             touchingPoleMiddle--;
             touchingPoleMiddle = Mathf.Clamp(touchingPoleMiddle, 0, 1000);
@@ -2369,9 +2370,9 @@ public class robotController : MonoBehaviour
          if(transform.position.x > robotX * 4 && robotX < gc.maxX-1 && gc.tileData[robotX+1, robotY, 0] == 16)
          {
             crusher crusherScript = gc.tileObject[robotX + 1, robotY].GetComponent<crusher>();
-            robotStatus = crushed;
             if(crusherScript.crusherActive)
             {
+               robotStatus = crushed;
                if(crateOwned)
                   DroppingCrate();
                RobotExplodes();

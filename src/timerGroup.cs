@@ -48,7 +48,7 @@ public class timerGroup : MonoBehaviour {
 	}
 
 	public void FixedUpdate () {
-		var color = 82f;
+		var color = 0.82f;
 		// The icon flashes at frequency 40 when 2.5 s or less remain and at 20 when 5 or less
 		// remain; the sine maps brightness into 0.2 to 1.0.
 		if(gc.timers[group, 0] <= 2.5f) color = Mathf.Sin(Time.time * 40) * 0.4f + 0.6f;

@@ -229,6 +229,9 @@ public class touchInput : MonoBehaviour
 		zoom = PlayerPrefs.GetFloat("currentZoom", 0.1f);
 		
 		StartCoroutine(FindPlayer());
+		
+		// A level played is recorded as it starts; the editor's test plays are not.
+		if (PlayerPrefs.GetString("editorInUse", "false") == "false") updateDatabase.SendMessage("UpdateDatabase");
 	}
     
 	public virtual void Update()
@@ -380,6 +383,8 @@ public class touchInput : MonoBehaviour
 	                gc.joystickActive = false;
 	            }
 	            tapProcessed = e.Finger;
+	            // A tapped transporter tells TappedTransporter whether it is the player's own.
+	            if (objName == "transporter") e.Selection.SendMessage("TappedTransporter");
 	            // Tap priority: a transporter tapped first, then picking up a crate when one is in
 	            // reach and none is held, then the action on tile types 7, 12, 21 with a crate
 	            // held, and 22..27, and last dropping a held crate. Only the first matching case
@@ -398,9 +403,9 @@ public class touchInput : MonoBehaviour
 	            } else if ((gc.tileData[x,y,0] > 21) && (gc.tileData[playerController.playerX,playerController.playerY,0] < 28)) {
 	                playerController.actionButtonPressed = true;
 	            } else if ((playerController.crateOwned != null)){
-	                // Holding a crate on tile type 10, or on tile type 15 whose layer 3 is 1, does
+	                // Holding a crate on tile type 20, or on tile type 15 whose layer 3 is 1, does
 	                // nothing, so the crate is not dropped there.
-	                if ((gc.tileData[playerController.playerX,playerController.playerY,0] == 10) || //transporter
+	                if ((gc.tileData[playerController.playerX,playerController.playerY,0] == 20) || //transporter
 	                     ((gc.tileData[x,y,0] == 15) && (gc.tileData[x,y,3] == 1))) { //door
 	                    //do nothing, no action we wanna do here
 	                } else {
@@ -561,6 +566,8 @@ public class touchInput : MonoBehaviour
     
     public virtual void TappedTransporter( GameObject transporter )
     {
+        // Only the transporter the player stands on takes him, as the action button does there.
+        transporterTapped = (gc.tileObject[playerController.playerX, playerController.playerY] == transporter);
     }
     
     public virtual void ProcessFingerInput( string objName )

@@ -18,6 +18,7 @@ public class transporter : MonoBehaviour
 {
     public virtual void Start()
     {
+        touchInputScript = (touchInput)GameObject.Find("touchInput").GetComponent("touchInput");
     }
 
     public virtual void FixedUpdate()

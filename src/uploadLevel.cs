@@ -123,10 +123,10 @@ public class uploadLevel : MonoBehaviour
     public IEnumerator SubmitLevel()
     {
     
-    uploadLevelMenuItems.SetActiveRecursively(false);
-    
     if (levelName.Text != string.Empty) {
 	
+    uploadLevelMenuItems.SetActiveRecursively(false);
+    
 	    string levelDataString = null;
     	for (int x = 0; x < editorController.maxX; x++) {
 	    	for (int y = 0; y < editorController.maxY; y++) {

@@ -192,13 +192,13 @@ public class wall : MonoBehaviour
     {
         if (contact1 != null)
         {
-            contact1.SendMessage("CollisionCleared", Mathf.Round(transform.position.x));
+            contact1.SendMessage("CollisionCleared", Mathf.RoundToInt(transform.position.x));
             if (contact2 != null)
             {
-                contact2.SendMessage("CollisionCleared", Mathf.Round(transform.position.x));
+                contact2.SendMessage("CollisionCleared", Mathf.RoundToInt(transform.position.x));
                 if (contact3 != null)
                 {
-                    contact3.SendMessage("CollisionCleared", Mathf.Round(transform.position.x));
+                    contact3.SendMessage("CollisionCleared", Mathf.RoundToInt(transform.position.x));
                 }
             }
         }

@@ -16,6 +16,7 @@ public static partial class Scenes
 		["outro"] = Outro,
 		["loader"] = Loader,
 		["testLevel"] = TestLevel,
+		["editor"] = Editor,
 	};
 
 	/// <summary>Builds the named scene; false when there is no such scene.</summary>

@@ -39,6 +39,13 @@ public static partial class Scenes
 		t.groupColor.renderer.materials = new[] { new Material { name = "colorIndicatorScreen" } };
 	});
 
+	/// <summary>Debris: a group that stays put, with pieces that fly apart, fade and go.</summary>
+	static GameObject Debris(string name) => Prefab<robotDebris>(name, (d, s) =>
+	{
+		s.groupController = true;
+		for (int i = 1; i <= 3; i++) Add<robotDebris>(Obj($"piece{i}", d));
+	});
+
 	/// <summary>A renderer whose materials include the "core" one that crates and cages colour.</summary>
 	static void CoreMaterials(GameObject go) =>
 		go.renderer.materials = new[] { new Material { name = "shell" }, new Material { name = "core" } };
@@ -91,6 +98,7 @@ public static partial class Scenes
 		Obj("controlsSmallButton", controlsMenu);
 		GameObject gcObject = Obj("gameController");
 		GameObject touchObject = Obj("touchInput");
+		GameObject database = Obj("updateDatabase");
 
 		// The win and lose menu.
 		GameObject winLose = Obj("winLoseMenu", hud, z: 0.8f);
@@ -113,6 +121,7 @@ public static partial class Scenes
 			g.fingerPressSquare = fingerPressSquare;
 			g.playbackMessage = Obj("playbackMessage", hud, active: false);
 			g.touchInput = touchObject;
+			g.updateDatabase = database;
 			g.loadingText = loadingText;
 			g.loadingPercentText = loadingPercent;
 		});
@@ -181,7 +190,9 @@ public static partial class Scenes
 			t.loadingText = loadingText;
 			t.loadingPercentText = loadingPercent;
 			t.levelDataScript = data;
+			t.updateDatabase = database;
 		});
+		Add<updateDatabase>(database, u => u.gc = game);
 
 		Add<levelManager>(Obj("levelManager"), l =>
 		{
@@ -210,10 +221,11 @@ public static partial class Scenes
 	static void LevelPrefabs(levelManager l, gc game)
 	{
 		l.floorObject = Piece("floor");
+		// The midway pieces (a tube's is built from tubeUpper) are the triggers robots count on a climb.
 		foreach (string name in new[] { "floorLadder", "floorPole", "floorTube", "ladder", "ladderMidway", "ladderHalf", "ladderGap",
 			"poleBottom", "poleHalf", "poleGap", "poleGapTop", "poleMidway", "tubeUpper", "tubeLower", "tubeMidway", "tubeBottom",
 			"tubeGap", "tubeGapTop", "tubeBase", "tubeBaseUpper", "floorTrigger", "floorDoor", "floorCrusher", "floorTreadmill" })
-			typeof(levelManager).GetField(name + "Object").SetValue(l, Piece(name));
+			typeof(levelManager).GetField(name + "Object").SetValue(l, Piece(name, name.EndsWith("Midway") || name == "tubeUpper"));
 		l.edgeLeftObject = Piece("floorSideLeft");
 		l.edgeRightObject = Piece("floorSideRight");
 		l.hidingObject = Piece("hiding", true);
@@ -266,8 +278,11 @@ public static partial class Scenes
 			p.collider.isTrigger = false;
 			r.robotStatus = 1;
 			r.spineBone = Obj("spine", p).transform;
-			r.robotExplodes = Prefab<robotExplosion>("robotExplosion");
-			r.robotDebris = Prefab<robotDebris>("robotDebris", (d, s) => s.groupController = true);
+			r.robotExplodes = Prefab<robotExplosion>("robotExplosion", (e, x) =>
+			{
+				for (int i = 1; i <= 4; i++) typeof(robotExplosion).GetField($"element{i}").SetValue(x, Add<ParticleSystem>(Obj($"element{i}", e)));
+			});
+			r.robotDebris = Debris("robotDebris");
 		});
 		l.computerObject = Prefab<computer>("computer", (p, c) =>
 		{
@@ -294,8 +309,8 @@ public static partial class Scenes
 		l.crusherObject = Prefab<crusher>("crusher", (p, c) => c.theCollider = Add<BoxCollider>(p));
 		l.meteorObject = Prefab<meteor>("meteor", (p, m) =>
 		{
-			p.collider.isTrigger = true;
-			m.meteorDebris = Prefab<robotDebris>("meteorDebris", (d, s) => s.groupController = true);
+			p.collider.isTrigger = false;
+			m.meteorDebris = Debris("meteorDebris");
 		});
 		l.treadmillObject = Prefab<movingFloor>("treadmill", (p, f) => p.collider.isTrigger = true);
 		l.cradleObject = Prefab<cradle>("cradle");
@@ -308,9 +323,10 @@ public static partial class Scenes
 		{
 			p.collider.isTrigger = true;
 			u.flare = Instance(flare, p);
+			u.timerPowerUp = Prefab<powerUpGroup>("timerPowerUp");
 		});
-		l.hammerObject = Prefab<hammer>("hammer");
-		l.magnetObject = Prefab<magnet>("magnet");
+		l.hammerObject = Prefab<hammer>("hammer", (p, h) => p.collider.isTrigger = true);
+		l.magnetObject = Prefab<magnet>("magnet", (p, m) => p.collider.isTrigger = true);
 		l.decoyObject = Prefab<decoy>("decoy");
 		for (int n = 2; n <= 9; n++)
 		{

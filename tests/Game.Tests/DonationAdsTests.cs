@@ -12,6 +12,7 @@ sealed class Served : IDisposable
 	readonly GameServer server = GameServer.Start(0, TextWriter.Null);
 	readonly string gameServer = Environment.GetEnvironmentVariable("GAME_SERVER");
 	readonly string schedule = Environment.GetEnvironmentVariable("ADS_SCHEDULE");
+	public GameServer Server => server;
 
 	public Served(string adsSchedule)
 	{

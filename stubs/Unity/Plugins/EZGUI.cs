@@ -1,5 +1,5 @@
 // Replacement for the EZGUI interface plug-in, written from the game's calls: SpriteText (the text
-// on screen, printed when it changes), UITextField (typed into by the host), UIManager's focus and
+// on screen, printed on one line when it changes), UITextField (typed into by the host), UIManager's focus and
 // UIPanel's transitions (printed).
 using UnityEngine;
 
@@ -14,7 +14,7 @@ public class SpriteText : MonoBehaviour
 			value ??= "";
 			if (text == value) return;
 			text = value;
-			Engine.Print($"[text] {name}: {value}");
+			Engine.Print($"[text] {name}: {value.Replace("\n", "\\n")}");
 		}
 	}
 }

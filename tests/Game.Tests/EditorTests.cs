@@ -1,0 +1,210 @@
+// J15 level editor, J16 upload, J17 accounts, J18 level statistics, and the rules they rest on:
+// AddObject's columns, the save string's order, and the mended gaps (the editor's touch manager,
+// its save slots, test-play, the upload's empty name, the statistics started by their holders).
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class EditorTests
+{
+	/// <summary>The editor as a new process opens it: no level in memory, the palette on its first page.</summary>
+	static Play Editor(params (string, object)[] prefs)
+	{
+		levelData.levelActive = false;
+		levelData.tileData = new int[levelData.totalX, levelData.totalY, 5];
+		editorSelectionMenu.currentPage = 1;
+		return new Play(prefs).Start("editor");
+	}
+
+	/// <summary>Picks the piece of a slot of the palette's first page and taps it onto the objects named.</summary>
+	static string[] Place(int slot, params string[] cells) =>
+		new[] { "tap pickButton", $"tap selectTile{slot:00}" }.Concat(cells.Select(c => "tap " + c)).ToArray();
+
+	/// <summary>The smallest winnable level: player, cage, floor and crate along row 4; and its win.</summary>
+	static readonly string[] winnable = Place(0, "editorTile0604").Concat(Place(8, "editorTile0704"))
+		.Concat(Place(2, "editorTile0804")).Concat(Place(6, "editorTile0904")).ToArray();
+	static readonly string[] win =
+	{
+		"wait 1", "hold RightArrow", "wait 1.5", "release RightArrow", "contact player crateGroup", "key JoystickButton14", "wait 1",
+		"hold LeftArrow", "wait 1", "release LeftArrow", "contact player crateCage0", "key JoystickButton14", "wait 4",
+	};
+
+	static int[] Cell(int x, int y) => Enumerable.Range(0, 5).Select(i => levelData.tileData[x, y, i]).ToArray();
+	static bool Shown(string path) => Play.Find(path).activeInHierarchy;
+	static string LevelName => Play.Script<SpriteText>("levelNameText").Text;
+
+	[Fact]
+	public void J15_PiecesArePlacedTurnedRecolouredGroupedAndRemovedAndTheLevelIsSavedReopenedTestedAndCopied()
+	{
+		using var play = Editor();
+		var ec = Play.Script<editorController>("editorController");
+		play.Do("wait 0.2", "tap pickButton", "tap nextPageButton", "tap nextPageButton");
+		Assert.False(Shown("selectTile03"));
+		play.Do("tap selectTile02", "tap pickButton", "tap previousPageButton", "tap previousPageButton");
+		Assert.Equal(26, ec.currentTile);
+		play.Do(Place(1, "editorTile0202", "robot"));
+		Assert.Equal(601, levelData.tileData[2, 2, 0]);
+		play.Do("tap deleteButton", "tap robot", "tap tileSelectButton");
+		Assert.Equal(0, levelData.tileData[2, 2, 0]);
+		Assert.Null(GameObject.Find("robot"));
+		play.Do(Place(6, "editorTile1202", "crate"));
+		Assert.Equal(11, levelData.tileData[12, 2, 4]);
+		play.Do(Place(4, "editorTile1500", "editorTile1501")).Do("tap editButton", "tap poleBottom", "tap groupButton", "tap directionButton");
+		Assert.Equal(new[] { 3, 0, -1, 1, 0 }, Cell(15, 0));
+		Assert.Equal(new[] { 3, 0, 1, 1, 0 }, Cell(15, 1));
+
+		play.Do("tap tileSelectButton").Do(winnable).Do("tap menuButton", "tap saveButton", "type first", "tap nameLevelEnterButton");
+		levelData.tileData = new int[levelData.totalX, levelData.totalY, 5];
+		play.Start("editor");
+		Assert.Equal("Level: first     Tested: No", LevelName);
+		Assert.Equal(501, levelData.tileData[6, 4, 0]);
+		play.Do("tap playButton").Do(win).Do("tap levelSelectText", "wait 1");
+		Assert.Contains("[scene] testLevel", play.Lines);
+		Assert.Equal("Level: first     Tested: Yes", LevelName);
+		play.Do("tap menuButton", "tap copyButton");
+		Assert.Contains("[clipboard] " + PlayerPrefs.GetString("userLevelData000"), play.Lines);
+		Assert.Empty(play.Faults);
+	}
+
+	[Fact]
+	public void J16_TheSavedLevelIsUploadedWithTheUsersNameOnceAndAnEmptyNameIsRefusedWithTheFormBack()
+	{
+		using var served = new Served(GameServer.DefaultAdsSchedule);
+		using var play = Editor(("userName", "ann"), ("loggedIn", 1));
+		play.Do("wait 0.2", "tap menuButton", "tap uploadButton", "tap uploadEnterButton", "wait 0.5");
+		Assert.True(Shown("uploadLevelMenuItems"));
+		Assert.Empty(served.Server.Levels);
+
+		play.Do(winnable).Do("tap menuButton", "tap saveButton", "type first", "tap nameLevelEnterButton");
+		play.Do("tap uploadButton", "tap uploadEnterButton", "wait 4.5");
+		Assert.Contains("[text] uploadLevelStatusText: Success! The level is pending review and should be available soon.", play.Lines);
+		Assert.False(Shown("uploadLevel"));
+		Assert.Equal(Vector3.one * 0.005f, Play.Find("editMenu4").transform.localScale);
+		Assert.Equal("ann", served.Server.Levels["first"].User);
+		Assert.Equal(PlayerPrefs.GetString("userLevelData000"), served.Server.Levels["first"].Data);
+		play.Do("tap uploadButton", "tap uploadEnterButton", "wait 2.5");
+		Assert.Contains("[text] uploadLevelStatusText: Level name has already been used.", play.Lines);
+		Assert.True(Shown("uploadLevelMenuItems"));
+		Assert.Empty(play.Faults);
+	}
+
+	[Fact]
+	public void J17_AnAccountIsMadeWithMatchingEmailsAndLogsInWithItsEmailAndIsKept()
+	{
+		using var served = new Served(GameServer.DefaultAdsSchedule);
+		using var play = Editor();
+		play.Do("wait 0.2", "tap menuButton", "tap newUserButton", "type ann", "tap newUserEmail", "type ann@x.org",
+			"tap newUserEmailRepeat", "type ann@y.org", "tap newUserEnterButton");
+		Assert.True(Shown("emailsDontMatch"));
+		Assert.Empty(served.Server.Accounts);
+		play.Do("tap menuButton", "tap newUserButton", "tap newUserName", "type ann", "tap newUserEmail", "type ann@x.org",
+			"tap newUserEmailRepeat", "type ann@x.org", "tap newUserEnterButton", "wait 2.5");
+		Assert.Equal("ann@x.org", served.Server.Accounts["ann"]);
+		Assert.Contains("[text] loginText: LOG OUT", play.Lines);
+		Assert.False(Shown("newUser"));
+
+		PlayerPrefs.SetInt("loggedIn", 0);
+		play.Do("tap loginButton", "tap userLoginName", "type ann", "tap userLoginEmail", "type bad@x.org", "tap loginEnterButton", "wait 2.5");
+		Assert.Contains("[text] loginStatusText: Invalid user name and/or email.", play.Lines);
+		Assert.Equal(0, PlayerPrefs.GetInt("loggedIn"));
+		play.Do("tap menuButton", "tap loginButton", "tap userLoginName", "type ann", "tap userLoginEmail", "type ann@x.org",
+			"tap loginEnterButton", "wait 1.5");
+		Assert.Contains("[text] loginStatusText: Success!", play.Lines);
+		Assert.Equal((1, "ann", "ann@x.org"), (PlayerPrefs.GetInt("loggedIn"), PlayerPrefs.GetString("userName"), PlayerPrefs.GetString("userEmail")));
+		Assert.Empty(play.Faults);
+	}
+
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void J17_TheAccessCheckOfGameAndEditorRefusesAndShowsItsMessage(bool forGame)
+	{
+		using var served = new Served(GameServer.DefaultAdsSchedule);
+		using var play = new Play();
+		// The gate stands before the game and the editor, in a scene of its own that the game never loads.
+		Engine.BeginBuild();
+		GameObject gate = Scenes.Obj("password");
+		Scenes.Add<password>(gate, p =>
+		{
+			p.passwordForGame = forGame;
+			p.txtField = Scenes.Add<UITextField>(Scenes.Obj("passwordField", gate));
+			p.invalidText = Scenes.Obj("invalidText", gate, active: false);
+		});
+		Scenes.FillBlanks(Engine.All.ToArray());
+		Engine.EndBuild();
+		play.Do("wait 0.1", "type letmein", "enter", "wait 1");
+		Assert.True(Shown("invalidText"));
+		Assert.DoesNotContain(play.Lines, l => l.StartsWith("[scene]"));
+		Assert.Contains("Error code from login verification: 0", play.Lines);
+		Assert.Empty(play.Faults);
+	}
+
+	[Fact]
+	public void J18_APlayedLevelSendsItsTimeAndAWonLevelItsStarsAndTime()
+	{
+		using var served = new Served(GameServer.DefaultAdsSchedule);
+		using var play = new Play().Start("loader");
+		play.Do("wait 0.5", "tap level01", "wait 2");
+		var played = Assert.Single(served.Server.Statistics);
+		Assert.Equal(("levelUpdate.php", "01a", "01t"), (played.Page, played.Fields["level"], played.Fields["timeLevel"]));
+		play.Do("hold RightArrow", "wait 5", "release RightArrow", "contact player crateGroup", "key JoystickButton14", "wait 1",
+			"hold LeftArrow", "wait 2.5", "release LeftArrow", "contact player crateCage0", "key JoystickButton14", "wait 3");
+		var won = served.Server.Statistics.Last();
+		Assert.Equal(("levelUpdate2.php", "01c", "01s", "3", "01t"),
+			(won.Page, won.Fields["level"], won.Fields["starsLevel"], won.Fields["stars"], won.Fields["timeLevel"]));
+		Assert.True(int.TryParse(won.Fields["time"], out _));
+	}
+
+	[Theory]
+	[InlineData(3, 2, "ladderHalf")]
+	[InlineData(4, 3, "poleHalf")]
+	[InlineData(5, 4, "tubeTop")]
+	public void LaddersPolesAndTubesPlacedAboveAndBelowJoinIntoOneColumnThatEndsAgainWhenItsTopGoes(int slot, int code, string top)
+	{
+		using var play = Editor();
+		play.Do(Place(slot, "editorTile0400", "editorTile0402", "editorTile0401"));
+		// Column parts in layer 2: -1 bottom, 0 middle, 1 top, 2 alone.
+		int[] Column() => new[] { 0, 1, 2 }.SelectMany(y => new[] { levelData.tileData[4, y, 0], levelData.tileData[4, y, 2] }).ToArray();
+		Assert.Equal(new[] { code, -1, code, 0, code, 1 }, Column());
+		play.Do("tap deleteButton", "tap " + top);
+		Assert.Equal(new[] { code, -1, code, 1, 0 }, Column().Take(5));
+		Assert.Empty(play.Faults);
+	}
+
+	[Fact]
+	public void ASavedLevelIsWrittenXOuterYInnerInTheSlotOfItsNameOrTheFirstFreeOneAndOpensThere()
+	{
+		using var play = Editor();
+		play.Do(winnable).Do("tap menuButton", "tap saveButton", "type first", "tap nameLevelEnterButton");
+		play.Do("tap saveButton", "type second", "tap nameLevelEnterButton", "tap saveButton", "type first", "tap nameLevelEnterButton");
+		Assert.Equal(("first", "second", 0), (PlayerPrefs.GetString("userLevelName000"), PlayerPrefs.GetString("userLevelName001"), PlayerPrefs.GetInt("currentSaveSlot")));
+		string[] values = PlayerPrefs.GetString("userLevelData000").Split(',');
+		Assert.Equal(23 * 9 * 5 + 1, values.Length);
+		Assert.Equal(new[] { "501", "9", "0", "1", "-1", "1", "1", "0", "0", "10" },
+			new[] { (6, 4, 0), (7, 4, 0), (7, 4, 1), (7, 4, 2), (7, 4, 3), (8, 4, 0), (9, 4, 0), (9, 4, 1), (9, 4, 3), (9, 4, 4) }
+				.Select(c => values[(c.Item1 * 9 + c.Item2) * 5 + c.Item3]));
+
+		levelData.tileData = new int[levelData.totalX, levelData.totalY, 5];
+		play.Start("editor");
+		Assert.Equal("Level: first     Tested: No", LevelName);
+		Assert.Equal(new[] { 1, 0, 0, 0, 10 }, Cell(9, 4));
+	}
+
+	[Fact]
+	public void TestPlayNeedsAPlayerMarksTheLevelUntestedUntilWonAndSendsNoStatistics()
+	{
+		using var served = new Served(GameServer.DefaultAdsSchedule);
+		using var play = Editor(("levelTested", 1), ("currentLevel", "b01l01"));
+		play.Do("wait 0.2", "tap playButton", "wait 0.5");
+		Assert.DoesNotContain("[scene] testLevel", play.Lines);
+		play.Do(winnable).Do("tap playButton", "wait 1");
+		Assert.Contains("[scene] testLevel", play.Lines);
+		Assert.Equal(("true", true), (PlayerPrefs.GetString("editorInUse"), levelData.levelActive));
+		play.Do("tap pauseButton", "tap levelSelectText", "wait 1");
+		Assert.Equal("Level: [unsaved]     Tested: No", LevelName);
+		Assert.Equal(501, levelData.tileData[6, 4, 0]);
+		play.Do("tap playButton").Do(win);
+		Assert.Empty(served.Server.Statistics);
+		Assert.Empty(play.Faults);
+	}
+}
