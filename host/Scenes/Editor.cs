@@ -54,7 +54,7 @@ public static partial class Scenes
 		GameObject editMenu4 = Obj("editMenu4", hud, z: 0.9f);
 		Obj("groupButton", editMenu1);
 		Obj("directionButton", editMenu2);
-		foreach (GameObject m in new[] { editMenu1, editMenu2, editMenu4 }) m.transform.localScale = Vector3.zero;
+		foreach (GameObject m in new[] { editMenu1, editMenu2, editMenu4 }) m.transform.localScale = new Vector3(0, 0, 0);
 		foreach (string button in new[] { "saveButton", "loadButton", "copyButton", "uploadButton", "newUserButton" })
 			Obj(button, editMenu4);
 		SpriteText loginText = Text("loginText", Obj("loginButton", editMenu4), "LOG IN");

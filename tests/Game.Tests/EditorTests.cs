@@ -79,7 +79,7 @@ public class EditorTests
 		play.Do("tap uploadButton", "tap uploadEnterButton", "wait 4.5");
 		Assert.Contains("[text] uploadLevelStatusText: Success! The level is pending review and should be available soon.", play.Lines);
 		Assert.False(Shown("uploadLevel"));
-		Assert.Equal(Vector3.one * 0.005f, Play.Find("editMenu4").transform.localScale);
+		Assert.Equal(new Vector3(1, 1, 1) * 0.005f, Play.Find("editMenu4").transform.localScale);
 		Assert.Equal("ann", served.Server.Levels["first"].User);
 		Assert.Equal(PlayerPrefs.GetString("userLevelData000"), served.Server.Levels["first"].Data);
 		play.Do("tap uploadButton", "tap uploadEnterButton", "wait 2.5");

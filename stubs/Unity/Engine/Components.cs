@@ -178,11 +178,7 @@ namespace UnityEngine
 		public bool isTrigger { get; set; }
 	}
 
-	public class BoxCollider : Collider
-	{
-		public Vector3 size { get; set; } = Vector3.one;
-		public Vector3 center { get; set; }
-	}
+	public class BoxCollider : Collider { }
 
 	[Flags]
 	public enum RigidbodyConstraints
@@ -194,7 +190,6 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public RigidbodyConstraints constraints { get; set; }
-		public bool isKinematic { get; set; }
 	}
 
 	/// <summary>A contact that the host reports: the other object of the pair.</summary>

@@ -92,8 +92,6 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : class => (T)(object)GetComponent(typeof(T));
 		public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
 		public Component GetComponent(string type) => components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type);
-		public T GetComponentInChildren<T>() where T : Component =>
-			transform.SelfAndDescendants().Where(t => t.gameObject.activeInHierarchy).Select(t => t.gameObject.GetComponent<T>()).FirstOrDefault(c => c != null);
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 		public Component AddComponent(Type type)
 		{
@@ -135,7 +133,6 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : class => gameObject.GetComponent<T>();
 		public Component GetComponent(Type type) => gameObject.GetComponent(type);
 		public Component GetComponent(string type) => gameObject.GetComponent(type);
-		public T GetComponentInChildren<T>() where T : Component => gameObject.GetComponentInChildren<T>();
 
 		public Renderer renderer => gameObject.renderer;
 		public AudioSource audio => gameObject.audio;

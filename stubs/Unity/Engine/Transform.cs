@@ -59,13 +59,13 @@ namespace UnityEngine
 
 		public Vector3 forward => rotation * Vector3.forward;
 
-		public Vector3 TransformPoint(Vector3 p)
+		internal Vector3 TransformPoint(Vector3 p)
 		{
 			Vector3 inParent = localPos + localRot * Vector3.Scale(scale, p);
 			return parentTransform == null ? inParent : parentTransform.TransformPoint(inParent);
 		}
 
-		public Vector3 InverseTransformPoint(Vector3 p)
+		internal Vector3 InverseTransformPoint(Vector3 p)
 		{
 			Vector3 inParent = parentTransform == null ? p : parentTransform.InverseTransformPoint(p);
 			Vector3 v = Quaternion.Inverse(localRot) * (inParent - localPos);
@@ -98,9 +98,8 @@ namespace UnityEngine
 			}
 		}
 
-		public Vector3 lossyScale => parentTransform == null ? scale : Vector3.Scale(parentTransform.lossyScale, scale);
-		public Transform root => parentTransform == null ? this : parentTransform.root;
-		public int childCount => children.Count;
+		internal Vector3 lossyScale => parentTransform == null ? scale : Vector3.Scale(parentTransform.lossyScale, scale);
+		internal Transform root => parentTransform == null ? this : parentTransform.root;
 
 		public void Rotate(Vector3 euler) => Rotate(euler, Space.Self);
 		public void Rotate(Vector3 euler, Space space)

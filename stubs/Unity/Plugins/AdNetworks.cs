@@ -21,12 +21,6 @@ public static class AdMob
 	public static void requestInterstital(string androidId, string iosId) => AdLog.Print("AdMob", "requestInterstital");
 	public static void displayInterstital() => AdLog.Print("AdMob", "displayInterstital");
 	static AdMob() => Engine.ResetRequested += () => { interstitialReceivedAdEvent = null; interstitialFailedToReceiveAdEvent = null; };
-	/// <summary>For a test's own call: the network answers the interstitial request.</summary>
-	public static void Answer(bool received)
-	{
-		if (received) interstitialReceivedAdEvent?.Invoke();
-		else interstitialFailedToReceiveAdEvent?.Invoke("no fill");
-	}
 }
 
 public enum InMobiAdPosition { BottomCenter }

@@ -19,10 +19,7 @@ public class SpriteText : MonoBehaviour
 	}
 }
 
-public interface IKeyFocusable
-{
-	string Content { get; }
-}
+public interface IKeyFocusable { }
 
 /// <summary>A text field; the host types into the focused one, which also shows in its label.</summary>
 public class UITextField : MonoBehaviour, IKeyFocusable
@@ -33,7 +30,6 @@ public class UITextField : MonoBehaviour, IKeyFocusable
 	/// <summary>The SpriteText that shows the field's text (scene data).</summary>
 	public SpriteText label;
 
-	public string Content => text;
 	public string Text
 	{
 		get => text;
