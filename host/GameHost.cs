@@ -36,9 +36,15 @@ public class GameHost
 		{
 			// A contact ends quietly when either side leaves the physics (inactive, or its collider off).
 			if (!Touchable(a) || !Touchable(b)) { contacts.Remove((a, b, trigger)); continue; }
-			Engine.Notify(a, trigger ? "OnTriggerStay" : "OnCollisionStay", trigger ? (object)b.collider : new Collision(b));
-			Engine.Notify(b, trigger ? "OnTriggerStay" : "OnCollisionStay", trigger ? (object)a.collider : new Collision(a));
+			Deliver(a, b, trigger, trigger ? "OnTriggerStay" : "OnCollisionStay");
 		}
+	}
+
+	/// <summary>A contact message to both objects, each told of the other.</summary>
+	static void Deliver(GameObject a, GameObject b, bool trigger, string message)
+	{
+		Engine.Notify(a, message, trigger ? (object)b.collider : new Collision(b));
+		Engine.Notify(b, message, trigger ? (object)a.collider : new Collision(a));
 	}
 
 	static bool Touchable(GameObject go) => go && go.activeInHierarchy && (go.GetComponent<Collider>()?.enabled ?? true);
@@ -113,8 +119,7 @@ public class GameHost
 		string message = trigger ? (begins ? "OnTriggerEnter" : "OnTriggerExit") : (begins ? "OnCollisionEnter" : "OnCollisionExit");
 		if (begins) contacts.Add((a, b, trigger));
 		else contacts.RemoveAll(c => (c.a == a && c.b == b) || (c.a == b && c.b == a));
-		Engine.Notify(a, message, trigger ? (object)b.collider : new Collision(b));
-		Engine.Notify(b, message, trigger ? (object)a.collider : new Collision(a));
+		Deliver(a, b, trigger, message);
 	}
 
 	static void Show(string name)

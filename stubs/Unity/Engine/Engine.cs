@@ -481,12 +481,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static void RunFor(float seconds)
-		{
-			int frames = Math.Max(1, (int)Math.Round(seconds / FrameStep));
-			for (int i = 0; i < frames && !QuitRequested; i++) Frame();
-		}
-
 		// ---- scenes ----
 
 		internal static AsyncOperation RequestLoad(string name)
