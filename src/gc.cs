@@ -876,7 +876,7 @@ public class gc : MonoBehaviour {
     {
         // Only stage loads are logged, using the stage id as the event name.
         if (scene == "testLevel")
-            FlurryAndroid.logEvent (currentLevel);
+            FlurryAndroid.logEvent (PlayerPrefs.GetString ("currentLevel"));
 
         // The scene loads asynchronously while the loading text shows progress from 0 to 100
         // percent.

@@ -500,6 +500,7 @@ public class levelSelectionMenuGS : MonoBehaviour
 					cutscenesGroup.SetActiveRecursively(false);
 					levelPage = 5;
 				}
+				levels11To20.SetActiveRecursively(levelPage != 5);
 				float num5 = -1.01f;
 				Vector3 localPosition2 = levelsBG.transform.localPosition;
 				float num6;
@@ -557,6 +558,7 @@ public class levelSelectionMenuGS : MonoBehaviour
 					levelGroup.SetActiveRecursively(true);
 					cutscenesGroup.SetActiveRecursively(false);
 				}
+				levels11To20.SetActiveRecursively(levelPage != 5);
 				float num13 = -1.01f;
 				Vector3 localPosition4 = levelsBG.transform.localPosition;
 				float num14;

@@ -340,7 +340,9 @@ public class mainMenu : MonoBehaviour {
 	}
 	
 	void OnDestroy () {
-		adsScript.RemoveAd();
+		if(adsScript != null){
+			adsScript.RemoveAd();
+		}
 	}
 	
 }

@@ -761,7 +761,7 @@ public class touchInput : MonoBehaviour
 	public virtual IEnumerator LoadLevel( string scene )
 	{
 		if (scene == "testLevel") {
-			FlurryAndroid.logEvent(gc.currentLevel);
+			FlurryAndroid.logEvent(PlayerPrefs.GetString("currentLevel"));
 		}
 		AsyncOperation async = Application.LoadLevelAsync (scene);
 		//Wait while the scene loads

@@ -96,7 +96,7 @@ public class updateDatabase : MonoBehaviour
         form.AddField("starsLevel", theStarsLevel);
         form.AddField("stars", "" + stars);
         form.AddField("timeLevel", theTimeLevel);
-        form.AddField("time", "" + gc.levelTime);
+        form.AddField("time", "" + ((int)Time.time - gc.levelTime));
         WWW w = new WWW("https://levels.example/php/levelUpdate2.php", form);
         yield return w;
         if (w.error != null) yield break;

@@ -78,11 +78,12 @@ public class DonationAdsTests
 				"[ads] AdMob.destroyBanner", "[ads] InMobi.createBanner",
 			}, AdCalls(play));
 		}
-		foreach (string scene in new[] { "mainMenu", "loader" })
+		foreach (var (scene, leave) in new[] { ("mainMenu", "tap playButton"), ("loader", "tap mainMenuButton") })
 		{
 			using var off = new Play(("showAds", "false")).Start(scene);
-			off.Do("wait 1");
+			off.Do("wait 1", leave, "wait 1.5");
 			Assert.Empty(AdCalls(off));
+			Assert.Empty(off.Faults);
 		}
 	}
 

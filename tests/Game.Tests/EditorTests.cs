@@ -152,7 +152,8 @@ public class EditorTests
 		var won = served.Server.Statistics.Last();
 		Assert.Equal(("levelUpdate2.php", "01c", "01s", "3", "01t"),
 			(won.Page, won.Fields["level"], won.Fields["starsLevel"], won.Fields["stars"], won.Fields["timeLevel"]));
-		Assert.True(int.TryParse(won.Fields["time"], out _));
+		// The time played, about 11 s here, not the clock at the level's start.
+		Assert.InRange(int.Parse(won.Fields["time"]), 9, 13);
 	}
 
 	[Theory]

@@ -32,6 +32,15 @@ public class LevelSelectTests
 		play.Do("tap previousGroup", "tap previousGroup");
 		Assert.True(Shown("cutscenesGroup"));
 		Assert.False(Shown("levelGroup"));
+		// The last page has ten tiles, whichever way it is reached; the other level pages twenty.
+		play.Do("tap previousGroup");
+		Assert.False(Shown("levels11To20"));
+		play.Do("tap nextGroup", "tap nextGroup", "tap nextGroup", "tap nextGroup", "tap nextGroup");
+		Assert.True(Shown("levels11To20"));
+		play.Do("tap nextGroup");
+		Assert.Equal(5, Play.Script<levelSelectionMenuGS>("levelsMenu").levelPage);
+		Assert.False(Shown("levels11To20"));
+		play.Do("tap nextGroup");
 		play.Do("tap playWinningVideo", "wait 0.1");
 		Assert.Contains("[scene] outro", play.Lines);
 		play.Start("loader").Do("wait 0.5", "tap previousGroup", "tap playStartingVideo", "wait 0.1");

@@ -108,6 +108,7 @@ public class PlayTests
 		play.Clear();
 		play.Do("tap pauseButton", "tap restartLevelText", "wait 1.5");
 		Assert.Contains("[scene] testLevel", play.Lines);
+		Assert.Contains("[flurry] event b01l05", play.Lines);
 		LockTheCrate(play);
 		PlayerPrefs.SetString("b01l06", ShortLevel());
 		play.Clear();
