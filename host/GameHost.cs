@@ -36,7 +36,7 @@ public class GameHost
 		{
 			// A contact ends quietly when either side leaves the physics (inactive, or its collider off).
 			if (!Touchable(a) || !Touchable(b)) { contacts.Remove((a, b, trigger)); continue; }
-			Deliver(a, b, trigger, trigger ? "OnTriggerStay" : "OnCollisionStay");
+			if (!Ignored(a, b)) Deliver(a, b, trigger, trigger ? "OnTriggerStay" : "OnCollisionStay");
 		}
 	}
 
@@ -48,6 +48,9 @@ public class GameHost
 	}
 
 	static bool Touchable(GameObject go) => go && go.activeInHierarchy && (go.GetComponent<Collider>()?.enabled ?? true);
+
+	/// <summary>A pair that the game told the physics to ignore (Physics.IgnoreCollision).</summary>
+	static bool Ignored(GameObject a, GameObject b) => Physics.Ignores(a.GetComponent<Collider>(), b.GetComponent<Collider>());
 
 	public void Frames(float seconds)
 	{
@@ -101,7 +104,18 @@ public class GameHost
 	}
 
 	static GameObject Active(string name) =>
-		GameObject.Find(name) ?? throw new ArgumentException($"no active object named {name}");
+		Named(name, true) ?? throw new ArgumentException($"no active object named {name}");
+
+	/// <summary>NAME, or NAME@X,Y (or X,Y,Z): of the objects of that name, the one nearest that world position.</summary>
+	static GameObject Named(string name, bool activeOnly)
+	{
+		string[] parts = name.Split('@', 2);
+		if (parts.Length == 1) return activeOnly ? GameObject.Find(name) : Engine.FindAny(name);
+		float[] at = parts[1].Split(',').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+		float Distance(Vector3 p) => (p.x - at[0]) * (p.x - at[0]) + (p.y - at[1]) * (p.y - at[1]) + (at.Length > 2 ? (p.z - at[2]) * (p.z - at[2]) : 0);
+		return Engine.All.Where(o => o.name == parts[0] && !Engine.IsPrefab(o) && (o.activeInHierarchy || !activeOnly))
+			.OrderBy(o => Distance(o.transform.position)).FirstOrDefault();
+	}
 
 	/// <summary>An optional screen position after the name: NAME X Y.</summary>
 	static Vector2? Position(string[] args) =>
@@ -119,16 +133,18 @@ public class GameHost
 		string message = trigger ? (begins ? "OnTriggerEnter" : "OnTriggerExit") : (begins ? "OnCollisionEnter" : "OnCollisionExit");
 		if (begins) contacts.Add((a, b, trigger));
 		else contacts.RemoveAll(c => (c.a == a && c.b == b) || (c.a == b && c.b == a));
-		Deliver(a, b, trigger, message);
+		if (!Ignored(a, b)) Deliver(a, b, trigger, message);
 	}
 
 	static void Show(string name)
 	{
-		GameObject go = Engine.FindAny(name);
+		GameObject go = Named(name, false);
 		if (!go) { Engine.Print($"[show] {name}: none"); return; }
 		string text = go.GetComponent<SpriteText>() is SpriteText s ? $", text \"{s.Text}\"" : "";
 		if (go.GetComponent<GUIText>() is GUIText g) text += $", text \"{g.text}\"";
+		if (go.GetComponent<Renderer>() is Renderer r) text += $", colour {r.material.color}";
+		if (go.GetComponent<Collider>() is Collider c) text += $", collider {(c.enabled ? "on" : "off")}";
 		string audio = go.GetComponent<AudioSource>() is AudioSource a ? $", audio {(a.isPlaying ? "playing " + a.clip.name : "stopped")} at volume {a.volume}" : "";
-		Engine.Print($"[show] {name}: position {go.transform.position}, {(go.activeInHierarchy ? "active" : "inactive")}{text}{audio}");
+		Engine.Print($"[show] {name}: position {go.transform.position}, scale {go.transform.localScale}, {(go.activeInHierarchy ? "active" : "inactive")}{text}{audio}");
 	}
 }

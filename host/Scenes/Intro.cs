@@ -10,6 +10,7 @@ public static partial class Scenes
 		GameObject camera = MainCamera(0, 1, -94.96704f);
 		GameObject click = Obj("click");
 		click.audio.clip = Clip("click");
+		click.audio.playOnAwake = false;
 		GameObject loadingText = Obj("loadingText");
 		introInput input = Add<introInput>(Obj("introInput"), i =>
 		{
@@ -22,6 +23,8 @@ public static partial class Scenes
 		GameObject part3 = Obj("scene03", active: false);
 		GameObject player = Obj("player", part3, -8, 16);
 		Add<playerMM>(player, p => p.shadow = Obj("playerShadow", player));
+		Steps(player, "PlayFootStepSound", "running");
+		Steps(player, "PlayLadderSound", "climbing");
 		GameObject robot1 = Obj("robot1", part3, -14, 1);
 		robot1.transform.eulerAngles = new Vector3(0, 270, 0);
 		GameObject robot2 = Obj("robot2", part3, 20, 8.5f);
@@ -45,7 +48,11 @@ public static partial class Scenes
 			s.introInputScript = input;
 			s.click = click;
 		});
-		foreach (GameObject robot in new[] { robot1, robot2 }) Add<robotIntro>(robot);
+		foreach (GameObject robot in new[] { robot1, robot2 })
+		{
+			Add<robotIntro>(robot);
+			Steps(robot, "PlayMarchSound", "robotWalking");
+		}
 
 		GameObject part2 = Obj("scene02", active: false);
 		input.menu2 = Obj("menu2", part2);
@@ -57,6 +64,7 @@ public static partial class Scenes
 			s.mothership = Obj("mothership", part2, z: -60);
 			s.earth = Obj("earth", part2, -10, 0, -40);
 			s.shuttle = Obj("shuttle", part2, 3, -1, -82);
+			s.shuttle.audio.clip = Clip("shuttle");
 			s.scene03 = part3;
 			s.menu = input.menu2;
 			s.continueButton = Obj("continueButton", part2);
@@ -70,6 +78,7 @@ public static partial class Scenes
 			s.alienFighter = Prefab("alienFighter");
 			s.earth = Obj("earth", part1, z: -40);
 			s.mothershipObject = Obj("mothership", part1, z: -60);
+			s.mothershipObject.audio.clip = Clip("mothership");
 			s.scene02 = part2;
 			s.menu = Obj("menu1", part1);
 			s.continueButton = Obj("continueButton", part1);

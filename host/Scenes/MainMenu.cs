@@ -23,10 +23,12 @@ public static partial class Scenes
 	{
 		GameObject camera = MainCamera(0.29f, 3, -10);
 		GameObject music = Music();
+		music.audio.playOnAwake = false;
 		joystick pad = Add<joystick>(Obj("joystick"));
 
 		GameObject player = Obj("player", x: -8);
 		GameObject shadow = Obj("playerShadow", player);
+		Steps(player, "PlayLadderSound", "climbing");
 		GameObject loadingText = Obj("loadingText", active: false);
 		Add<playerMM>(player, p =>
 		{

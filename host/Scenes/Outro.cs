@@ -12,12 +12,14 @@ public static partial class Scenes
 		music.SetActive(false);
 		GameObject cheers = Obj("cheers");
 		cheers.audio.clip = Clip("cheers");
+		cheers.audio.playOnAwake = false;
 		GameObject loading = Obj("loadingObject", active: false);
 		GameObject scene1 = Obj("scene1");
 		GameObject mothership = Obj("mothership", scene1, -7.61f, 0.5f, 5.85f);
 		mothership.audio.clip = Clip("mothership");
 		GameObject player = Obj("player", mothership, -0.3f, 0.2f);
 		player.audio.clip = Clip("tube");
+		player.audio.playOnAwake = false;
 		GameObject tube = Obj("tube", mothership, -0.198f, 2.8f);
 		Add<tubeBeamOutro>(tube, t => t.tube = tube);
 		Add<iTweenPath>(Obj("shipPath"), p =>

@@ -58,6 +58,21 @@ public static partial class Scenes
 
 	public static AudioClip Clip(string name) => new AudioClip { name = name };
 
+	/// <summary>A clip of the object's animation with its events (the time in the clip, the method
+	/// called), as prefab data; a looping clip of the given length sends them again every cycle.</summary>
+	public static void Events(GameObject go, string clipName, float loopLength, params (float time, string function)[] events)
+	{
+		var clip = new AnimationClip { name = clipName, length = loopLength, wrapMode = loopLength > 0 ? WrapMode.Loop : WrapMode.Once };
+		foreach (var (time, function) in events) clip.AddEvent(new AnimationEvent { time = time, functionName = function });
+		go.animation.AddClip(clip, clipName);
+	}
+
+	/// <summary>The steps of a walk, run or climb cycle of a second: a sound event at each.</summary>
+	static void Steps(GameObject go, string function, params string[] clips)
+	{
+		foreach (string clip in clips) Events(go, clip, 1, (0.25f, function), (0.75f, function));
+	}
+
 	/// <summary>A prefab: an asset whose copies the game makes with Instantiate.</summary>
 	public static GameObject Prefab(string name) => Engine.Prefab(new GameObject(name));
 

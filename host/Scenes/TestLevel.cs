@@ -59,6 +59,7 @@ public static partial class Scenes
 		GameObject earth = Obj("earth", z: 200);
 		Add<earth>(earth);
 		GameObject music = Music();
+		music.audio.playOnAwake = false;
 		Add<music>(music);
 		Add<joystick>(Obj("joystick"), j => j.deadzone = 0.2f);
 		Add<microphone>(Obj("microphone"));
@@ -96,6 +97,7 @@ public static partial class Scenes
 		Obj("controlsAdjustDoneButton", controlsMenu);
 		Obj("controlsLargeButton", controlsMenu);
 		Obj("controlsSmallButton", controlsMenu);
+		GameObject managerObject = Obj("levelManager");
 		GameObject gcObject = Obj("gameController");
 		GameObject touchObject = Obj("touchInput");
 		GameObject database = Obj("updateDatabase");
@@ -147,6 +149,7 @@ public static partial class Scenes
 			w.star1 = Obj("winStar1", w.starHolderGroup, active: false);
 			w.star2 = Obj("winStar2", w.starHolderGroup, active: false);
 			w.star3 = Obj("winStar3", w.starHolderGroup, active: false);
+			foreach (GameObject star in new[] { w.star1, w.star2, w.star3 }) star.transform.localScale = new Vector3(0, 0, 0);
 			w.niceText = Obj("niceText", winLose, active: false);
 			w.greatText = Obj("greatText", winLose, active: false);
 			w.perfectText = Obj("perfectText", winLose, active: false);
@@ -194,12 +197,8 @@ public static partial class Scenes
 		});
 		Add<updateDatabase>(database, u => u.gc = game);
 
-		Add<levelManager>(Obj("levelManager"), l =>
+		Add<levelManager>(managerObject, l =>
 		{
-			// Read by the level build before levelManager.Start runs, as the scene had them wired.
-			l.gc = game;
-			l.activateColorIndicator = new bool[9];
-			l.levelDataScript = data;
 			l.cameraScript = cameraScript;
 			l.HUDcamera = hud;
 			l.earth = earth;
@@ -213,12 +212,12 @@ public static partial class Scenes
 				Add<CombineChildren>(group, c => c.enabled = false);
 				typeof(levelManager).GetField("colorIndicatorGroupObject" + colour).SetValue(l, group);
 			}
-			LevelPrefabs(l, game);
+			LevelPrefabs(l);
 		});
 	}
 
 	/// <summary>The pieces and objects a level is built from.</summary>
-	static void LevelPrefabs(levelManager l, gc game)
+	static void LevelPrefabs(levelManager l)
 	{
 		l.floorObject = Piece("floor");
 		// The midway pieces (a tube's is built from tubeUpper) are the triggers robots count on a climb.
@@ -245,6 +244,9 @@ public static partial class Scenes
 			c.spineBone = Obj("spine", p).transform;
 			c.keyboardSmoke = Prefab("keyboardSmoke");
 			c.playerBeamsIn = Prefab("playerBeamsIn");
+			Events(p, "placingCrateInHolder", 0, (0.5f, "PlayIdleAnimation"));
+			Steps(p, "PlayFootStepSound", "running", "runningWithCrate");
+			Steps(p, "PlayLadderSound", "climbing");
 		});
 
 		l.crateObject = Prefab<crateGroup>("crateGroup", (p, g) =>
@@ -256,10 +258,15 @@ public static partial class Scenes
 			Add<AudioSource>(crateObject);
 			crateObject.collider.isTrigger = false;
 			g.crate = crateObject;
-			g.crateScript = Add<crate>(crateObject, c => { c.crateGroup = p; c.crateGroupScript = g; });
+			g.smoke = Obj("smoke", p);
+			g.crateScript = Add<crate>(crateObject, c => { c.crateGroup = p; c.crateGroupScript = g; c.smoke = g.smoke; });
 			g.shadow = Obj("shadow", p);
 			g.flare = Instance(flare, p);
-			g.smoke = Obj("smoke", p);
+			// The smoke goes where the crate lands: on the player, on a robot, on the ground.
+			Events(crateObject, "cratePickedUpByPlayer", 0, (0.4f, "SmokeOnPlayer"));
+			Events(crateObject, "cratePickedUpByRobot", 0, (0.5f, "SmokeOnRobot"));
+			Events(crateObject, "crateDroppedByPlayer", 0, (0f, "SmokeOnGround"));
+			Events(crateObject, "crateDroppedByRobot", 0, (0f, "SmokeOnGround"));
 			Add<crateTrigger>(Obj("crateTrigger", p), t => t.crate = crateObject).collider.isTrigger = true;
 		});
 
@@ -268,15 +275,20 @@ public static partial class Scenes
 			p.collider.isTrigger = true;
 			CoreMaterials(p);
 			a.flare = Instance(flare, p);
-			a.gc = game;
 			Add<crateClamps>(Obj("crateClamps", p), c => Add<Animation>(c.gameObject));
 		});
 
-		l.colorIndicatorObject = Prefab<colorIndicator>("colorIndicator", (p, c) => c.gc = game);
+		l.colorIndicatorObject = Prefab<colorIndicator>("colorIndicator");
 		l.robotObject = Prefab<robotController>("robot", (p, r) =>
 		{
 			p.collider.isTrigger = false;
 			r.robotStatus = 1;
+			// The crate is lifted partway through the pick-up, carried from its end; a cradle's swing ends in a walk.
+			foreach (string side in new[] { "Right", "Left" })
+				Events(p, "robotPickUpCrate" + side, 0, (0.3f, "StartPickUpOfCrate"), (1f, "TransitionToCarryCrate"));
+			Events(p, "cradleSwing", 0, (1f, "StartWalking"));
+			Steps(p, "PlayMarchSound", "robotWalking", "robotWalkingWithCrate");
+			Steps(p, "PlayLadderSound", "robotClimbing");
 			r.spineBone = Obj("spine", p).transform;
 			r.robotExplodes = Prefab<robotExplosion>("robotExplosion", (e, x) =>
 			{
@@ -305,6 +317,10 @@ public static partial class Scenes
 			p.collider.isTrigger = false;
 			d.doorPanel = Obj("doorPanel", p);
 			Add<doorObject>(d.doorPanel, o => o.door = p);
+			// The door's collider goes once the panel is down (or broken) and comes back as it rises.
+			Events(d.doorPanel, "doorOpen", 0, (0.4f, "TurnOffCollision"));
+			Events(d.doorPanel, "doorClose", 0, (0.1f, "TurnOnCollision"));
+			foreach (string side in new[] { "Left", "Right" }) Events(d.doorPanel, "doorBroken" + side, 0, (0f, "TurnOffCollision"));
 		});
 		l.crusherObject = Prefab<crusher>("crusher", (p, c) => c.theCollider = Add<BoxCollider>(p));
 		l.meteorObject = Prefab<meteor>("meteor", (p, m) =>
@@ -338,12 +354,11 @@ public static partial class Scenes
 		l.crateTubeBottom = Prefab<crateTube>("crateTube");
 		l.inGameTutorialMenuPrefab = Prefab<inGameTutorialMenu>("inGameTutorialMenu", (p, m) =>
 		{
-			m.gc = game;
 			m.tutorialMenu = Obj("tutorialPanel", p);
 			m.tutorialTextObject = Obj("tutorialTextObject", p);
 			m.tutorialText = Add<SpriteText>(m.tutorialTextObject);
 			m.flarePrefab = Prefab("flare");
-			m.arrowPrefab = Prefab<bouncingArrow>("arrow", (a, b) => b.gameControl = game);
+			m.arrowPrefab = Prefab<bouncingArrow>("arrow");
 		});
 		l.tutorialMenuPrefab = Prefab<tutorialMenu>("tutorialMenuPrefab", (p, m) =>
 		{

@@ -57,7 +57,11 @@ public class MechanicsTests
 		using var play = Level(Cell(0, 0, 13, 1), Cell(1, 0, 507, 1, 2, 1), Cell(2, 0, 14, 1, 0, -1), Cell(3, 0, 15, 1, 0, 1), Cell(4, 0, 16, 1, 0, -1),
 			Cell(5, 0, 18, 1, 0, 1), Cell(6, 0, 19, 1), Cell(7, 0, 3, 1, -1, 1), Cell(7, 1, 3, 1, 1, 1), Cell(8, 1, 17, 1, 0, 1));
 		float meteorX = At("meteor").x;
-		play.Do("contact player computer", Act, "wait 0.1");
+		// The colour indicators of the computer's group (green) flash while the player is at it.
+		play.Do("contact player computer", "wait 0.1");
+		Color indicator = Play.Find("colorIndicator(Clone)").renderer.material.color;
+		Assert.True(indicator.r == 0 && indicator.b == 0 && indicator.g > 0 && indicator.g != 0.5f);
+		play.Do(Act, "wait 0.1");
 		Assert.True(Play.Find("zapper").collider.enabled);
 		Assert.True(Play.Find("door/doorPanel").animation.IsPlaying("doorOpen"));
 		Assert.True(Play.Script<crusher>("crusher").crusherActive);
@@ -67,9 +71,14 @@ public class MechanicsTests
 		Assert.True(At("meteor").x > meteorX);
 		Assert.True(Play.Find("timerIcon(Clone)").activeInHierarchy);
 		Assert.Equal(-7, gc.tileData[1, 0, 0]);
-		play.Do("wait 2.2");
+		// The open door lets the player through once it is down; the cradle's robot walks off.
+		play.Do("wait 1");
+		Assert.False(Play.Find("door").collider.enabled);
+		Assert.Equal(1, Play.Script<robotController>("robot").robotStatus);
+		play.Do("wait 1.2");
 		Assert.False(Play.Find("zapper").collider.enabled);
 		Assert.True(Play.Find("door/doorPanel").animation.IsPlaying("doorClose"));
+		Assert.True(Play.Find("door").collider.enabled);
 		Assert.Equal(1, Play.Script<tubeBeam>("tubeBottom").direction);
 		Assert.Null(Play.Find("timerIcon(Clone)"));
 		play.Do("hold LeftArrow", "wait 0.5", "release LeftArrow", "contact player trigger", "wait 0.1");
@@ -98,9 +107,15 @@ public class MechanicsTests
 		Assert.NotNull(Play.Find("robotDebris(Clone)/piece1"));
 		deaths.Do(Act, "wait 1.1", "contact meteor robot", "wait 0.1");
 		Assert.Empty(Robots);
-		// A robot takes a crate and locks it in the cage of its colour: the last one wins the level.
-		using var crates = Level(Cell(1, 0, 6, 0, 0, 1), Cell(4, 0, 8), Cell(8, 0, 9), Cell(10, 0, 5));
-		crates.Do("contact robot crateGroup", "wait 3.1", "contact robot crateCage0", "wait 0.1");
+		// A robot lifts a crate, takes it up a ladder (set down at its foot, taken again at its top) and
+		// locks it in the cage of its colour: the last one wins the level.
+		using var crates = Level(Floor(1, 0, 10).Concat(new[] { Cell(1, 0, 6, 0, 0, 1), Cell(3, 0, 8), Cell(6, 0, 2, 0, -1),
+			Cell(6, 1, 2, 0, 1), Cell(8, 1, 9), Cell(10, 1, 5) }).ToArray());
+		crates.Do("contact robot crateGroup", "wait 1.2", "apart robot crateGroup");
+		Assert.Equal(At("robot"), At("crateGroup"));
+		crates.Do("wait 1.5", "contact robot ladderHalf", "apart robot ladderHalf", "wait 1.2");
+		Assert.Equal((7, 7), (At("robot").y, At("crateGroup").y));
+		crates.Do("contact robot crateCage0", "wait 0.1");
 		Assert.Equal(1, Game.gameStatus);
 		Assert.Empty(play.Faults.Concat(deaths.Faults).Concat(crates.Faults));
 	}
@@ -118,7 +133,9 @@ public class MechanicsTests
 		Assert.Null(gc.robotsScared);
 		Assert.NotNull(gc.robotsSleeping);
 		Assert.All(Robots, r => Assert.Equal(9, r.robotStatus));
-		play.Do("wait 2.2");
+		play.Do("contact player robot", "apart player robot");
+		Assert.Equal(0, Game.gameStatus);
+		play.Do("wait 2.1");
 		Assert.Null(gc.robotsSleeping);
 		Assert.Null(Play.Find("timerPowerUp"));
 		Assert.All(Robots, r => Assert.Equal(1, r.robotStatus));

@@ -81,6 +81,7 @@ public class PlayTests
 		Assert.Equal(2, PlayerPrefs.GetInt("b01l05stars"));
 		Assert.Equal(6, PlayerPrefs.GetInt("highestLevel"));
 		Assert.True(Play.Find("greatText").activeInHierarchy);
+		Assert.Equal(0f, Play.Find("winStar3").transform.localScale.x);
 		Assert.True(Play.Find("nextLevelButton").activeInHierarchy);
 		Assert.Equal("winMusic", Play.Find("music").audio.clip.name);
 

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's built-in components: Renderer/Material, Camera, AudioSource,
 // Animation, ParticleSystem, Collider, Rigidbody, GUIText and GUI. They keep the values set on them
 // and show nothing (the blank placeholder for missing art); an animation state plays until it is
-// stopped or another clip replaces it, since no clip has curves here.
+// stopped or another clip replaces it, since no clip has curves here, and a clip's events fire as it
+// plays; an AudioSource plays on becoming active unless playOnAwake is off.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -95,6 +96,8 @@ namespace UnityEngine
 		public float volume { get; set; } = 1f;
 		public float pitch { get; set; } = 1f;
 		public bool loop { get; set; }
+		/// <summary>Plays the clip when the object becomes active (as in the engine, on unless switched off).</summary>
+		public bool playOnAwake { get; set; } = true;
 		public bool isPlaying { get; private set; }
 		public float time { get; set; }
 		public void Play() { isPlaying = clip != null; time = 0; }
@@ -125,13 +128,58 @@ namespace UnityEngine
 		public void AddMixingTransform(Transform mix) { }
 	}
 
+	/// <summary>A call that a clip makes at a set time of its play: the named method of the animated object's scripts.</summary>
+	public sealed class AnimationEvent
+	{
+		public string functionName { get; set; }
+		public float time { get; set; }
+	}
+
+	/// <summary>A clip: no curves here, only its events; its length (given as data here) is the
+	/// cycle after which a looping clip sends them again.</summary>
+	public class AnimationClip : Object
+	{
+		internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
+		public float length { get; set; }
+		public WrapMode wrapMode { get; set; }
+		public void AddEvent(AnimationEvent evt) => events.Add(evt);
+	}
+
 	/// <summary>A clip state exists for any name. No clip has length here: one that is queued starts
-	/// at once, and IsPlaying holds from Play or CrossFade until Stop or another clip replaces it.</summary>
+	/// at once, and IsPlaying holds from Play or CrossFade until Stop or another clip replaces it.
+	/// A clip added with events runs its time while it plays and sends each event as its time passes,
+	/// to the animated object's scripts, as SendMessage does.</summary>
 	public class Animation : Behaviour
 	{
+		static readonly HashSet<Animation> running = new HashSet<Animation>();
 		Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+		Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
 		string playing;
+		float firedUpTo;
 		public WrapMode wrapMode { get; set; }
+
+		static Animation() => Engine.FrameTick += Tick;
+
+		public void AddClip(AnimationClip clip, string newName) => clips[newName] = clip;
+
+		static void Tick()
+		{
+			foreach (var a in running.ToArray())
+			{
+				if (!a || a.playing == null || !a.clips.TryGetValue(a.playing, out var clip)) { running.Remove(a); continue; }
+				if (!a.enabled || !a.gameObject.activeInHierarchy) continue;
+				string name = a.playing;
+				AnimationState state = a[name];
+				// The events follow the play's progress, backward or forward.
+				float from = a.firedUpTo;
+				state.time += Time.deltaTime * state.speed;
+				a.firedUpTo += Time.deltaTime * Math.Abs(state.speed);
+				bool loops = clip.wrapMode == WrapMode.Loop && clip.length > 0;
+				for (float start = loops ? Math.Max(0, (float)Math.Floor(from / clip.length) * clip.length) : 0; start <= a.firedUpTo; start += loops ? clip.length : float.PositiveInfinity)
+					foreach (var evt in clip.events.Where(e => start + e.time > from && start + e.time <= a.firedUpTo).OrderBy(e => e.time).ToArray())
+						if (a.playing == name) Engine.Send(new[] { a.gameObject }, evt.functionName, false, null);
+			}
+		}
 
 		public AnimationState this[string name]
 		{
@@ -142,7 +190,14 @@ namespace UnityEngine
 			}
 		}
 
-		public bool Play(string name) { playing = this[name].name; this[name].time = 0; return true; }
+		public bool Play(string name)
+		{
+			playing = this[name].name;
+			this[name].time = 0;
+			firedUpTo = -1e-4f;
+			if (clips.ContainsKey(name)) running.Add(this);
+			return true;
+		}
 		public bool Play() => playing != null && Play(playing);
 		public void CrossFade(string name) => Play(name);
 		public void CrossFade(string name, float fadeLength) => Play(name);
@@ -156,6 +211,7 @@ namespace UnityEngine
 		internal override Component Shell()
 		{
 			var a = (Animation)base.Shell();
+			a.clips = new Dictionary<string, AnimationClip>(clips);
 			a.states = states.ToDictionary(s => s.Key, s => new AnimationState { name = s.Key, speed = s.Value.speed, time = s.Value.time, weight = s.Value.weight, wrapMode = s.Value.wrapMode, blendMode = s.Value.blendMode, layer = s.Value.layer });
 			return a;
 		}

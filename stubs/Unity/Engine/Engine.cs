@@ -40,7 +40,7 @@ namespace UnityEngine
 			foreach (var go in objects.ToArray()) go.destroyed = true;
 			objects.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear();
 			pendingLoad = null; building = 0; fixedTime = 0; QuitRequested = false; LoadedScene = "";
-			Time.Reset(); Input.Reset(); PlayerPrefs.Load();
+			Time.Reset(); Input.Reset(); Physics.Reset(); PlayerPrefs.Load();
 			ResetRequested?.Invoke();
 		}
 		internal static event Action ResetRequested;
@@ -87,7 +87,15 @@ namespace UnityEngine
 		{
 			if (--building > 0) return;
 			foreach (var go in objects.ToArray())
-				if (go.activeInHierarchy) Wake(go);
+				if (go.activeInHierarchy) Activate(go);
+		}
+
+		/// <summary>An object that becomes active: its scripts wake, and its AudioSource plays if set to play on awake.</summary>
+		static void Activate(GameObject go)
+		{
+			Wake(go);
+			foreach (var a in go.components.OfType<AudioSource>().ToArray())
+				if (a.playOnAwake && a.enabled && go.activeInHierarchy) a.Play();
 		}
 
 		static void Wake(GameObject go)
@@ -121,7 +129,7 @@ namespace UnityEngine
 			foreach (var (go, wasActive) in before)
 			{
 				bool now = go.activeInHierarchy;
-				if (now && !wasActive) Wake(go);
+				if (now && !wasActive) Activate(go);
 				else if (!now && wasActive) Sleep(go);
 			}
 		}
@@ -220,7 +228,7 @@ namespace UnityEngine
 			building--;
 			if (building == 0)
 				foreach (Transform t in copy.transform.SelfAndDescendants())
-					if (t.gameObject.activeInHierarchy) Wake(t.gameObject);
+					if (t.gameObject.activeInHierarchy) Activate(t.gameObject);
 			return (Object)map[original];
 		}
 

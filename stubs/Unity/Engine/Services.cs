@@ -182,13 +182,22 @@ namespace UnityEngine
 		public Collider collider => null;
 	}
 
-	/// <summary>No physics is simulated: a ray finds nothing; contacts come from the host.</summary>
+	/// <summary>No physics is simulated: a ray finds nothing; contacts come from the host, which
+	/// delivers none between a pair that the game told to ignore each other.</summary>
 	public static class Physics
 	{
+		static readonly HashSet<(Collider, Collider)> ignored = new HashSet<(Collider, Collider)>();
 		public static bool Raycast(Ray ray, out RaycastHit hit) { hit = default; return false; }
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) => Raycast(ray, out hit);
-		public static void IgnoreCollision(Collider a, Collider b) { }
-		public static void IgnoreCollision(Collider a, Collider b, bool ignore) { }
+		public static void IgnoreCollision(Collider a, Collider b) => IgnoreCollision(a, b, true);
+		public static void IgnoreCollision(Collider a, Collider b, bool ignore)
+		{
+			if (ignore) { ignored.Add((a, b)); ignored.Add((b, a)); }
+			else { ignored.Remove((a, b)); ignored.Remove((b, a)); }
+		}
+		/// <summary>For the host: whether the pair is ignored.</summary>
+		public static bool Ignores(Collider a, Collider b) => ignored.Contains((a, b));
+		internal static void Reset() => ignored.Clear();
 	}
 
 	public class WWWForm
