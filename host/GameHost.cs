@@ -90,7 +90,7 @@ public class GameHost
 			case "hold": Input.Press(Key(rest)); Frame(); break;
 			case "release": Input.Release(Key(rest)); Frame(); break;
 			case "type":
-				Focused().Text += rest;
+				if (!GUI.Type(rest)) Focused().Text += rest;
 				Frame();
 				break;
 			case "enter": Focused().Commit(); Frame(); break;

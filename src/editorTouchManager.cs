@@ -3,9 +3,13 @@ using UnityEngine;
 /// <summary>
 /// The editor's touch input, as touchInput is the game's: a tap reaches the editor by the name of
 /// the object under the finger. Any other object tapped lies on the grid, and its cell is found
-/// from its position over the 4 by 7 tile size. nameLevel sends CheckLevelSave here.
+/// from its position over the 4 by 7 tile size. nameLevel sends CheckLevelSave here. A finger
+/// dragged over the grid pans the editor's camera, one on its zoom button zooms it.
 /// </summary>
 [System.Serializable]
+[RequireComponent( typeof( FingerDownDetector ) )]
+[RequireComponent( typeof( FingerUpDetector ) )]
+[RequireComponent( typeof( FingerMotionDetector ) )]
 [RequireComponent( typeof( TapRecognizer ) )]
 [RequireComponent( typeof( ScreenRaycaster ) )]
 public class editorTouchManager : MonoBehaviour {
@@ -17,9 +21,15 @@ public class editorTouchManager : MonoBehaviour {
 	public newUser newUserScript;
 	public userLogin userLoginScript;
 	public GameObject editMenu4;
+	public textField textFieldScript;
+	public textField2 textField2Script;
+	public editorCamera editorCameraScript;
 
 	private int editX;
 	private int editY;
+	private FingerGestures.Finger dragFinger;
+	private FingerGestures.Finger zoomFinger;
+	private Vector2 dragPosition;
 
 	public virtual void OnTap( TapGesture gesture )
 	{
@@ -86,6 +96,23 @@ public class editorTouchManager : MonoBehaviour {
 			StartCoroutine(ec.LoadLevelData(SlotKey("userLevelData", ec.currentSaveSlot)));
 		} else if (name == "copyButton") {
 			ec.CopyLevelData();
+		} else if (name == "copySolutionButton") {
+			ec.CopySolutionData();
+		} else if (name == "importButton") {
+			textFieldScript.ShowField();
+		} else if (name == "importOkButton") {
+			// The typed level string is read from the prefs, as a saved level is.
+			PlayerPrefs.SetString("importedLevel", textFieldScript.levelData);
+			StartCoroutine(ec.LoadLevelData("importedLevel"));
+			textFieldScript.HideField();
+		} else if (name == "importCancelButton") {
+			textFieldScript.HideField();
+		} else if (name == "importSolutionButton") {
+			textField2Script.ShowField();
+		} else if (name == "importSolutionOkButton") {
+			textField2Script.ImportNow();
+		} else if (name == "importSolutionCancelButton") {
+			textField2Script.HideField();
 		} else if (name == "uploadButton") {
 			OpenForm(uploadLevelScript.gameObject);
 			uploadLevelScript.InitilizeUpload();
@@ -111,12 +138,56 @@ public class editorTouchManager : MonoBehaviour {
 			userLoginScript.SwitchToEmail();
 		} else if (name == "loginEnterButton") {
 			userLoginScript.AcceptEmailInput();
-		} else {
+		} else if (OnGrid(obj)) {
 			// Taps off the grid, on the HUD, do nothing here.
-			int x = Mathf.RoundToInt(obj.transform.position.x / 4);
-			int y = Mathf.RoundToInt(obj.transform.position.y / 7);
-			if (x >= 0 && x < editorController.maxX && y >= 0 && y < editorController.maxY) TileTapped(obj, x, y);
+			TileTapped(obj, Mathf.RoundToInt(obj.transform.position.x / 4), Mathf.RoundToInt(obj.transform.position.y / 7));
 		}
+	}
+
+	public virtual bool OnGrid( GameObject obj )
+	{
+		int x = Mathf.RoundToInt(obj.transform.position.x / 4);
+		int y = Mathf.RoundToInt(obj.transform.position.y / 7);
+		return x >= 0 && x < editorController.maxX && y >= 0 && y < editorController.maxY;
+	}
+
+	public virtual void OnFingerDown( FingerDownEvent e )
+	{
+		if (!e.Selection) return;
+		if (e.Selection == editorCameraScript.zoomButton) {
+			zoomFinger = e.Finger;
+			Zoom(e.Position);
+		} else if (OnGrid(e.Selection)) {
+			dragFinger = e.Finger;
+			dragPosition = e.Position;
+		}
+	}
+
+	/// <summary>
+	/// The zoom follows the finger's height on screen, as the game's zoom bar does; the grid
+	/// follows the dragging finger, at its depth from the camera.
+	/// </summary>
+	public virtual void OnFingerMove( FingerMotionEvent e )
+	{
+		if (e.Finger == zoomFinger) {
+			Zoom(e.Position);
+		} else if (e.Finger == dragFinger) {
+			Camera cam = editorCameraScript.camera;
+			float depth = -cam.transform.position.z;
+			editorCameraScript.MoveCamera(cam.ScreenToWorldPoint(new Vector3(dragPosition.x, dragPosition.y, depth)) - cam.ScreenToWorldPoint(new Vector3(e.Position.x, e.Position.y, depth)));
+			dragPosition = e.Position;
+		}
+	}
+
+	public virtual void Zoom( Vector2 position )
+	{
+		editorCameraScript.UpdateZoom((Mathf.Clamp(position.y / Screen.height, 0.08f, 0.48f) - 0.08f) * 2.5f);
+	}
+
+	public virtual void OnFingerUp( FingerUpEvent e )
+	{
+		zoomFinger = null;
+		dragFinger = null;
 	}
 
 	/// <summary>

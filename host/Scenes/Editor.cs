@@ -1,6 +1,7 @@
 // The editor scene, which lies behind the access check (password.cs): the level editor
 // (editorController) with the pieces it places, its toolbar, the palette (editorSelectionMenu),
-// the edit menus and the menu of its forms (naming, upload, new user, log in), the touch manager,
+// the edit menus and the menu of its forms (naming, upload, new user, log in), the text fields
+// that import a level string and a solution, the touch manager, the camera with its zoom button,
 // the level data and the user settings.
 using System;
 using UnityEngine;
@@ -26,11 +27,19 @@ public static partial class Scenes
 	{
 		GameObject hud = Obj("HUD_camera", y: 200, z: -10);
 		Add<Camera>(hud, c => c.orthographic = true);
-		MainCamera(44, 25, -138);
+		editorCamera cameraScript = Add<editorCamera>(MainCamera(44, 25, -138), c => c.zoomButton = Obj("zoomButton", hud, 0.55f, z: 1));
 		levelData data = Add<levelData>(Obj("levelData"));
 		Add<userSettings>(Obj("userSettings"), u => { u.levelData = data.gameObject; u.levelDataScript = data; });
-		Add<textField>(Obj("textField"));
-		Add<textField2>(Obj("textField2"));
+		textField levelField = Add<textField>(Obj("textField"), f =>
+		{
+			f.okButton = Obj("importOkButton", hud, -0.1f, 0.3f, 1);
+			f.cancelButton = Obj("importCancelButton", hud, 0, 0.3f, 1);
+		});
+		textField2 solutionField = Add<textField2>(Obj("textField2"), f =>
+		{
+			f.okButton = Obj("importSolutionOkButton", hud, 0.1f, 0.3f, 1);
+			f.cancelButton = Obj("importSolutionCancelButton", hud, 0.2f, 0.3f, 1);
+		});
 
 		// The toolbar, the level's name and the palette.
 		GameObject toolbar = Obj("toolbar", hud, z: 1);
@@ -55,7 +64,8 @@ public static partial class Scenes
 		Obj("groupButton", editMenu1);
 		Obj("directionButton", editMenu2);
 		foreach (GameObject m in new[] { editMenu1, editMenu2, editMenu4 }) m.transform.localScale = new Vector3(0, 0, 0);
-		foreach (string button in new[] { "saveButton", "loadButton", "copyButton", "uploadButton", "newUserButton" })
+		foreach (string button in new[] { "saveButton", "loadButton", "copyButton", "uploadButton", "newUserButton",
+			"importButton", "importSolutionButton", "copySolutionButton" })
 			Obj(button, editMenu4);
 		SpriteText loginText = Text("loginText", Obj("loginButton", editMenu4), "LOG IN");
 
@@ -155,6 +165,9 @@ public static partial class Scenes
 			t.newUserScript = accounts;
 			t.userLoginScript = logins;
 			t.editMenu4 = editMenu4;
+			t.textFieldScript = levelField;
+			t.textField2Script = solutionField;
+			t.editorCameraScript = cameraScript;
 		});
 	}
 

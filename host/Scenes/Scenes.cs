@@ -17,6 +17,8 @@ public static partial class Scenes
 		["loader"] = Loader,
 		["testLevel"] = TestLevel,
 		["editor"] = Editor,
+		["password"] = () => Password(true),
+		["editorPassword"] = () => Password(false),
 	};
 
 	/// <summary>Builds the named scene; false when there is no such scene.</summary>

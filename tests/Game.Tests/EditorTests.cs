@@ -64,6 +64,18 @@ public class EditorTests
 		play.Do("tap menuButton", "tap copyButton");
 		Assert.Contains("[clipboard] " + PlayerPrefs.GetString("userLevelData000"), play.Lines);
 		Assert.Empty(play.Faults);
+
+		// The copied string, typed into another editor's import field, becomes its level.
+		using var other = Editor();
+		other.Do("wait 0.2", "tap menuButton", "tap importButton", "type " + play.Lines.Last(l => l.StartsWith("[clipboard] ")).Substring(12),
+			"tap importOkButton", "wait 0.2");
+		Assert.Equal(new[] { 1, 0, 0, 0, 10 }, Cell(9, 4));
+		// Zoomed in, the camera follows a finger dragged over the grid as far as its clamps.
+		other.Do("down zoomButton 640 300", "up zoomButton", "down editorTile(Clone)@0,0 640 360", "move editorTile(Clone)@0,0 -3000 -3000",
+			"up editorTile(Clone)@0,0");
+		Vector3 camera = Play.Find("Main Camera").transform.position;
+		Assert.Equal((76.8, 51.1, -33.6), (System.Math.Round(camera.x, 1), System.Math.Round(camera.y, 1), System.Math.Round(camera.z, 1)));
+		Assert.Empty(other.Faults);
 	}
 
 	[Fact]
@@ -120,21 +132,12 @@ public class EditorTests
 	public void J17_TheAccessCheckOfGameAndEditorRefusesAndShowsItsMessage(bool forGame)
 	{
 		using var served = new Served(GameServer.DefaultAdsSchedule);
-		using var play = new Play();
 		// The gate stands before the game and the editor, in a scene of its own that the game never loads.
-		Engine.BeginBuild();
-		GameObject gate = Scenes.Obj("password");
-		Scenes.Add<password>(gate, p =>
-		{
-			p.passwordForGame = forGame;
-			p.txtField = Scenes.Add<UITextField>(Scenes.Obj("passwordField", gate));
-			p.invalidText = Scenes.Obj("invalidText", gate, active: false);
-		});
-		Scenes.FillBlanks(Engine.All.ToArray());
-		Engine.EndBuild();
+		using var play = new Play().Start(forGame ? "password" : "editorPassword");
 		play.Do("wait 0.1", "type letmein", "enter", "wait 1");
 		Assert.True(Shown("invalidText"));
-		Assert.DoesNotContain(play.Lines, l => l.StartsWith("[scene]"));
+		Assert.Single(play.Lines, l => l.StartsWith("[scene]"));
+		Assert.False(PlayerPrefs.HasKey("databasePassword"));
 		Assert.Contains("Error code from login verification: 0", play.Lines);
 		Assert.Empty(play.Faults);
 	}

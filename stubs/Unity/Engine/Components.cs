@@ -280,9 +280,26 @@ namespace UnityEngine
 		public void Copy() => Engine.Print($"[clipboard] {content?.text}");
 	}
 
+	/// <summary>The immediate-mode GUI (drawn in OnGUI): a text field gives back its text with what the
+	/// host typed since the last frame; the text field drawn on screen has the keyboard.</summary>
 	public static class GUI
 	{
-		public static string TextField(Rect position, string text) => text;
+		static string typed = "";
+		static bool drawn;
+		internal static void BeginFrame() => drawn = false;
+		/// <summary>For the host: typing into the text field on screen; false when none is drawn.</summary>
+		public static bool Type(string text)
+		{
+			if (drawn) typed += text;
+			return drawn;
+		}
+		public static string TextField(Rect position, string text)
+		{
+			drawn = true;
+			text += typed;
+			typed = "";
+			return text;
+		}
 		public static string TextField(Rect position, string text, int maxLength) => text;
 	}
 }

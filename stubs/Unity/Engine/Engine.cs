@@ -478,6 +478,8 @@ namespace UnityEngine
 			ResumeCoroutines(Phase.Update);
 			FrameTick?.Invoke();
 			CallAll("LateUpdate");
+			GUI.BeginFrame();
+			CallAll("OnGUI");
 			ResumeCoroutines(Phase.EndOfFrame);
 			foreach (var d in destroys.ToArray())
 				if (d.time <= Time.time) { destroys.Remove(d); DestroyNow(d.target); }
