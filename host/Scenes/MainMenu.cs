@@ -125,7 +125,7 @@ public static partial class Scenes
 	static GameObject AdsPrefab()
 	{
 		GameObject prefab = Prefab("ads");
-		Add<ads>(prefab, a => a.unityAdsPrefab = Prefab("UnityAds"));
+		Add<ads>(prefab, a => a.unityAdsPrefab = Add<UnityAds>(Prefab("UnityAds")).gameObject);
 		return prefab;
 	}
 }

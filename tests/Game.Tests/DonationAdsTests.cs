@@ -71,11 +71,12 @@ public class DonationAdsTests
 		{
 			play.Do("wait 1", "tap playButton", "wait 1.5");
 			Assert.Contains("[scene] loader", play.Lines);
-			// A new user's first banner follows the saved schedule (AdMob); the interstitial waits for the served one.
+			// A new user's first banner follows the saved schedule (AdMob); the interstitial waits for the served one,
+			// is shown once its network has loaded it, and the banner stays on after it until the menu is left.
 			Assert.Equal(new[]
 			{
 				"[ads] AdMob.init", "[ads] AdMob.createBanner", "[ads] InMobi.initialize", "[ads] InMobi.loadInterstitial",
-				"[ads] AdMob.destroyBanner", "[ads] InMobi.createBanner",
+				"[ads] InMobi.showInterstitial", "[ads] AdMob.destroyBanner", "[ads] InMobi.createBanner",
 			}, AdCalls(play));
 		}
 		foreach (var (scene, leave) in new[] { ("mainMenu", "tap playButton"), ("loader", "tap mainMenuButton") })
