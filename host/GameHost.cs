@@ -136,15 +136,25 @@ public class GameHost
 		if (!Ignored(a, b)) Deliver(a, b, trigger, message);
 	}
 
+	/// <summary>What the screen shows of an object: where it is, how it is turned and scaled, whether it
+	/// is active, and its text, colour, texture offset, collider and sound where it has them.</summary>
 	static void Show(string name)
 	{
 		GameObject go = Named(name, false);
 		if (!go) { Engine.Print($"[show] {name}: none"); return; }
 		string text = go.GetComponent<SpriteText>() is SpriteText s ? $", text \"{s.Text}\"" : "";
 		if (go.GetComponent<GUIText>() is GUIText g) text += $", text \"{g.text}\"";
-		if (go.GetComponent<Renderer>() is Renderer r) text += $", colour {r.material.color}";
+		if (go.GetComponent<Renderer>() is Renderer r)
+		{
+			Vector2 o = r.material.mainTextureOffset;
+			text += $", colour {r.material.color}" + (o.x != 0 || o.y != 0 ? $", texture offset {V(o)}" : "");
+		}
 		if (go.GetComponent<Collider>() is Collider c) text += $", collider {(c.enabled ? "on" : "off")}";
 		string audio = go.GetComponent<AudioSource>() is AudioSource a ? $", audio {(a.isPlaying ? "playing " + a.clip.name : "stopped")} at volume {a.volume}" : "";
-		Engine.Print($"[show] {name}: position {go.transform.position}, scale {go.transform.localScale}, {(go.activeInHierarchy ? "active" : "inactive")}{text}{audio}");
+		Transform t = go.transform;
+		Engine.Print($"[show] {name}: position {V(t.position)}, rotation {V(t.eulerAngles)}, scale {V(t.localScale)}, {(go.activeInHierarchy ? "active" : "inactive")}{text}{audio}");
 	}
+
+	static string V(Vector3 v) => string.Format(CultureInfo.InvariantCulture, "({0:0.###}, {1:0.###}, {2:0.###})", v.x, v.y, v.z);
+	static string V(Vector2 v) => string.Format(CultureInfo.InvariantCulture, "({0:0.###}, {1:0.###})", v.x, v.y);
 }

@@ -30,6 +30,9 @@ public static partial class Scenes
 		GameObject robot2 = Obj("robot2", part3, 20, 8.5f);
 		GameObject computer = Obj("computer", part3, -12, 7);
 		Add<computerIntro>(computer, c => c.buttons = Obj("computerButtons", computer));
+		// Above the ship's computer, a hologram floats, turns and flickers.
+		GameObject hologram = Obj("hologram", computer, y: 4);
+		Add<AndromedaModelSystem>(hologram, h => { h.hologramModel = Obj("hologramModel", hologram); h.rotateSpeed = 1; });
 		input.menu3 = Obj("menu3", part3);
 		Add<scene03>(part3, s =>
 		{
@@ -39,9 +42,13 @@ public static partial class Scenes
 			s.crate1Group = Obj("crate1Group", robot1, y: 1.5f);
 			s.crate1 = IntroCrate("crate1", s.crate1Group);
 			s.crateCage1 = Obj("crateCage1", part3, -8, 1, 2.5f);
+			// The cages' core beams scroll.
+			var core = new Material { name = "crateCore" };
+			Add<animateBeams>(part3, a => a.crateCore = core);
 			s.crate2Group = Obj("crate2Group", robot2, y: 1.5f);
 			s.crate2 = IntroCrate("crate2", s.crate2Group);
 			s.crateCage2 = Obj("crateCage2", part3, 8, 8, 2.5f);
+			s.crateCage1.renderer.material = s.crateCage2.renderer.material = core;
 			s.menu = input.menu3;
 			s.theText = Text("storyText", input.menu3);
 			s.continueButton = Obj("continueButton", part3);
@@ -65,6 +72,7 @@ public static partial class Scenes
 			s.earth = Obj("earth", part2, -10, 0, -40);
 			s.shuttle = Obj("shuttle", part2, 3, -1, -82);
 			s.shuttle.audio.clip = Clip("shuttle");
+			Add<movementTest>(s.shuttle, m => m.movement = 0.5f);
 			s.scene03 = part3;
 			s.menu = input.menu2;
 			s.continueButton = Obj("continueButton", part2);
@@ -75,8 +83,9 @@ public static partial class Scenes
 		GameObject part1 = Obj("scene01");
 		Add<scene01>(part1, s =>
 		{
-			s.alienFighter = Prefab("alienFighter");
+			s.alienFighter = AlienFighter();
 			s.earth = Obj("earth", part1, z: -40);
+			Add<ObjectSpin>(s.earth, o => o.DegreesY = -5);
 			s.mothershipObject = Obj("mothership", part1, z: -60);
 			s.mothershipObject.audio.clip = Clip("mothership");
 			s.scene02 = part2;

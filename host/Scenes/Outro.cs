@@ -36,6 +36,8 @@ public static partial class Scenes
 			o.scene1 = scene1;
 			o.scene2 = Obj("scene2");
 			o.sky = Obj("sky", o.scene2);
+			// The cheering crowd runs on the spot.
+			Add<LoopAnimation>(Obj("crowd", o.scene2));
 			o.mothership = mothership;
 			o.player = player;
 			o.tube = tube;

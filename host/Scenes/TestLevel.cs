@@ -32,6 +32,9 @@ public static partial class Scenes
 		return copy;
 	}
 
+	/// <summary>An alien fighter of the background: a ship that turns and beams.</summary>
+	static GameObject AlienFighter() => Prefab<spaceship>("alienFighter", (p, s) => s.beam = Obj("beam", p));
+
 	/// <summary>The HUD icon of a computer's running timer.</summary>
 	static GameObject TimerIcon() => Prefab<timerGroup>("timerIcon", (p, t) =>
 	{
@@ -58,6 +61,9 @@ public static partial class Scenes
 		GameObject dolly = Obj("cameraDolly");
 		GameObject earth = Obj("earth", z: 200);
 		Add<earth>(earth);
+		// The space dust behind the level scrolls; the camera moves it for parallax, gc shakes it.
+		GameObject background = Obj("background", z: 150);
+		Add<DustAnimator>(background, d => d.xSpeed = 0.02f);
 		GameObject music = Music();
 		music.audio.playOnAwake = false;
 		Add<music>(music);
@@ -71,6 +77,8 @@ public static partial class Scenes
 		GameObject fingerPressSquare = Obj("fingerPressSquare", hud, z: 1);
 		GameObject loadingText = Obj("loadingText", hud, active: false);
 		SpriteText loadingPercent = Text("loadingPercentText", loadingText);
+		Add<fps>(Obj("fps", hud, -0.3f, 0.15f, 1));
+		Add<fps1>(Obj("fps1", hud, -0.3f, 0.13f, 1), f => f.fpsText = Text("fpsText", hud));
 
 		// The HUD: the d-pad, the zoom bar and the menu buttons.
 		GameObject zoomGroup = Obj("zoomGroup", hud, z: 1);
@@ -126,6 +134,7 @@ public static partial class Scenes
 			g.updateDatabase = database;
 			g.loadingText = loadingText;
 			g.loadingPercentText = loadingPercent;
+			g.background = background;
 		});
 
 		Add<inGameMenu>(inGameMenu, m =>
@@ -146,6 +155,7 @@ public static partial class Scenes
 			w.winButtons = winButtons;
 			w.loseButtons = loseButtons;
 			w.starHolderGroup = Obj("starHolderGroup", winLose, active: false);
+			Add<successMessage>(w.starHolderGroup);
 			w.star1 = Obj("winStar1", w.starHolderGroup, active: false);
 			w.star2 = Obj("winStar2", w.starHolderGroup, active: false);
 			w.star3 = Obj("winStar3", w.starHolderGroup, active: false);
@@ -166,6 +176,7 @@ public static partial class Scenes
 			c.cameraDolly = dolly;
 			c.zoomButton = zoomButton;
 			c.earth = earth;
+			c.backgroundImage = background;
 			c.gc = game;
 		});
 
@@ -230,7 +241,7 @@ public static partial class Scenes
 		l.hidingObject = Piece("hiding", true);
 		l.gapBeamObject = Prefab<gapBeam>("gapBeam", (p, g) => p.collider.isTrigger = true);
 		l.cameraTarget = Prefab<cameraTarget>("cameraTarget");
-		l.alienFighter = Prefab("alienFighter");
+		l.alienFighter = AlienFighter();
 
 		GameObject flare = Prefab<particle>("flare", (p, f) => p.renderer.enabled = true);
 		l.playerObject = Prefab<playerController>("player", (p, c) =>
@@ -357,7 +368,7 @@ public static partial class Scenes
 			m.tutorialMenu = Obj("tutorialPanel", p);
 			m.tutorialTextObject = Obj("tutorialTextObject", p);
 			m.tutorialText = Add<SpriteText>(m.tutorialTextObject);
-			m.flarePrefab = Prefab("flare");
+			m.flarePrefab = Prefab<flarePulsing>("flare");
 			m.arrowPrefab = Prefab<bouncingArrow>("arrow");
 		});
 		l.tutorialMenuPrefab = Prefab<tutorialMenu>("tutorialMenuPrefab", (p, m) =>

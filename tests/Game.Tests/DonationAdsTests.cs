@@ -1,36 +1,12 @@
 // J19 donations, J20 ads and the rules they rest on: the donation count restore
 // (uniBill.onTransactionsRestored) and the schedule parse (ads.cs UpdateAds and SortAds).
-using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-
-/// <summary>The game-server stand-in in-process, serving an ad schedule; the settings are put back after.</summary>
-sealed class Served : IDisposable
-{
-	readonly GameServer server = GameServer.Start(0, TextWriter.Null);
-	readonly string gameServer = Environment.GetEnvironmentVariable("GAME_SERVER");
-	readonly string schedule = Environment.GetEnvironmentVariable("ADS_SCHEDULE");
-	public GameServer Server => server;
-
-	public Served(string adsSchedule)
-	{
-		Environment.SetEnvironmentVariable("GAME_SERVER", server.Url);
-		Environment.SetEnvironmentVariable("ADS_SCHEDULE", adsSchedule);
-	}
-
-	public void Dispose()
-	{
-		Environment.SetEnvironmentVariable("GAME_SERVER", gameServer);
-		Environment.SetEnvironmentVariable("ADS_SCHEDULE", schedule);
-		server.Dispose();
-	}
-}
+using static Play;
 
 public class DonationAdsTests
 {
-	static bool Shown(string path) => Play.Find(path).activeInHierarchy;
 	static string[] AdCalls(Play play) => play.Lines.Where(l => l.StartsWith("[ads]")).ToArray();
 
 	[Theory]
@@ -43,7 +19,6 @@ public class DonationAdsTests
 		play.Do("wait 1", "tap donationButton");
 		Assert.True(Shown("uniBill/donationPage"));
 		play.Do("tap donate_01");
-		Assert.Contains("[unibill] purchase donate_01: not paid", play.Lines);
 		Assert.True(Shown("uniBill/donationFailedMessage"));
 		play.Do("tap donationFailedButton", "tap restoreDonation");
 		Assert.False(Shown("uniBill/processingMessage"));

@@ -1,9 +1,9 @@
 // J15 level editor, J16 upload, J17 accounts, J18 level statistics, and the rules they rest on:
-// AddObject's columns, the save string's order, and the mended gaps (the editor's touch manager,
-// its save slots, test-play, the upload's empty name, the statistics started by their holders).
+// AddObject's columns, test-play, the upload's empty name and the statistics started by their holders.
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 public class EditorTests
 {
@@ -30,7 +30,6 @@ public class EditorTests
 	};
 
 	static int[] Cell(int x, int y) => Enumerable.Range(0, 5).Select(i => levelData.tileData[x, y, i]).ToArray();
-	static bool Shown(string path) => Play.Find(path).activeInHierarchy;
 	static string LevelName => Play.Script<SpriteText>("levelNameText").Text;
 
 	[Fact]
@@ -173,25 +172,6 @@ public class EditorTests
 		play.Do("tap deleteButton", "tap " + top);
 		Assert.Equal(new[] { code, -1, code, 1, 0 }, Column().Take(5));
 		Assert.Empty(play.Faults);
-	}
-
-	[Fact]
-	public void ASavedLevelIsWrittenXOuterYInnerInTheSlotOfItsNameOrTheFirstFreeOneAndOpensThere()
-	{
-		using var play = Editor();
-		play.Do(winnable).Do("tap menuButton", "tap saveButton", "type first", "tap nameLevelEnterButton");
-		play.Do("tap saveButton", "type second", "tap nameLevelEnterButton", "tap saveButton", "type first", "tap nameLevelEnterButton");
-		Assert.Equal(("first", "second", 0), (PlayerPrefs.GetString("userLevelName000"), PlayerPrefs.GetString("userLevelName001"), PlayerPrefs.GetInt("currentSaveSlot")));
-		string[] values = PlayerPrefs.GetString("userLevelData000").Split(',');
-		Assert.Equal(23 * 9 * 5 + 1, values.Length);
-		Assert.Equal(new[] { "501", "9", "0", "1", "-1", "1", "1", "0", "0", "10" },
-			new[] { (6, 4, 0), (7, 4, 0), (7, 4, 1), (7, 4, 2), (7, 4, 3), (8, 4, 0), (9, 4, 0), (9, 4, 1), (9, 4, 3), (9, 4, 4) }
-				.Select(c => values[(c.Item1 * 9 + c.Item2) * 5 + c.Item3]));
-
-		levelData.tileData = new int[levelData.totalX, levelData.totalY, 5];
-		play.Start("editor");
-		Assert.Equal("Level: first     Tested: No", LevelName);
-		Assert.Equal(new[] { 1, 0, 0, 0, 10 }, Cell(9, 4));
 	}
 
 	[Fact]

@@ -50,6 +50,7 @@ public sealed class Play : IDisposable
 	}
 
 	public static GameObject Find(string name) => Engine.FindAny(name);
+	public static bool Shown(string path) => Find(path).activeInHierarchy;
 	public static T Script<T>(string name) where T : Component => Engine.FindAny(name).GetComponent<T>();
 
 	public void Dispose()
@@ -78,4 +79,26 @@ public static class Layout
 		Enumerable.Range(x0, x1 - x0 + 1).Select(x => (x, y, new[] { 1, 0, 0, 0, 0 })).ToArray();
 
 	public static (int, int, int[]) Cell(int x, int y, params int[] values) => (x, y, values.Concat(new int[5]).Take(5).ToArray());
+}
+
+/// <summary>The game-server stand-in in-process, serving an ad schedule; the settings are put back after.</summary>
+sealed class Served : IDisposable
+{
+	readonly GameServer server = GameServer.Start(0, TextWriter.Null);
+	readonly string gameServer = Environment.GetEnvironmentVariable("GAME_SERVER");
+	readonly string schedule = Environment.GetEnvironmentVariable("ADS_SCHEDULE");
+	public GameServer Server => server;
+
+	public Served(string adsSchedule)
+	{
+		Environment.SetEnvironmentVariable("GAME_SERVER", server.Url);
+		Environment.SetEnvironmentVariable("ADS_SCHEDULE", adsSchedule);
+	}
+
+	public void Dispose()
+	{
+		Environment.SetEnvironmentVariable("GAME_SERVER", gameServer);
+		Environment.SetEnvironmentVariable("ADS_SCHEDULE", schedule);
+		server.Dispose();
+	}
 }

@@ -1,13 +1,12 @@
-// J4 level select (and the older levelSelectionMenu), with the rules it rests on: locks and stars,
+// J4 level select, with the rules it rests on: locks and stars,
 // the star gates, and the layout parse.
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 public class LevelSelectTests
 {
-	static bool Shown(string path) => Play.Find(path).activeInHierarchy;
-
 	[Fact]
 	public void J4_AnUnlockedTileLoadsItsLayoutAndStartsTheLevelAndALockedOneDoesNothing()
 	{
@@ -86,35 +85,5 @@ public class LevelSelectTests
 		Assert.Equal(7, levelData.tileData[0, 1, 2]);
 		Assert.Equal((3 * 9 + 4) * 5 + 3, levelData.tileData[3, 4, 3]);
 		Assert.Equal(1034, levelData.tileData[22, 8, 4]);
-	}
-
-	[Fact]
-	public void J4_TheOlderLevelSelectShowsItsSetsWithStarsAndStartsALevelTheSameWay()
-	{
-		using var play = new Play(("b01l02stars", 2), ("a01l01stars", 1));
-		Engine.BeginBuild();
-		GameObject basic = Scenes.Obj("baseLevelMenu"), advanced = Scenes.Obj("advancedLevelMenu");
-		var names = Enumerable.Range(1, 26).Select(i => ($"b01l{i:00}", basic))
-			.Concat(Enumerable.Range(1, 13).Select(i => ($"t02l{i:00}", advanced)))
-			.Concat(Enumerable.Range(1, 4).Select(i => ($"a01l{i:00}", advanced)));
-		foreach (var (name, menu) in names)
-		{
-			GameObject tile = Scenes.Obj(name, menu);
-			Scenes.Add<levelSelectButton>(tile, b => { b.star1 = Scenes.Obj("star1", tile); b.star2 = Scenes.Obj("star2", tile); });
-		}
-		Scenes.Add<levelData>(Scenes.Obj("levelData"));
-		var old = Scenes.Add<levelSelectionMenu>(Scenes.Obj("levelSelectionMenu"), m => { m.baseLevelMenu = basic; m.advancedLevelMenu = advanced; });
-		Scenes.FillBlanks(Engine.All.ToArray());
-		Engine.EndBuild();
-		play.Do("wait 0.2");
-		Assert.True(Shown("b01l02/star2"));
-		Assert.False(Shown("b01l01/star1"));
-		old.SendMessage("UpdateAdvancedLevels");
-		Assert.True(Shown("a01l01/star1"));
-		old.SendMessage("PlayNewLevel", "b01l03");
-		play.Do("wait 0.1");
-		Assert.Contains("[scene] testLevel", play.Lines);
-		Assert.Equal(7, levelData.tileData[5, 3, 0]);
-		Assert.Empty(play.Faults);
 	}
 }

@@ -78,7 +78,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void TheConfirmButtonWaitsForTheFadeAndActsOncePerPress()
+	public void TheConfirmButtonWaitsForTheFadeAndLatchesWhileHeld()
 	{
 		using var play = new Play().Start("mainMenu");
 		play.Do("key JoystickButton14");

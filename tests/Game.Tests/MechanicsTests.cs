@@ -214,7 +214,7 @@ public class MechanicsTests
 	}
 
 	[Fact]
-	public void Gap1_ACrusherThatGoesClearsThePlayerItBlocked()
+	public void ACrusherThatGoesClearsThePlayerItBlocked()
 	{
 		// The player on a computer that brings the crusher beside him down for a second.
 		using var play = Level(Cell(1, 0, 507, 1), Cell(2, 0, 16, 1, 0, -1));
@@ -224,7 +224,7 @@ public class MechanicsTests
 	}
 
 	[Fact]
-	public void Gap3_ARobotLeavingATubesMidwayIsNoLongerCountedInIt()
+	public void ARobotLeavingATubesMidwayIsNoLongerCountedInIt()
 	{
 		// A robot walks to a tube going up through row 1 to the player on row 2.
 		using var play = Level(Cell(1, 0, 6, 0, 0, 1), Cell(3, 0, 3, -1, -1, 1), Cell(3, 1, 3, -1, 0, 1), Cell(3, 2, 3, -1, 1, 1), Cell(4, 2, 5));
@@ -237,7 +237,7 @@ public class MechanicsTests
 	[Theory]
 	[InlineData(4, 1, 1)]
 	[InlineData(5, 0, -1)]
-	public void Gap4_ARobotCatchingAClimbingPlayerFailsHimOnTheLadder(int robotX, int robotY, int failOnLadder)
+	public void ARobotCatchingAClimbingPlayerFailsHimOnTheLadder(int robotX, int robotY, int failOnLadder)
 	{
 		// The player climbs from the ladder's foot; the robot comes down the ladder from above or walks in below.
 		using var play = Level(Cell(1, 1, 1), Cell(2, 0, 502, 0, -1), Cell(2, 1, 2, 0, 1), Cell(3, 1, 1), Cell(robotX, robotY, 6, 0, 0, -1));
@@ -250,7 +250,7 @@ public class MechanicsTests
 	}
 
 	[Fact]
-	public void Gap5_OnlyAnActiveCrusherInTheNextColumnCatchesARobot()
+	public void OnlyAnActiveCrusherInTheNextColumnCatchesARobot()
 	{
 		// A robot walks past an idle crusher of group 1 as the player's computer brings down the crusher of group 2.
 		using var play = Level(Cell(1, 0, 6, 0, 0, 1), Cell(4, 0, 16, 1, 0, -1), Cell(8, 0, 16, 2, 0, -1), Cell(9, 0, 507, 2));
@@ -261,7 +261,7 @@ public class MechanicsTests
 	}
 
 	[Fact]
-	public void Gap6_ATapOnTheTransporterThePlayerStandsOnTransportsHimWithHisCrate()
+	public void ATapOnTheTransporterThePlayerStandsOnTransportsHimWithHisCrate()
 	{
 		// A transporter (the one a tap reaches), a crate and the player on the other transporter.
 		using var play = Level(Cell(1, 0, 20), Cell(2, 0, 8), Cell(5, 0, 520));
@@ -276,7 +276,7 @@ public class MechanicsTests
 	}
 
 	[Fact]
-	public void Gap7_TheHudCountdownsOfComputersAndPowerUpsAreGreyAbove5Seconds()
+	public void TheHudCountdownsOfComputersAndPowerUpsAreGreyAbove5Seconds()
 	{
 		// The player on a 10 s computer of a zapper, then a 10 s scare.
 		using var play = Level(Cell(1, 0, 507, 1, 10), Cell(2, 0, 23, -1, 10), Cell(4, 0, 14, 1, 0, -1));

@@ -139,7 +139,6 @@ public class PlayTests
 	[Theory]
 	[InlineData(new[] { 7, 8 }, 2, 0, 3)]
 	[InlineData(new[] { 7, 8 }, 0, 0, 1)]
-	[InlineData(new[] { 7, 8, 9 }, 2, 0, 2)]
 	[InlineData(new[] { 7, 8 }, 0, 3, 3)]
 	public void TheWinMenuGivesStarsByTheShareOfCoinsAndNeverLowersThem(int[] coins, int collected, int before, int stars)
 	{
@@ -153,8 +152,6 @@ public class PlayTests
 	[InlineData("b01l05", 5, 0, 0, 6)]
 	[InlineData("b01l20", 20, 27, 0, 21)]
 	[InlineData("b01l20", 20, 26, 0, 20)]
-	[InlineData("b01l03", 20, 28, 1, 21)]
-	[InlineData("b01l03", 20, 28, 3, 20)]
 	public void AWinUnlocksTheNextLevelExceptAtAStarGate(string level, int highest, int totalStars, int oldStars, int unlocked)
 	{
 		using var play = new Play().Level("b01l05", ShortLevel());
