@@ -79,7 +79,7 @@ public class GameHost
 					FingerGestures.Down(target, at);
 					Frame();
 					FingerGestures.Up(target, at);
-					FingerGestures.Tap(target, at);
+					FingerGestures.Tap(target);
 					Frame();
 					break;
 				}

@@ -75,7 +75,7 @@ public static partial class Scenes
 			m.loadingPercentText = Text("loadingPercentText", loadingText);
 			m.musicObject = music;
 			m.adsPrefab = AdsPrefab();
-			m.uniBillPrefab = UniBillPrefab(m.adsPrefab);
+			m.uniBillPrefab = UniBillPrefab();
 		});
 	}
 }

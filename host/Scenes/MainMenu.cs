@@ -84,18 +84,16 @@ public static partial class Scenes
 			m.joystick = pad;
 			m.fullGameStatus = Add<fullGameStatus>(Obj("fullGameStatus"));
 			m.adsPrefab = AdsPrefab();
-			m.uniBillPrefab = UniBillPrefab(m.adsPrefab);
+			m.uniBillPrefab = UniBillPrefab();
 		});
 	}
 
-	/// <summary>The billing object that the menus make once and keep: its donation page and messages,
-	/// and the ads prefab's script (a prefab refers to assets only).</summary>
-	static GameObject UniBillPrefab(GameObject adsPrefab)
+	/// <summary>The billing object that the menus make once and keep: its donation page and messages.</summary>
+	static GameObject UniBillPrefab()
 	{
 		GameObject prefab = Prefab("uniBill");
 		Add<uniBill>(prefab, u =>
 		{
-			u.adsScript = adsPrefab.GetComponent<ads>();
 			u.ScreenRaycasterScript = prefab.GetComponent<ScreenRaycaster>();
 			u.donationPage = Obj("donationPage", prefab, active: false);
 			foreach (string name in new[] { "01", "03", "10", "20" })

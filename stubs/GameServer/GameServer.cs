@@ -18,13 +18,12 @@ public class GameServer : IDisposable
 {
 	public const string DefaultAdsSchedule = "1|admob|10|10";
 
-	/// <summary>An uploaded level: who sent it, its name and its tile data as the editor posts it.</summary>
+	/// <summary>An uploaded level: who sent it and its tile data as the editor posts it.</summary>
 	public class Level
 	{
 		public string User { get; }
-		public string Name { get; }
 		public string Data { get; }
-		public Level(string user, string name, string data) { User = user; Name = name; Data = data; }
+		public Level(string user, string data) { User = user; Data = data; }
 	}
 
 	/// <summary>One statistics post: the file it went to (levelUpdate.php or levelUpdate2.php) and its fields.</summary>
@@ -72,12 +71,10 @@ public class GameServer : IDisposable
 		return port;
 	}
 
-	public void Stop()
+	public void Dispose()
 	{
 		lock (gate) if (listener.IsListening) listener.Close();
 	}
-
-	public void Dispose() => Stop();
 
 	/// <summary>Registered accounts: user name to e-mail.</summary>
 	public IReadOnlyDictionary<string, string> Accounts { get { lock (gate) return new Dictionary<string, string>(accounts); } }
@@ -137,7 +134,7 @@ public class GameServer : IDisposable
 			case "uploadLevel.php":
 				// uploadLevel.cs: 1 accepts; anything else is shown as a taken level name.
 				if (Field("levelName") == "" || levels.ContainsKey(Field("levelName"))) return "0";
-				levels[Field("levelName")] = new Level(Field("user"), Field("levelName"), Field("levelData"));
+				levels[Field("levelName")] = new Level(Field("user"), Field("levelData"));
 				return "1";
 			case "levelUpdate.php":
 			case "levelUpdate2.php":

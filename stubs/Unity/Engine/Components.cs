@@ -81,11 +81,8 @@ namespace UnityEngine
 				: new Vector3(local.x / u + Screen.width / 2f, local.y / u + Screen.height / 2f, local.z);
 		}
 
-		public Ray ScreenPointToRay(Vector3 p)
-		{
-			Vector3 near = ScreenToWorldPoint(new Vector3(p.x, p.y, 1f));
-			return new Ray(orthographic ? near - transform.forward : transform.position, orthographic ? transform.forward : near - transform.position);
-		}
+		/// <summary>A ray finds nothing here (no physics), so it carries nothing.</summary>
+		public Ray ScreenPointToRay(Vector3 p) => new Ray();
 	}
 
 	public class AudioClip : Object { }
@@ -99,10 +96,8 @@ namespace UnityEngine
 		/// <summary>Plays the clip when the object becomes active (as in the engine, on unless switched off).</summary>
 		public bool playOnAwake { get; set; } = true;
 		public bool isPlaying { get; private set; }
-		public float time { get; set; }
-		public void Play() { isPlaying = clip != null; time = 0; }
+		public void Play() => isPlaying = clip != null;
 		public void Stop() => isPlaying = false;
-		public void Pause() => isPlaying = false;
 		public void PlayOneShot(AudioClip clip) { }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 	}
@@ -118,7 +113,6 @@ namespace UnityEngine
 
 	public class AnimationState
 	{
-		public string name { get; internal set; }
 		public float speed { get; set; } = 1f;
 		public float time { get; set; }
 		public float weight { get; set; } = 1f;
@@ -156,7 +150,6 @@ namespace UnityEngine
 		Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
 		string playing;
 		float firedUpTo;
-		public WrapMode wrapMode { get; set; }
 
 		static Animation() => Engine.FrameTick += Tick;
 
@@ -185,21 +178,20 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (!states.TryGetValue(name, out var s)) states[name] = s = new AnimationState { name = name };
+				if (!states.TryGetValue(name, out var s)) states[name] = s = new AnimationState();
 				return s;
 			}
 		}
 
 		public bool Play(string name)
 		{
-			playing = this[name].name;
+			playing = name;
 			this[name].time = 0;
 			firedUpTo = -1e-4f;
 			if (clips.ContainsKey(name)) running.Add(this);
 			return true;
 		}
 		public bool Play() => playing != null && Play(playing);
-		public void CrossFade(string name) => Play(name);
 		public void CrossFade(string name, float fadeLength) => Play(name);
 		public void PlayQueued(string name) => Play(name);
 		public void PlayQueued(string name, QueueMode mode) => Play(name);
@@ -212,20 +204,16 @@ namespace UnityEngine
 		{
 			var a = (Animation)base.Shell();
 			a.clips = new Dictionary<string, AnimationClip>(clips);
-			a.states = states.ToDictionary(s => s.Key, s => new AnimationState { name = s.Key, speed = s.Value.speed, time = s.Value.time, weight = s.Value.weight, wrapMode = s.Value.wrapMode, blendMode = s.Value.blendMode, layer = s.Value.layer });
+			a.states = states.ToDictionary(s => s.Key, s => new AnimationState { speed = s.Value.speed, time = s.Value.time, weight = s.Value.weight, wrapMode = s.Value.wrapMode, blendMode = s.Value.blendMode, layer = s.Value.layer });
 			return a;
 		}
 	}
 
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying { get; private set; }
-		public void Play() => isPlaying = true;
-		public void Play(bool withChildren) => Play();
-		public void Stop() => isPlaying = false;
-		public void Stop(bool withChildren) => Stop();
-		public void Pause() => isPlaying = false;
-		public void Pause(bool withChildren) => Pause();
+		public void Play(bool withChildren) { }
+		public void Stop(bool withChildren) { }
+		public void Pause(bool withChildren) { }
 	}
 
 	public class Collider : Component
@@ -253,14 +241,11 @@ namespace UnityEngine
 	{
 		public Collision(GameObject other) { gameObject = other; }
 		public GameObject gameObject { get; }
-		public Transform transform => gameObject.transform;
-		public Collider collider => gameObject.collider;
 	}
 
 	public class GUIText : Behaviour
 	{
 		public string text { get; set; } = "";
-		public Material material { get; set; } = new Material();
 	}
 
 	public class GUIStyle { }
@@ -300,6 +285,5 @@ namespace UnityEngine
 			typed = "";
 			return text;
 		}
-		public static string TextField(Rect position, string text, int maxLength) => text;
 	}
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's runtime: the object registry, the lifecycle callbacks (Awake,
 // OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy), messages, coroutines,
-// Invoke, Instantiate, deferred Destroy and scene loading. The host drives it frame by frame and
+// Instantiate, deferred Destroy and scene loading. The host drives it frame by frame and
 // builds each scene; everything the engine prints goes to Engine.Out.
 using System;
 using System.Collections;
@@ -25,12 +25,10 @@ namespace UnityEngine
 		public const float FrameStep = 0.02f;
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		static readonly List<(MonoBehaviour owner, string method, float time, float rate)> invokes = new List<(MonoBehaviour, string, float, float)>();
-		static readonly List<(Object target, float time)> destroys = new List<(Object, float)>();
+		static readonly List<Object> destroys = new List<Object>();
 		static (string name, AsyncOperation op, int frame)? pendingLoad;
 		static int building;
 		static float fixedTime;
-		public static string LoadedScene { get; private set; } = "";
 
 		public static void Print(string line) => Out.WriteLine(line);
 
@@ -38,8 +36,8 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (var go in objects.ToArray()) go.destroyed = true;
-			objects.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear();
-			pendingLoad = null; building = 0; fixedTime = 0; QuitRequested = false; LoadedScene = "";
+			objects.Clear(); coroutines.Clear(); destroys.Clear();
+			pendingLoad = null; building = 0; fixedTime = 0; QuitRequested = false;
 			Time.Reset(); Input.Reset(); Physics.Reset(); PlayerPrefs.Load();
 			ResetRequested?.Invoke();
 		}
@@ -143,11 +141,11 @@ namespace UnityEngine
 
 		// ---- destroying ----
 
-		internal static void Destroy(Object o, float delay)
+		internal static void Destroy(Object o)
 		{
 			if (!o) return;
 			o.destroyPending = true;
-			destroys.Add((o, Time.time + delay));
+			destroys.Add(o);
 		}
 
 		static void DestroyNow(Object o)
@@ -191,7 +189,7 @@ namespace UnityEngine
 			building++;
 			GameObject CopyObject(GameObject from, Transform parent)
 			{
-				var to = new GameObject(from.name) { activeSelf = from.activeSelf, layer = from.layer, tag = from.tag };
+				var to = new GameObject(from.name) { activeSelf = from.activeSelf, tag = from.tag };
 				map[from] = to;
 				map[from.transform] = to.transform;
 				to.transform.CopyLocalFrom(from.transform);
@@ -235,8 +233,8 @@ namespace UnityEngine
 		internal static IEnumerable<FieldInfo> SerializedFields(Type type)
 		{
 			for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly && Serializable(f.FieldType))
+				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+					if (!f.IsInitOnly && Serializable(f.FieldType))
 						yield return f;
 		}
 
@@ -262,9 +260,6 @@ namespace UnityEngine
 
 		static bool SameSignature(MethodInfo a, MethodInfo b) =>
 			a.GetParameters().Select(p => p.ParameterType).SequenceEqual(b.GetParameters().Select(p => p.ParameterType));
-
-		internal static MethodInfo FindMethod(Type type, string name, bool withValue) =>
-			Methods(type, name).OrderBy(m => m.GetParameters().Length == (withValue ? 1 : 0) ? 0 : 1).First();
 
 		static bool Accepts(MethodInfo m, bool hasValue, object value)
 		{
@@ -298,7 +293,7 @@ namespace UnityEngine
 						continue;
 					}
 					object result = Invoke(c, m, m.GetParameters().Length == 0 ? null : new[] { value });
-					if (result is IEnumerator routine) StartCoroutine(c, routine, method);
+					if (result is IEnumerator routine) StartCoroutine(c, routine);
 				}
 			}
 			if (anyActive && !received && requireReceiver) Print($"SendMessage {method} has no receiver!");
@@ -331,13 +326,13 @@ namespace UnityEngine
 			{
 				var m = Methods(mb.GetType(), name).FirstOrDefault(x => Accepts(x, true, argument));
 				if (m == null || !mb.enabled) continue;
-				if (Invoke(mb, m, m.GetParameters().Length == 0 ? null : new[] { argument }) is IEnumerator routine) StartCoroutine(mb, routine, name);
+				if (Invoke(mb, m, m.GetParameters().Length == 0 ? null : new[] { argument }) is IEnumerator routine) StartCoroutine(mb, routine);
 			}
 		}
 
-		// ---- coroutines and Invoke ----
+		// ---- coroutines ----
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (routine == null) return null;
 			if (!owner.gameObject.activeInHierarchy)
@@ -345,20 +340,11 @@ namespace UnityEngine
 				Print($"Coroutine couldn't be started because the game object '{owner.name}' is inactive!");
 				return null;
 			}
-			var c = new Coroutine { owner = owner, method = method };
+			var c = new Coroutine { owner = owner };
 			c.stack.Push(routine);
 			coroutines.Add(c);
 			Step(c);
 			return c;
-		}
-
-		internal static void StopCoroutines(MonoBehaviour owner, string method)
-		{
-			foreach (var c in coroutines.Where(c => c.owner == owner && (method == null || c.method == method)).ToArray())
-			{
-				c.done = true;
-				coroutines.Remove(c);
-			}
 		}
 
 		static void Step(Coroutine c)
@@ -392,7 +378,7 @@ namespace UnityEngine
 			coroutines.Remove(c);
 		}
 
-		enum Phase { Fixed, Update, EndOfFrame }
+		enum Phase { Fixed, Update }
 
 		static void ResumeCoroutines(Phase phase)
 		{
@@ -403,7 +389,6 @@ namespace UnityEngine
 				bool ready = w switch
 				{
 					WaitForFixedUpdate _ => phase == Phase.Fixed && Time.frameCount > c.yieldFrame,
-					WaitForEndOfFrame _ => phase == Phase.EndOfFrame,
 					WaitForSeconds _ => phase == Phase.Update && Time.time >= c.resumeAt,
 					WWW www => phase == Phase.Update && www.isDone,
 					AsyncOperation op => phase == Phase.Update && op.isDone,
@@ -411,26 +396,6 @@ namespace UnityEngine
 					_ => phase == Phase.Update && Time.frameCount > c.yieldFrame,
 				};
 				if (ready) Step(c);
-			}
-		}
-
-		internal static void Invoke(MonoBehaviour owner, string method, float delay, float rate) =>
-			invokes.Add((owner, method, Time.time + delay, rate));
-
-		internal static void CancelInvoke(MonoBehaviour owner, string method) =>
-			invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
-
-		static void RunInvokes()
-		{
-			foreach (var inv in invokes.ToArray())
-			{
-				if (inv.time > Time.time || !invokes.Contains(inv)) continue;
-				invokes.Remove(inv);
-				if (!inv.owner) continue;
-				if (inv.rate >= 0) invokes.Add((inv.owner, inv.method, inv.time + Math.Max(inv.rate, FrameStep), inv.rate));
-				var m = Methods(inv.owner.GetType(), inv.method).FirstOrDefault(x => x.GetParameters().Length == 0);
-				if (m == null) Print($"Trying to Invoke method: {inv.owner.GetType().Name}.{inv.method} couldn't be called.");
-				else if (Invoke(inv.owner, m, null) is IEnumerator routine) StartCoroutine(inv.owner, routine, inv.method);
 			}
 		}
 
@@ -451,7 +416,7 @@ namespace UnityEngine
 				if (!mb.started && mb.awoken && mb.isEnabled && !mb.destroyed && mb.gameObject.activeInHierarchy)
 				{
 					mb.started = true;
-					if (Call(mb, "Start") is IEnumerator routine) StartCoroutine(mb, routine, "Start");
+					if (Call(mb, "Start") is IEnumerator routine) StartCoroutine(mb, routine);
 				}
 		}
 
@@ -474,15 +439,12 @@ namespace UnityEngine
 			Time.deltaTime = frameDelta;
 			RunStarts();
 			CallAll("Update");
-			RunInvokes();
 			ResumeCoroutines(Phase.Update);
 			FrameTick?.Invoke();
 			CallAll("LateUpdate");
 			GUI.BeginFrame();
 			CallAll("OnGUI");
-			ResumeCoroutines(Phase.EndOfFrame);
-			foreach (var d in destroys.ToArray())
-				if (d.time <= Time.time) { destroys.Remove(d); DestroyNow(d.target); }
+			foreach (var d in destroys.ToArray()) { destroys.Remove(d); DestroyNow(d); }
 			if (pendingLoad is var (name, op, frame) && Time.frameCount > frame)
 			{
 				pendingLoad = null;
@@ -505,8 +467,7 @@ namespace UnityEngine
 		{
 			foreach (var go in objects.ToArray())
 				if (!go.destroyed && go.transform.parent == null && !go.keptOnLoad) DestroyNow(go);
-			destroys.RemoveAll(d => d.target.destroyed);
-			LoadedScene = name;
+			destroys.RemoveAll(d => d.destroyed);
 			Print($"[scene] {name}");
 			BeginBuild();
 			bool built = SceneBuilder != null && SceneBuilder(name);
@@ -520,7 +481,6 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
-		internal string method;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal object waitFor;
 		internal int yieldFrame;
@@ -535,7 +495,6 @@ namespace UnityEngine
 	}
 
 	public sealed class WaitForFixedUpdate : YieldInstruction { }
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
 	public class AsyncOperation : YieldInstruction
 	{

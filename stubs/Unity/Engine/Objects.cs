@@ -28,8 +28,7 @@ namespace UnityEngine
 		public override int GetHashCode() => id;
 		public override string ToString() => $"{name} ({GetType().Name})";
 
-		public static void Destroy(Object o) => Engine.Destroy(o, 0f);
-		public static void Destroy(Object o, float delay) => Engine.Destroy(o, delay);
+		public static void Destroy(Object o) => Engine.Destroy(o);
 		public static void DontDestroyOnLoad(Object o)
 		{
 			GameObject go = o as GameObject ?? (o as Component)?.gameObject;
@@ -38,7 +37,6 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original) => Engine.Instantiate(original, null, null);
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Instantiate(original, position, rotation);
-		public static T Instantiate<T>(T original) where T : Object => (T)Engine.Instantiate(original, null, null);
 	}
 
 	public sealed class GameObject : Object
@@ -51,7 +49,6 @@ namespace UnityEngine
 		public Transform transform { get; }
 		public GameObject gameObject => this;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -69,7 +66,6 @@ namespace UnityEngine
 		public bool activeInHierarchy => activeSelf && !destroyed && (transform.parent == null ? !asset : transform.parent.gameObject.activeInHierarchy);
 		/// <summary>The engine's older flag: reads as active in the hierarchy, writes like SetActive.</summary>
 		public bool active { get => activeInHierarchy; set => SetActive(value); }
-		public int layer { get; set; }
 		public string tag { get; set; } = "Untagged";
 
 		public void SetActive(bool value)
@@ -117,8 +113,6 @@ namespace UnityEngine
 		public void SendMessage(string method, object value) => Engine.Send(new[] { this }, method, true, value);
 		public void SendMessageUpwards(string method) =>
 			Engine.Send(transform.SelfAndAncestors().Select(t => t.gameObject), method, false, null);
-		public void SendMessageUpwards(string method, object value) =>
-			Engine.Send(transform.SelfAndAncestors().Select(t => t.gameObject), method, true, value);
 		public void BroadcastMessage(string method) => Engine.Send(transform.SelfAndDescendants().Select(t => t.gameObject), method, false, null);
 		public void BroadcastMessage(string method, object value) =>
 			Engine.Send(transform.SelfAndDescendants().Select(t => t.gameObject), method, true, value);
@@ -131,8 +125,6 @@ namespace UnityEngine
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
 
 		public T GetComponent<T>() where T : class => gameObject.GetComponent<T>();
-		public Component GetComponent(Type type) => gameObject.GetComponent(type);
-		public Component GetComponent(string type) => gameObject.GetComponent(type);
 
 		public Renderer renderer => gameObject.renderer;
 		public AudioSource audio => gameObject.audio;
@@ -144,9 +136,7 @@ namespace UnityEngine
 
 		public void SendMessage(string method) => gameObject.SendMessage(method);
 		public void SendMessage(string method, object value) => gameObject.SendMessage(method, value);
-		public void SendMessageUpwards(string method, object value) => gameObject.SendMessageUpwards(method, value);
 		public void BroadcastMessage(string method) => gameObject.BroadcastMessage(method);
-		public void BroadcastMessage(string method, object value) => gameObject.BroadcastMessage(method, value);
 
 		/// <summary>Instantiate's copy: first a shell, then its fields, once every shell of the copy exists.</summary>
 		internal virtual Component Shell()
@@ -179,24 +169,11 @@ namespace UnityEngine
 
 		public static void print(object message) => Debug.Log(message);
 
-		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
+		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
-		public Coroutine StartCoroutine(string method) => StartCoroutine(method, null);
-		public Coroutine StartCoroutine(string method, object value)
-		{
-			var m = Engine.FindMethod(GetType(), method, value != null);
-			return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }), method);
-		}
-		public void StopCoroutine(string method) => Engine.StopCoroutines(this, method);
-		public void StopAllCoroutines() => Engine.StopCoroutines(this, null);
 
-		public void Invoke(string method, float delay) => Engine.Invoke(this, method, delay, -1f);
-		public void InvokeRepeating(string method, float delay, float rate) => Engine.Invoke(this, method, delay, rate);
-		public void CancelInvoke() => Engine.CancelInvoke(this, null);
-		public void CancelInvoke(string method) => Engine.CancelInvoke(this, method);
-
-		/// <summary>Instantiate copies the fields that the engine would serialize: public ones and
-		/// [SerializeField] ones; references into the copied hierarchy point at the copies.</summary>
+		/// <summary>Instantiate copies the fields that the engine would serialize: the public ones;
+		/// references into the copied hierarchy point at the copies.</summary>
 		internal override Component Shell() => (Component)Activator.CreateInstance(GetType(), true);
 		internal override void CopyFields(Component from, Func<object, object> remap)
 		{
@@ -212,7 +189,4 @@ namespace UnityEngine
 		internal readonly Type type;
 		public RequireComponent(Type type) { this.type = type; }
 	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute { }
 }

@@ -170,15 +170,10 @@ namespace UnityEngine
 		}
 	}
 
-	public struct Ray
-	{
-		public Vector3 origin, direction;
-		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
-	}
+	public struct Ray { }
 
 	public struct RaycastHit
 	{
-		public Transform transform => null;
 		public Collider collider => null;
 	}
 
@@ -188,7 +183,6 @@ namespace UnityEngine
 	{
 		static readonly HashSet<(Collider, Collider)> ignored = new HashSet<(Collider, Collider)>();
 		public static bool Raycast(Ray ray, out RaycastHit hit) { hit = default; return false; }
-		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) => Raycast(ray, out hit);
 		public static void IgnoreCollision(Collider a, Collider b) => IgnoreCollision(a, b, true);
 		public static void IgnoreCollision(Collider a, Collider b, bool ignore)
 		{

@@ -57,8 +57,6 @@ namespace UnityEngine
 			set => localPos = parentTransform == null ? value : parentTransform.InverseTransformPoint(value);
 		}
 
-		public Vector3 forward => rotation * Vector3.forward;
-
 		internal Vector3 TransformPoint(Vector3 p)
 		{
 			Vector3 inParent = localPos + localRot * Vector3.Scale(scale, p);
@@ -108,7 +106,6 @@ namespace UnityEngine
 			else rotation = Quaternion.Euler(euler) * rotation;
 		}
 		public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
-		public void Rotate(float x, float y, float z, Space space) => Rotate(new Vector3(x, y, z), space);
 
 		/// <summary>Turns the forward axis toward the target, with the world's up kept up.</summary>
 		public void LookAt(Transform target) => LookAt(target.position);

@@ -38,7 +38,6 @@ namespace Boo.Lang.Runtime
 	{
 		/// <summary>The + of a dynamically typed expression: joins the two as text.</summary>
 		public static string op_Addition(string lhs, object rhs) => lhs + rhs;
-		public static string op_Addition(object lhs, string rhs) => lhs + rhs;
 		public static string op_Addition(string lhs, string rhs) => lhs + rhs;
 
 		public static bool EqualityOperator(object lhs, object rhs) =>

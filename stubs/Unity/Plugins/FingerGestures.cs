@@ -53,11 +53,7 @@ public class FingerGestures
 		Reach<FingerUpDetector>("OnFingerUp", new FingerUpEvent { Selection = target, Finger = finger, Position = finger.Position });
 	}
 
-	public static void Tap(GameObject target, Vector2? at = null)
-	{
-		Vector2 p = at ?? ScreenPosition(target);
-		Reach<TapRecognizer>("OnTap", new TapGesture { Selection = target, Position = p });
-	}
+	public static void Tap(GameObject target) => Reach<TapRecognizer>("OnTap", new TapGesture { Selection = target });
 }
 
 public abstract class FingerEvent
@@ -74,7 +70,6 @@ public class FingerMotionEvent : FingerEvent { }
 public class TapGesture
 {
 	public GameObject Selection { get; internal set; }
-	public Vector2 Position { get; internal set; }
 }
 
 public class TapRecognizer : MonoBehaviour { }

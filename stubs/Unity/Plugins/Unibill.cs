@@ -12,8 +12,8 @@ public enum UnibillState { SUCCESS, SUCCESS_WITH_ERRORS, CRITICAL_ERROR }
 
 public class PurchasableItem
 {
-	public string Id { get; internal set; }
 	public string name { get; internal set; }
+	internal string id;
 	internal bool consumable;
 }
 
@@ -50,18 +50,18 @@ public static class Unibiller
 		using var doc = JsonDocument.Parse(inventory.text);
 		items = doc.RootElement.GetProperty("items").EnumerateArray().Select(e => new PurchasableItem
 		{
-			Id = e.GetProperty("id").GetString(),
+			id = e.GetProperty("id").GetString(),
 			name = e.GetProperty("name").GetString(),
 			consumable = e.TryGetProperty("consumable", out var c) && c.GetBoolean(),
 		}).ToArray();
 		onBillerReady?.Invoke(UnibillState.SUCCESS);
 	}
 
-	public static int GetPurchaseCount(PurchasableItem item) => bought.TryGetValue(item.Id, out int n) ? n : 0;
+	public static int GetPurchaseCount(PurchasableItem item) => bought.TryGetValue(item.id, out int n) ? n : 0;
 
 	public static void initiatePurchase(PurchasableItem item)
 	{
-		Engine.Print($"[unibill] purchase {item.Id}: not paid");
+		Engine.Print($"[unibill] purchase {item.id}: not paid");
 		onPurchaseFailed?.Invoke(item);
 	}
 
@@ -74,7 +74,7 @@ public static class Unibiller
 	/// <summary>For a test's own call only: the store reports the item paid.</summary>
 	public static void CompletePurchase(string id)
 	{
-		PurchasableItem item = items.First(i => i.Id == id);
+		PurchasableItem item = items.First(i => i.id == id);
 		bought[id] = GetPurchaseCount(item) + 1;
 		onPurchaseCompleteEvent?.Invoke(new PurchaseEvent { PurchasedItem = item });
 	}

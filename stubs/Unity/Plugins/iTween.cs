@@ -1,6 +1,6 @@
 // Replacement for the iTween tweening plug-in, written from the game's calls: tweens run over
 // `time` after `delay`, frame by frame with linear easing, send `onupdate` each frame and then
-// `oncomplete` (with `oncompleteparams`) to their targets, and can be stopped, paused and resumed.
+// `oncomplete` to their targets, and can be stopped, paused and resumed.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -50,7 +50,6 @@ public class iTween
 	static Vector3 Named(Hashtable a, string whole, Vector3 start)
 	{
 		if (a[whole] is Vector3 v) return v;
-		if (a[whole] is Transform t) return whole == "rotation" ? t.eulerAngles : whole == "scale" ? t.localScale : t.position;
 		return new Vector3(Number(a, "x", start.x), Number(a, "y", start.y), Number(a, "z", start.z));
 	}
 
@@ -79,11 +78,11 @@ public class iTween
 			float p = t.duration <= 0 ? 1f : Math.Min(1f, t.elapsed / t.duration);
 			object value = t.apply(p);
 			if (t.args["onupdate"] is string update)
-				Callback(t.args["onupdatetarget"] as GameObject ?? t.target, update, t.type == "value" ? value : t.args["onupdateparams"]);
+				Callback(t.args["onupdatetarget"] as GameObject ?? t.target, update, t.type == "value" ? value : null);
 			if (p < 1f) continue;
 			tweens.Remove(t);
 			if (t.args["oncomplete"] is string complete)
-				Callback(t.args["oncompletetarget"] as GameObject ?? t.target, complete, t.args["oncompleteparams"]);
+				Callback(t.args["oncompletetarget"] as GameObject ?? t.target, complete, null);
 		}
 	}
 
@@ -95,15 +94,8 @@ public class iTween
 
 	public static void ValueTo(GameObject target, Hashtable args)
 	{
-		object from = args["from"], to = args["to"];
-		Add(target, "value", args, null, p => from switch
-		{
-			float f => (object)(f + ((float)to - f) * p),
-			Vector3 v => Lerp(v, (Vector3)to, p),
-			Vector2 v => (Vector2)Lerp(v, (Vector2)to, p),
-			Color c => LerpColor(c, (Color)to, p),
-			_ => to,
-		}, replaces: false);
+		float from = (float)args["from"], to = (float)args["to"];
+		Add(target, "value", args, null, p => from + (to - from) * p, replaces: false);
 	}
 
 	static Color LerpColor(Color a, Color b, float p) =>
@@ -209,8 +201,7 @@ public class iTween
 	{
 		var renderers = target.transform.SelfAndDescendants().Select(t => t.gameObject.GetComponent<Renderer>()).Where(r => r != null).ToArray();
 		var ends = renderers.Select(r => r.material.color).ToArray();
-		var starts = ends.Select(c => args["color"] is Color given ? given
-			: new Color(Number(args, "r", c.r), Number(args, "g", c.g), Number(args, "b", c.b), Number(args, "a", c.a))).ToArray();
+		var starts = ends.Select(c => new Color(c.r, c.g, c.b, Number(args, "a", c.a))).ToArray();
 		for (int i = 0; i < renderers.Length; i++) renderers[i].material.color = starts[i];
 		Add(target, "color", args, null, p =>
 		{
@@ -221,7 +212,7 @@ public class iTween
 
 	static void Audio(GameObject target, Hashtable args, bool from)
 	{
-		AudioSource source = args["audiosource"] as AudioSource ?? target.audio;
+		AudioSource source = target.audio;
 		float startVolume = 0, startPitch = 0, endVolume = 0, endPitch = 0;
 		void Capture()
 		{
@@ -259,10 +250,9 @@ public class iTween
 	public static void CameraFadeFrom(Hashtable args) => Fade(args, Number(args, "amount", 1f), 0f);
 	public static void CameraFadeTo(Hashtable args) => Fade(args, fadeAmount, Number(args, "amount", 1f));
 
-	public static void Stop() => tweens.Clear();
 	public static void Stop(GameObject target) => tweens.RemoveAll(t => t.target == target);
 	public static void Stop(string type) => tweens.RemoveAll(t => t.type == type);
-	public static void Destructor() => Stop();
+	public static void Destructor() => tweens.Clear();
 	public static void Pause() => tweens.ForEach(t => t.paused = true);
 	public static void Pause(GameObject target) => tweens.ForEach(t => t.paused |= t.target == target);
 	public static void Resume() => tweens.ForEach(t => t.paused = false);
