@@ -139,7 +139,7 @@ public class editorTouchManager : MonoBehaviour {
 		} else if (name == "loginEnterButton") {
 			userLoginScript.AcceptEmailInput();
 		} else if (OnGrid(obj)) {
-			// Taps off the grid, on the HUD, do nothing here.
+			// Taps off the grid, on the HUD, do nothing here (OnGrid).
 			TileTapped(obj, Mathf.RoundToInt(obj.transform.position.x / 4), Mathf.RoundToInt(obj.transform.position.y / 7));
 		}
 	}

@@ -42,13 +42,13 @@ public static partial class Scenes
 			s.crate1Group = Obj("crate1Group", robot1, y: 1.5f);
 			s.crate1 = IntroCrate("crate1", s.crate1Group);
 			s.crateCage1 = Obj("crateCage1", part3, -8, 1, 2.5f);
-			// The cages' core beams scroll.
-			var core = new Material { name = "crateCore" };
-			Add<animateBeams>(part3, a => a.crateCore = core);
 			s.crate2Group = Obj("crate2Group", robot2, y: 1.5f);
 			s.crate2 = IntroCrate("crate2", s.crate2Group);
 			s.crateCage2 = Obj("crateCage2", part3, 8, 8, 2.5f);
+			// The cages' core beams scroll.
+			var core = new Material { name = "crateCore" };
 			s.crateCage1.renderer.material = s.crateCage2.renderer.material = core;
+			Add<animateBeams>(part3, a => a.crateCore = core);
 			s.menu = input.menu3;
 			s.theText = Text("storyText", input.menu3);
 			s.continueButton = Obj("continueButton", part3);
