@@ -11,7 +11,8 @@ using UnityEngine;
 public class GameHost
 {
 	bool stopped;
-	readonly List<(GameObject a, GameObject b, bool trigger)> contacts = new List<(GameObject, GameObject, bool)>();
+	/// <summary>The pairs that touch; entered once the physics has made their contact (not while ignored).</summary>
+	readonly List<(GameObject a, GameObject b, bool trigger, bool entered)> contacts = new List<(GameObject, GameObject, bool, bool)>();
 
 	public GameHost(TextWriter output = null)
 	{
@@ -32,11 +33,15 @@ public class GameHost
 	public void Frame()
 	{
 		Engine.Frame();
-		foreach (var (a, b, trigger) in contacts.ToArray())
+		for (int i = 0; i < contacts.Count; i++)
 		{
+			var (a, b, trigger, entered) = contacts[i];
 			// A contact ends quietly when either side leaves the physics (inactive, or its collider off).
-			if (!Touchable(a) || !Touchable(b)) { contacts.Remove((a, b, trigger)); continue; }
-			if (!Ignored(a, b)) Deliver(a, b, trigger, trigger ? "OnTriggerStay" : "OnCollisionStay");
+			if (!Touchable(a) || !Touchable(b)) { contacts.RemoveAt(i--); continue; }
+			// An ignored pair has no contact; once the ignore is lifted, the physics makes a new one.
+			bool ignored = Ignored(a, b);
+			if (!ignored) Deliver(a, b, trigger, entered ? (trigger ? "OnTriggerStay" : "OnCollisionStay") : (trigger ? "OnTriggerEnter" : "OnCollisionEnter"));
+			contacts[i] = (a, b, trigger, !ignored);
 		}
 	}
 
@@ -126,18 +131,21 @@ public class GameHost
 	static UITextField Focused() =>
 		UIManager.instance.FocusObject as UITextField ?? throw new ArgumentException("no text field has the focus");
 
-	/// <summary>A contact of two objects, delivered to both: triggers if either collider is one.</summary>
+	/// <summary>A contact of two objects, delivered to both: triggers if either collider is one. The
+	/// physics makes none where either side is out of it (its collider off).</summary>
 	void Contact(GameObject a, GameObject b, bool begins)
 	{
+		if (!begins) contacts.RemoveAll(c => (c.a == a && c.b == b) || (c.a == b && c.b == a));
+		if (!Touchable(a) || !Touchable(b)) return;
 		bool trigger = (a.GetComponent<Collider>()?.isTrigger ?? false) || (b.GetComponent<Collider>()?.isTrigger ?? false);
 		string message = trigger ? (begins ? "OnTriggerEnter" : "OnTriggerExit") : (begins ? "OnCollisionEnter" : "OnCollisionExit");
-		if (begins) contacts.Add((a, b, trigger));
-		else contacts.RemoveAll(c => (c.a == a && c.b == b) || (c.a == b && c.b == a));
-		if (!Ignored(a, b)) Deliver(a, b, trigger, message);
+		bool ignored = Ignored(a, b);
+		if (begins) contacts.Add((a, b, trigger, !ignored));
+		if (!ignored) Deliver(a, b, trigger, message);
 	}
 
 	/// <summary>What the screen shows of an object: where it is, how it is turned and scaled, whether it
-	/// is active, and its text, colour, texture offset, collider and sound where it has them.</summary>
+	/// is active, and its text, colour, texture offset, collider, sound and animation where it has them.</summary>
 	static void Show(string name)
 	{
 		GameObject go = Named(name, false);
@@ -151,6 +159,7 @@ public class GameHost
 		}
 		if (go.GetComponent<Collider>() is Collider c) text += $", collider {(c.enabled ? "on" : "off")}";
 		string audio = go.GetComponent<AudioSource>() is AudioSource a ? $", audio {(a.isPlaying ? "playing " + a.clip.name : "stopped")} at volume {a.volume}" : "";
+		if (go.GetComponent<Animation>() is Animation m) audio += m.Playing is string clip ? $", animation playing {clip} at speed {m[clip].speed}" : ", animation stopped";
 		Transform t = go.transform;
 		Engine.Print($"[show] {name}: position {V(t.position)}, rotation {V(t.eulerAngles)}, scale {V(t.localScale)}, {(go.activeInHierarchy ? "active" : "inactive")}{text}{audio}");
 	}

@@ -179,9 +179,15 @@ public class editorTouchManager : MonoBehaviour {
 		}
 	}
 
+	/// <summary>
+	/// The knob moves with the zoom, as on the game's zoom bar.
+	/// </summary>
 	public virtual void Zoom( Vector2 position )
 	{
-		editorCameraScript.UpdateZoom((Mathf.Clamp(position.y / Screen.height, 0.08f, 0.48f) - 0.08f) * 2.5f);
+		float zoom = (Mathf.Clamp(position.y / Screen.height, 0.08f, 0.48f) - 0.08f) * 2.5f;
+		Transform knob = editorCameraScript.zoomButton.transform;
+		knob.localPosition = new Vector3(knob.localPosition.x, -0.023f + 0.111f * zoom, knob.localPosition.z);
+		editorCameraScript.UpdateZoom(zoom);
 	}
 
 	public virtual void OnFingerUp( FingerUpEvent e )

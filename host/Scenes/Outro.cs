@@ -36,8 +36,10 @@ public static partial class Scenes
 			o.scene1 = scene1;
 			o.scene2 = Obj("scene2");
 			o.sky = Obj("sky", o.scene2);
-			// The cheering crowd runs on the spot.
-			Add<LoopAnimation>(Obj("crowd", o.scene2));
+			// The cheering crowd runs on the spot: its Animation plays its default clip, "run", by itself.
+			GameObject crowd = Obj("crowd", o.scene2);
+			crowd.animation.clip = Events(crowd, "run", 0);
+			Add<LoopAnimation>(crowd);
 			o.mothership = mothership;
 			o.player = player;
 			o.tube = tube;

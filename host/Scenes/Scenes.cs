@@ -62,11 +62,12 @@ public static partial class Scenes
 
 	/// <summary>A clip of the object's animation with its events (the time in the clip, the method
 	/// called), as prefab data; a looping clip of the given length sends them again every cycle.</summary>
-	public static void Events(GameObject go, string clipName, float loopLength, params (float time, string function)[] events)
+	public static AnimationClip Events(GameObject go, string clipName, float loopLength, params (float time, string function)[] events)
 	{
 		var clip = new AnimationClip { name = clipName, length = loopLength, wrapMode = loopLength > 0 ? WrapMode.Loop : WrapMode.Once };
 		foreach (var (time, function) in events) clip.AddEvent(new AnimationEvent { time = time, functionName = function });
 		go.animation.AddClip(clip, clipName);
+		return clip;
 	}
 
 	/// <summary>The steps of a walk, run or climb cycle of a second: a sound event at each.</summary>

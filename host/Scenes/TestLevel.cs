@@ -40,6 +40,7 @@ public static partial class Scenes
 	{
 		t.groupColor = Obj("groupColor", p);
 		t.groupColor.renderer.materials = new[] { new Material { name = "colorIndicatorScreen" } };
+		t.timerObject = Obj("timerObject", p);
 	});
 
 	/// <summary>Debris: a group that stays put, with pieces that fly apart, fade and go.</summary>
@@ -77,8 +78,11 @@ public static partial class Scenes
 		GameObject fingerPressSquare = Obj("fingerPressSquare", hud, z: 1);
 		GameObject loadingText = Obj("loadingText", hud, active: false);
 		SpriteText loadingPercent = Text("loadingPercentText", loadingText);
-		Add<fps>(Obj("fps", hud, -0.3f, 0.15f, 1));
-		Add<fps1>(Obj("fps1", hud, -0.3f, 0.13f, 1), f => f.fpsText = Text("fpsText", hud));
+		// A GUIText stands at a share of the screen: fps's in the top left corner.
+		GameObject fpsObject = Obj("fps", x: 0.02f, y: 0.98f);
+		Add<GUIText>(fpsObject);
+		Add<fps>(fpsObject);
+		Add<fps1>(Obj("fps1", hud, -0.3f, 0.13f, 1), f => f.fpsText = Text("fpsText", f.gameObject));
 
 		// The HUD: the d-pad, the zoom bar and the menu buttons.
 		GameObject zoomGroup = Obj("zoomGroup", hud, z: 1);
@@ -350,7 +354,7 @@ public static partial class Scenes
 		{
 			p.collider.isTrigger = true;
 			u.flare = Instance(flare, p);
-			u.timerPowerUp = Prefab<powerUpGroup>("timerPowerUp");
+			u.timerPowerUp = Prefab<powerUpGroup>("timerPowerUp", (g, s) => { s.timerObject = Obj("timerObject", g); s.powerUpScreen = Obj("powerUpScreen", g); });
 		});
 		l.hammerObject = Prefab<hammer>("hammer", (p, h) => p.collider.isTrigger = true);
 		l.magnetObject = Prefab<magnet>("magnet", (p, m) => p.collider.isTrigger = true);

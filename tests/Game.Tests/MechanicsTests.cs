@@ -150,7 +150,13 @@ public class MechanicsTests
 		using var magnet = Level(Cell(1, 0, 5), Cell(2, 0, 25), Cell(5, 0, 6));
 		Next(magnet, "wait 1", "contact robot magnet", "wait 0.1");
 		Assert.Equal(10, Robots[0].robotStatus);
-		Assert.Empty(play.Faults.Concat(magnet.Faults));
+		// A player who stays touching a sleeping robot is caught once it wakes.
+		using var caught = Level(Cell(1, 0, 5), Cell(2, 0, 24, -1, 1), Cell(3, 0, 6));
+		Next(caught, "wait 0.1", "contact player robot", "wait 0.5");
+		Assert.Equal(0, Game.gameStatus);
+		caught.Do("wait 1");
+		Assert.Equal(-1, Game.gameStatus);
+		Assert.Empty(play.Faults.Concat(magnet.Faults).Concat(caught.Faults));
 	}
 
 	[Fact]

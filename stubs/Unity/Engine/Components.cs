@@ -2,7 +2,8 @@
 // Animation, ParticleSystem, Collider, Rigidbody, GUIText and GUI. They keep the values set on them
 // and show nothing (the blank placeholder for missing art); an animation state plays until it is
 // stopped or another clip replaces it, since no clip has curves here, and a clip's events fire as it
-// plays; an AudioSource plays on becoming active unless playOnAwake is off.
+// plays; an Animation plays its default clip on becoming active; an AudioSource plays on becoming
+// active unless playOnAwake is off, and stops when its object becomes inactive.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -152,6 +153,11 @@ namespace UnityEngine
 		float firedUpTo;
 
 		static Animation() => Engine.FrameTick += Tick;
+
+		/// <summary>The default clip (prefab data), played when the object becomes active.</summary>
+		public AnimationClip clip { get; set; }
+		/// <summary>For the host: the clip that plays on an active object, or null.</summary>
+		public string Playing => enabled && gameObject.activeInHierarchy ? playing : null;
 
 		public void AddClip(AnimationClip clip, string newName) => clips[newName] = clip;
 

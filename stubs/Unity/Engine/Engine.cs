@@ -88,12 +88,15 @@ namespace UnityEngine
 				if (go.activeInHierarchy) Activate(go);
 		}
 
-		/// <summary>An object that becomes active: its scripts wake, and its AudioSource plays if set to play on awake.</summary>
+		/// <summary>An object that becomes active: its scripts wake, its AudioSource plays if set to play on
+		/// awake, and its Animation plays its default clip (the engine's Play Automatically).</summary>
 		static void Activate(GameObject go)
 		{
 			Wake(go);
 			foreach (var a in go.components.OfType<AudioSource>().ToArray())
 				if (a.playOnAwake && a.enabled && go.activeInHierarchy) a.Play();
+			foreach (var a in go.components.OfType<Animation>().ToArray())
+				if (a.clip != null && a.enabled && go.activeInHierarchy) a.Play(a.clip.name);
 		}
 
 		static void Wake(GameObject go)
@@ -106,11 +109,13 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>An object that becomes inactive: its scripts are disabled, its coroutines end and its sound stops.</summary>
 		static void Sleep(GameObject go)
 		{
 			foreach (var mb in go.components.OfType<MonoBehaviour>().ToArray())
 				if (mb.onEnableCalled) { mb.onEnableCalled = false; Call(mb, "OnDisable"); }
 			coroutines.RemoveAll(c => c.owner.gameObject == go);
+			foreach (var a in go.components.OfType<AudioSource>().ToArray()) a.Stop();
 		}
 
 		internal static void ComponentAdded(Component c)
