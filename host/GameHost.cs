@@ -40,7 +40,7 @@ public class GameHost
 			if (!Touchable(a) || !Touchable(b)) { contacts.RemoveAt(i--); continue; }
 			// An ignored pair has no contact; once the ignore is lifted, the physics makes a new one.
 			bool ignored = Ignored(a, b);
-			if (!ignored) Deliver(a, b, trigger, entered ? (trigger ? "OnTriggerStay" : "OnCollisionStay") : (trigger ? "OnTriggerEnter" : "OnCollisionEnter"));
+			if (!ignored) Deliver(a, b, trigger, Message(trigger, entered ? "Stay" : "Enter"));
 			contacts[i] = (a, b, trigger, !ignored);
 		}
 	}
@@ -138,11 +138,13 @@ public class GameHost
 		if (!begins) contacts.RemoveAll(c => (c.a == a && c.b == b) || (c.a == b && c.b == a));
 		if (!Touchable(a) || !Touchable(b)) return;
 		bool trigger = (a.GetComponent<Collider>()?.isTrigger ?? false) || (b.GetComponent<Collider>()?.isTrigger ?? false);
-		string message = trigger ? (begins ? "OnTriggerEnter" : "OnTriggerExit") : (begins ? "OnCollisionEnter" : "OnCollisionExit");
 		bool ignored = Ignored(a, b);
 		if (begins) contacts.Add((a, b, trigger, !ignored));
-		if (!ignored) Deliver(a, b, trigger, message);
+		if (!ignored) Deliver(a, b, trigger, Message(trigger, begins ? "Enter" : "Exit"));
 	}
+
+	/// <summary>The contact callback of a phase (Enter, Stay, Exit): OnTrigger... or OnCollision...</summary>
+	static string Message(bool trigger, string phase) => (trigger ? "OnTrigger" : "OnCollision") + phase;
 
 	/// <summary>What the screen shows of an object: where it is, how it is turned and scaled, whether it
 	/// is active, and its text, colour, texture offset, collider, sound and animation where it has them.</summary>
