@@ -109,13 +109,14 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>An object that becomes inactive: its scripts are disabled, its coroutines end and its sound stops.</summary>
+		/// <summary>An object that becomes inactive: its scripts are disabled, its coroutines end, and its sound and animation stop.</summary>
 		static void Sleep(GameObject go)
 		{
 			foreach (var mb in go.components.OfType<MonoBehaviour>().ToArray())
 				if (mb.onEnableCalled) { mb.onEnableCalled = false; Call(mb, "OnDisable"); }
 			coroutines.RemoveAll(c => c.owner.gameObject == go);
 			foreach (var a in go.components.OfType<AudioSource>().ToArray()) a.Stop();
+			foreach (var a in go.components.OfType<Animation>().ToArray()) a.Stop();
 		}
 
 		internal static void ComponentAdded(Component c)
