@@ -3,7 +3,7 @@
 // and show nothing (the blank placeholder for missing art); an animation state plays until it is
 // stopped or another clip replaces it, since no clip has curves here, and a clip's events fire as it
 // plays; an Animation plays its default clip on becoming active; an AudioSource plays on becoming
-// active unless playOnAwake is off, and stops when its object becomes inactive.
+// active unless playOnAwake is off; both stop when their object becomes inactive.
 using System;
 using System.Collections.Generic;
 using System.Linq;
