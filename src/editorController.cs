@@ -450,6 +450,9 @@ public class editorController : MonoBehaviour
 			tileObject[x, y, 0] = (GameObject)Object.Instantiate(editorTile, tilePos, Quaternion.identity);
 			data[x, y, 0] = unused;
 			data[x, y, 4] = 0;
+			// Filled neighbours get back the facing edges that AddEdges removed when this cell was filled.
+			if (x > 0 && data[x - 1, y, 0] != unused && data[x - 1, y, 0] != this.meteor && tileObject[x - 1, y, 12] == null) AddEdgeRight(x - 1, y);
+			if (x < maxX - 1 && data[x + 1, y, 0] != unused && data[x + 1, y, 0] != this.meteor && tileObject[x + 1, y, 11] == null) AddEdgeLeft(x + 1, y);
 		}
 		else if (tile == player)
 		{
@@ -606,6 +609,7 @@ public class editorController : MonoBehaviour
 			}
 			// The wall collider is recreated on every robot path, including when a door, wall or
 			// meteor blocked the placement.
+			Object.Destroy(tileObject[x, y, 14]);
 			obj = tileObject[x, y, 14] = (GameObject)Object.Instantiate(wallColliderObject, tilePos, Quaternion.identity);
 			obj.name = "wallCollider";
 		}
@@ -913,6 +917,7 @@ public class editorController : MonoBehaviour
 						if (extraItem != 0) ReplaceExtraItem(extraItem, x, y - 1);
 					}
 				}
+				Object.Destroy(tileObject[x, y, 14]);
 				obj = tileObject[x, y, 14] = (GameObject)Object.Instantiate(wallColliderObject, tilePos, Quaternion.identity);
 				obj.name = "wallCollider";
 				// data[0] is set again after the neighbour updates, as a bare tube.
@@ -2202,7 +2207,7 @@ public class editorController : MonoBehaviour
 			{
 				indicator.UpdateColor(data[x, groupBase, 1]);
 			}
-			else
+			else if (indicator != null)
 			{
 				indicator.UpdateColor(data[x, y, 1]);
 			}
@@ -2342,6 +2347,9 @@ public class editorController : MonoBehaviour
 		MonoBehaviour.print("workdata:" + workData);
 		if (workData != "-1")
 		{
+			// Only a player in the loaded level lights Play again.
+			editorController.playerAdded = false;
+			this.playButton.renderer.material.SetColor("_Emission", new Color(0.125f, 0.125f, 0.125f, 0));
 			int cursor = 0;
 			int nextComma = 0;
 			for (int x = 0; x < editorController.maxX; x++)
@@ -2374,11 +2382,13 @@ public class editorController : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Puts a rider back onto a rebuilt column cell. The robot code's sign picks its facing, and
-	/// any other value just re-adds whatever tile is currently selected.
+	/// Puts a rider back onto a rebuilt column cell, as a rebuild does, and keeps the selected tile.
+	/// The robot code's sign picks its facing, and any other value just re-adds whatever tile is
+	/// currently selected.
 	/// </summary>
 	public virtual void ReplaceExtraItem(int replaceItem, int x, int y)
 	{
+		int savedTile = currentTile;
 		if (replaceItem == player)
 		{
 			currentTile = player;
@@ -2397,7 +2407,10 @@ public class editorController : MonoBehaviour
 		{
 			currentTile = this.coin;
 		}
+		rebuildingLevel = true;
 		AddObject(tileObject[x, y, 0], x, y);
+		rebuildingLevel = false;
+		currentTile = savedTile;
 	}
 	
 	/// <summary>

@@ -36,10 +36,11 @@ public class nameLevel : MonoBehaviour
 
     /// <summary>
     /// Cursor blink: CursorOn and CursorOff chain through iTween oncomplete, each lasting 0.3
-    /// seconds.
+    /// seconds. CursorOn first stops any blink already running, so one chain is left.
     /// </summary>
     public virtual IEnumerator CursorOn()
     {
+        iTween.Stop(gameObject);
         cursorOn = true;
         iTween.ValueTo(gameObject, iTween.Hash(new object[]{
             "from",

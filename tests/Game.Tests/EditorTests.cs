@@ -51,6 +51,9 @@ public class EditorTests
 		play.Do(Place(4, "editorTile1500", "editorTile1501")).Do("tap editButton", "tap poleBottom", "tap groupButton", "tap directionButton");
 		Assert.Equal(new[] { 3, 0, -1, 1, 0 }, Cell(15, 0));
 		Assert.Equal(new[] { 3, 0, 1, 1, 0 }, Cell(15, 1));
+		// A pole joined to a pole that carries the player leaves the pole chosen for the next cell.
+		play.Do(Place(4, "editorTile1800")).Do(Place(0, "poleHalf@72,0")).Do(Place(4, "editorTile1801", "editorTile2001"));
+		Assert.Equal((503, 3), (levelData.tileData[18, 0, 0], levelData.tileData[20, 1, 0]));
 
 		play.Do("tap tileSelectButton").Do(winnable).Do("tap menuButton", "tap saveButton", "type first", "tap nameLevelEnterButton");
 		levelData.tileData = new int[levelData.totalX, levelData.totalY, 5];
