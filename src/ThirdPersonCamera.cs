@@ -46,8 +46,8 @@ public class ThirdPersonCamera : MonoBehaviour
 	// Update is called once per frame
 	void LateUpdate ()
 	{
-		yaw += Input.GetAxis("Horizontal") * yawSpeed;
-		pitch -= Input.GetAxis("Vertical") * pitchSpeed;
+		yaw += Input.GetAxis("Horizontal") * yawSpeed * Time.deltaTime;
+		pitch -= Input.GetAxis("Vertical") * pitchSpeed * Time.deltaTime;
 		pitch = ClampAngle(pitch, pitchMinLimit, pitchMaxLimit);
 		
 		distance -= Input.GetAxis("Mouse ScrollWheel") * Time.deltaTime * zoomRate * Mathf.Abs(distance);

@@ -45,7 +45,7 @@ public class bouncingArrow : MonoBehaviour {
 		// The y rotation is forced to 180 after the x flip, for every dir.
 		transform.eulerAngles = new Vector3(transform.eulerAngles.x, 180, transform.eulerAngles.z);
 		// The start point is captured after rotating, and FixedUpdate bounces around it.
-		startingX = transform.position.x;
-		startingY = transform.position.y;
+		startingX = transform.localPosition.x;
+		startingY = transform.localPosition.y;
 	}
 }

@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Earlier camera rig. Its zoom depth is fixed to -144 instead of reading maxZ, and nothing here
-/// checks for pause.
+/// Earlier camera rig. Nothing here checks for pause.
 /// </summary>
 [System.Serializable]
 public class cameraOld : MonoBehaviour
@@ -75,8 +74,9 @@ public class cameraOld : MonoBehaviour
 		}
 		
 		tempPos=cameraDolly.transform.position;
-		// Depth runs from -144 at zoom 0 up to the -20 clamp. For example, zoom 0.5 gives -79.2.
-		tempPos.z=Mathf.Clamp(-144+129.6f*cameraZoom,-144,-20);
+		// Depth runs from maxZ at zoom 0 up to the -20 clamp. For example, maxZ -144 and zoom 0.5
+		// give -79.2.
+		tempPos.z=Mathf.Clamp(maxZ+maxZ*-.9f*cameraZoom,maxZ,-20);
 		cameraDolly.transform.position=tempPos;
 		tempPos=transform.position;
 		tempPos.z=transform.position.z+(cameraDolly.transform.position.z-transform.position.z)*0.5f;
@@ -102,12 +102,11 @@ public class cameraOld : MonoBehaviour
 		print("zoom scale:" +zoomScale  + " maxZ:" + maxZ);
 		
 		Vector3 tempPos=cameraDolly.transform.position;
-		// Blends toward fixed 44/42, so this ignores the midX/midY that PositionCamera computes.
-		// Update still uses midX/midY, so the dolly jumps on the next frame.
-		tempPos.x=Mathf.Clamp(cameraTarget.transform.position.x*Mathf.Clamp(zoomScale*2,0,1)+44*Mathf.Clamp(1-2*zoomScale,0,1),44-minX*zoomScale,44+maxX*zoomScale);
+		// Blends toward the midX/midY that PositionCamera computes, as Update does.
+		tempPos.x=Mathf.Clamp(cameraTarget.transform.position.x*Mathf.Clamp(zoomScale*2,0,1)+midX*Mathf.Clamp(1-2*zoomScale,0,1),midX-minX*zoomScale,midX+maxX*zoomScale);
 		cameraDolly.transform.position=tempPos;
 		tempPos=cameraDolly.transform.position;
-		tempPos.y=Mathf.Clamp(cameraTarget.transform.position.y*Mathf.Clamp(zoomScale*2,0,1)+42*Mathf.Clamp(1-2*zoomScale,0,1),42-minY*zoomScale,42+maxY*zoomScale);
+		tempPos.y=Mathf.Clamp(cameraTarget.transform.position.y*Mathf.Clamp(zoomScale*2,0,1)+midY*Mathf.Clamp(1-2*zoomScale,0,1),midY-minY*zoomScale,midY+maxY*zoomScale);
 		cameraDolly.transform.position=tempPos;
 			
 	}

@@ -64,8 +64,9 @@ public class cameraOld1 : MonoBehaviour {
 			cameraZoom += ((zoomScale - cameraZoom) * 0.25f);
 
 		Vector3 dollyZPosition = cameraDolly.transform.position;
-		// cameraZoom 0 gives z -144 and 1 gives -14.4, clamped to -20; e.g. 0.5 gives -79.2.
-		dollyZPosition.z = Mathf.Clamp(-144 + 129.6f * cameraZoom,-144,-20);
+		// cameraZoom 0 gives z maxZ and 1 gives a tenth of it, clamped to -20; e.g. maxZ -144 and
+		// 0.5 give -79.2.
+		dollyZPosition.z = Mathf.Clamp(maxZ + maxZ * -0.9f * cameraZoom,maxZ,-20);
 		cameraDolly.transform.position = dollyZPosition;
 
 		Vector3 ownPosition = transform.position;
@@ -97,12 +98,12 @@ public class cameraOld1 : MonoBehaviour {
 		print ("zoom scale:" + zoomScale + " maxZ:"+ maxZ);
 		
 		Vector3 dollyPosition = cameraDolly.transform.position;
-		// Unlike Update, this uses fixed centres 44 and 42 instead of midX and midY.
-		dollyPosition.x = Mathf.Clamp(cameraTarget.transform.position.x * Mathf.Clamp(zoomScale * 2,0,1) + 44 * Mathf.Clamp(1 - 2 * zoomScale,0,1),44 - minX * zoomScale,44 + maxX * zoomScale);
+		// Like Update, this blends toward midX and midY.
+		dollyPosition.x = Mathf.Clamp(cameraTarget.transform.position.x * Mathf.Clamp(zoomScale * 2,0,1) + midX * Mathf.Clamp(1 - 2 * zoomScale,0,1),midX - minX * zoomScale,midX + maxX * zoomScale);
 		cameraDolly.transform.position = dollyPosition;
 		
 		dollyPosition = cameraDolly.transform.position;
-		dollyPosition.y = Mathf.Clamp(cameraTarget.transform.position.y * Mathf.Clamp(zoomScale * 2,0,1) + 42 * Mathf.Clamp(1 - 2 * zoomScale,0,1),42 - minY * zoomScale,42 + maxY * zoomScale);
+		dollyPosition.y = Mathf.Clamp(cameraTarget.transform.position.y * Mathf.Clamp(zoomScale * 2,0,1) + midY * Mathf.Clamp(1 - 2 * zoomScale,0,1),midY - minY * zoomScale,midY + maxY * zoomScale);
 		cameraDolly.transform.position = dollyPosition;
 	}
 	

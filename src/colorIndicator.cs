@@ -111,7 +111,7 @@ public class colorIndicator : MonoBehaviour {
 				case 7:
 					renderer.material.color = new Color(colorAdjust * 0.39f,colorAdjust * 0.39f,colorAdjust * 0.39f);
 					break;
-				// Group 8 flashes and rests on colours different from its UpdateColor value.
+				// Group 8 flashes on a brighter orange than its UpdateColor value.
 				case 8:
 					renderer.material.color = new Color(colorAdjust * 1,colorAdjust * 0.6f,0.000f);
 					break;
@@ -150,7 +150,7 @@ public class colorIndicator : MonoBehaviour {
 			renderer.material.color = new Color(0.39f,0.39f,0.39f);
 			break;
 		case 8:
-			renderer.material.color = new Color(1,0.39f,0.000f);
+			renderer.material.color = new Color(0.5f,0.32f,0.000f);
 			break;
 		}
 	}

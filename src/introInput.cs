@@ -88,6 +88,9 @@ break;
 
 public virtual IEnumerator StartLoad() {
 
+		// Only the first call loads; a later back key or continue tap finds buttonPressed set.
+		if (buttonPressed) yield break;
+		buttonPressed = true;
 		menu2.SetActive(false);
 		scene02.SetActive(false);
 		// Asynchronous loading lets the loading text and percentage update while the scene loads.

@@ -583,12 +583,12 @@ public class levelSelectionMenuGS : MonoBehaviour
 		else if (e.Selection.name.Substring(0, 3) == "lev")
 		{
 			currentActiveTile = UnityBuiltins.parseInt(e.Selection.name.Substring(e.Selection.name.Length - 2, 2));
-			inputActive = false;
 			GetComponent<AudioSource>().PlayOneShot(menuSelect);
 			PlayerPrefs.SetInt("currentActiveTile", currentActiveTile);
 			PlayerPrefs.SetInt("currentLevelPage", levelPage);
 			if (currentActiveTile + (levelPage - 1) * 20 <= PlayerPrefs.GetInt("highestLevel", 1))
 			{
+				inputActive = false;
 				if (currentActiveTile <= 9 && levelPage == 1)
 				{
 					PlayNewLevel(RuntimeServices.op_Addition("b01l0", currentActiveTile + 20 * (levelPage - 1)).ToString());
@@ -1092,7 +1092,7 @@ public class levelSelectionMenuGS : MonoBehaviour
 				StartCoroutine(LoadLevel("outro"));
 			}
 		}
-		else if (currentActiveTile + (levelPage - 1) * 20 <= PlayerPrefs.GetInt("highestLevel", 1) && inputActive)
+		else if (levelPage != 0 && currentActiveTile + (levelPage - 1) * 20 <= PlayerPrefs.GetInt("highestLevel", 1) && inputActive)
 		{
 			inputActive = false;
 			GetComponent<AudioSource>().PlayOneShot(menuSelect);

@@ -168,8 +168,8 @@ public class scene03: MonoBehaviour {
 	public void ButtonPressed () {
 		click.audio.Play();
 		// The button is hidden at once, so repeated taps can't skip stages; ShowContinue brings it
-		// back when each ValueTo ends.
-		continueButton.SetActiveRecursively(false);
+		// back when each ValueTo ends. A stage 3 tap starts no ValueTo, so it leaves the button.
+		if(currentStage != 3) continueButton.SetActiveRecursively(false);
 		
 		// Stage 3 has no branch, so taps then do nothing; it advances only when robot2 reaches its
 		// drop point in FixedUpdate.

@@ -133,7 +133,11 @@ public class tutorialMenu : MonoBehaviour
     /// </summary>
     public IEnumerator FindFingerPressSquare()
     {
-        while (!fingerPressSquare) yield return null;
+        while (!fingerPressSquare)
+        {
+            yield return null;
+            fingerPressSquare = GameObject.Find("fingerPressSquare");
+        }
         fingerPressSquare.active = false;
     }
 }
