@@ -367,7 +367,7 @@ public class ads : MonoBehaviour {
 					for (int x = 10-x1; x > 4-x1; x -= 2) bannerList[x] = adName;
 					break;
 				case 3: //1 out of 3
-					for (int x = 10-x1; x < 6-x1; x -= 2) bannerList[x] = adName;
+					for (int x = 10-x1; x > 6-x1; x -= 2) bannerList[x] = adName;
 					break;
 				case 2: //2 out of 3
 					bannerList[10-x1] = adName;
@@ -477,12 +477,6 @@ public class ads : MonoBehaviour {
 		
 		bannerListPosition = -1;
 		interstitialListPosition = -1;
-		
-		// The next interstitial slot follows the stored one and wraps 9 to 0. This assignment is
-		// what releases RequestInterstitial.
-		currentInterstitial = PlayerPrefs.GetInt("currentInterstitial", -1);
-		currentInterstitial++;
-		if (currentInterstitial == 10) currentInterstitial = 0;
 	}
 	
 	IEnumerator UpdateAds () {
@@ -495,48 +489,60 @@ public class ads : MonoBehaviour {
 		
 		WWW download = new WWW(ads_url, form);
 		while (!download.isDone && timeOut > Time.time) yield return null;
-		// Results are used only if the download finished within the 10 second window started
-		// above.
-		if (Time.time <= timeOut || download.isDone) {
-			if (string.IsNullOrEmpty(download.error)) {
-				string adUpdateText = download.text;
-				string[] adDataArray = null;
-				adDataArray = adUpdateText.Split("|"[0]);
-				int declaredCount;
-				// The reply is a count followed by triples of network|banner|interstitial. The
-				// count may not exceed the triples present: "2|admob|10|8|inmobi|5|4" has 7
-				// fields, and (7-1)/3 = 2, so a count of 2 passes.
-				if (!int.TryParse(adDataArray[0], out declaredCount) || declaredCount < 0 || declaredCount > (adDataArray.Length - 1) / 3) yield break;
-				totalAdCount = declaredCount;
-				adData = new adFields[totalAdCount];
+		try {
+			// Results are used only if the download finished within the 10 second window started
+			// above.
+			if (Time.time <= timeOut || download.isDone) {
+				if (string.IsNullOrEmpty(download.error)) {
+					string adUpdateText = download.text;
+					string[] adDataArray = null;
+					adDataArray = adUpdateText.Split("|"[0]);
+					int declaredCount;
+					// The reply is a count followed by triples of network|banner|interstitial. The
+					// count may not exceed the triples present: "2|admob|10|8|inmobi|5|4" has 7
+					// fields, and (7-1)/3 = 2, so a count of 2 passes.
+					if (!int.TryParse(adDataArray[0], out declaredCount) || declaredCount < 0 || declaredCount > (adDataArray.Length - 1) / 3) yield break;
+					totalAdCount = declaredCount;
+					adData = new adFields[totalAdCount];
 				
-				for (int x = 0; x < totalAdCount; x++) {
-					// A weight that is not an integer makes int.Parse throw, which ends the
-					// coroutine before SortAds runs, so the saved schedule stays in use.
-					adFields tempItem = new adFields(adDataArray[1+(x*3)], int.Parse(adDataArray[2+(x*3)]), int.Parse(adDataArray[3+(x*3)]));
-					adData[x] = tempItem;
+					for (int x = 0; x < totalAdCount; x++) {
+						// A weight that is not an integer makes int.Parse throw, which ends the
+						// coroutine before SortAds runs, so the saved schedule stays in use.
+						adFields tempItem = new adFields(adDataArray[1+(x*3)], int.Parse(adDataArray[2+(x*3)]), int.Parse(adDataArray[3+(x*3)]));
+						adData[x] = tempItem;
 					
-					// Unknown network names are ignored. A network absent from the reply keeps the
-					// weight loaded from PlayerPrefs in Awake.
-					switch(adData[x].network) {
-						case "admob":
-							admobInfo[0] = adData[x].banner;
-							admobInfo[1] = adData[x].interstitial;
-							break;
-						case "inmobi":
-							inmobiInfo[0] = adData[x].banner;
-							inmobiInfo[1] = adData[x].interstitial;
-							break;
-						case "unityads":
-							unityadsInfo = adData[x].interstitial;
-							break;
-						case "upsight":
-							upsightInfo = adData[x].interstitial;
-							break;
+						// Unknown network names are ignored. A network absent from the reply keeps the
+						// weight loaded from PlayerPrefs in Awake.
+						switch(adData[x].network) {
+							case "admob":
+								admobInfo[0] = adData[x].banner;
+								admobInfo[1] = adData[x].interstitial;
+								break;
+							case "inmobi":
+								inmobiInfo[0] = adData[x].banner;
+								inmobiInfo[1] = adData[x].interstitial;
+								break;
+							case "unityads":
+								unityadsInfo = adData[x].interstitial;
+								break;
+							case "upsight":
+								upsightInfo = adData[x].interstitial;
+								break;
+						}
 					}
+					yield return StartCoroutine(SortAds());
 				}
-				StartCoroutine(SortAds());
 			}
+		}
+		finally {
+			// Once the served schedule is sorted, or the saved one kept (no answer in time, an error,
+			// a bad count or weight), the next interstitial slot follows the stored one and wraps 9
+			// to 0. It is stored, so the rotation continues across sessions. This assignment is what
+			// releases RequestInterstitial.
+			currentInterstitial = PlayerPrefs.GetInt("currentInterstitial", -1);
+			currentInterstitial++;
+			if (currentInterstitial == 10) currentInterstitial = 0;
+			PlayerPrefs.SetInt("currentInterstitial", currentInterstitial);
 		}
 	}
 	

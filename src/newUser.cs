@@ -134,12 +134,13 @@ public class newUser : MonoBehaviour
 
     public virtual void AcceptNewUserInput()
     {
-        // An empty name sends focus back to the name field and strips the cursor from the repeat
-        // field.
+        // An empty name sends focus back to the name field and strips the cursor from the e-mail
+        // fields.
         if (userNameText.Text == string.Empty)
         {
             activeField = "userNameField";
             userEmailRepeatDisplayedText.Text = userEmailRepeatText.Text;
+            userEmailDisplayedText.Text = userEmailText.Text;
         }
         else
         {
@@ -177,11 +178,13 @@ public class newUser : MonoBehaviour
             yield return null;
         }
         print("PROCESSED!");
-        // A finished request still counts as timed out if it completed after the deadline.
-        if (timeOut <= Time.time)
+        // A finished request still counts as timed out if it completed after the deadline; a
+        // request error is a failure to connect.
+        if (timeOut <= Time.time || w.error != null)
         {
             if (timeOut <= Time.time) print("Timed out");
             else print("failed to connect");
+            w.Dispose();
             newUserStatusText.Text = "Can't connect to database.";
             yield return new WaitForSeconds(2);
             newUserStatusText.Text = string.Empty;
@@ -189,8 +192,6 @@ public class newUser : MonoBehaviour
         }
         else
         {
-            // On a request error errorCode keeps its previous value, so an earlier result decides
-            // the branch.
             if (w.error == null)
             {
                 formText = ((string) w.text);

@@ -59,7 +59,11 @@ public class updateDatabase : MonoBehaviour
             yield return w;
             // Network errors end the coroutine silently, with no retry and no LevelLoadReady
             // message.
-            if (w.error != null) yield break;
+            if (w.error != null)
+            {
+                w.Dispose();
+                yield break;
+            }
             formText = w.text;
             w.Dispose();
             Debug.Log("Error code from login verification: " + formText);
@@ -99,7 +103,11 @@ public class updateDatabase : MonoBehaviour
         form.AddField("time", "" + ((int)Time.time - gc.levelTime));
         WWW w = new WWW("https://levels.example/php/levelUpdate2.php", form);
         yield return w;
-        if (w.error != null) yield break;
+        if (w.error != null)
+        {
+            w.Dispose();
+            yield break;
+        }
         formText = w.text;
         w.Dispose();
         Debug.Log("Error code from login verification: " + formText);

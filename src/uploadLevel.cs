@@ -151,11 +151,12 @@ public class uploadLevel : MonoBehaviour
 
 		print("PROCESSED!");
 		
-		if (timeOut <= Time.time) {
+		if (timeOut <= Time.time || w.error != null) {
 		
 			if (timeOut <= Time.time) print("Timed out");
 			else print("failed to connect");
 		
+		w.Dispose();
 		uploadLevelStatusText.Text = "Can't connect to database.";
         yield return new WaitForSeconds(2);
         uploadLevelStatusText.Text = string.Empty;
@@ -169,7 +170,8 @@ public class uploadLevel : MonoBehaviour
            	formText = w.text;
             w.Dispose();
             Debug.Log("Error code from login verification: " + formText);
-            errorCode = System.Int32.Parse(formText);
+            // A reply that is not a number counts as a refusal (0).
+            System.Int32.TryParse(formText, out errorCode);
 		}
 		
         if (errorCode == 1)

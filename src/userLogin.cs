@@ -111,7 +111,7 @@ public class userLogin : MonoBehaviour
         form.AddField("username", userLoginName.Text);
         form.AddField("passw", userLoginEmail.Text);
         
-        WWW w = new WWW("http://www.levelserver.example/php/userLogin.php", form);
+        WWW w = new WWW("https://www.levelserver.example/php/userLogin.php", form);
         
 		float timeOut = Time.time + 5;
 		bool loopNow = true;
@@ -122,11 +122,12 @@ public class userLogin : MonoBehaviour
 
 		print("PROCESSED!");
 		
-		if (timeOut <= Time.time) {
+		if (timeOut <= Time.time || w.error != null) {
 		
 			if (timeOut <= Time.time) print("Timed out");
 			else print("failed to connect");
 		
+		w.Dispose();
 		loginStatusText.Text = "Can't connect to database.";
         yield return new WaitForSeconds(2);
         loginStatusText.Text = string.Empty;
@@ -140,7 +141,8 @@ public class userLogin : MonoBehaviour
            	formText = w.text;
             w.Dispose();
             Debug.Log("Error code from login verification: " + formText);
-            errorCode = System.Int32.Parse(formText);
+            // A reply that is not a number counts as a refusal (0).
+            System.Int32.TryParse(formText, out errorCode);
 		}
 		
         if (errorCode == 1)

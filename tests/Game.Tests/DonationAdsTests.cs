@@ -1,5 +1,6 @@
 // J19 donations, J20 ads and the rules they rest on: the donation count restore
 // (uniBill.onTransactionsRestored) and the schedule parse (ads.cs UpdateAds and SortAds).
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -53,7 +54,17 @@ public class DonationAdsTests
 				"[ads] AdMob.init", "[ads] AdMob.createBanner", "[ads] InMobi.initialize", "[ads] InMobi.loadInterstitial",
 				"[ads] InMobi.showInterstitial", "[ads] AdMob.destroyBanner", "[ads] InMobi.createBanner",
 			}, AdCalls(play));
+			// The interstitial slot used is kept, so the next session takes the next one.
+			Assert.Equal(0, PlayerPrefs.GetInt("currentInterstitial", -1));
 		}
+		// With the server out of reach the saved schedule (AdMob) gives the interstitial.
+		Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:1");
+		using (var offline = new Play(("introPlayed", 1)).Start("mainMenu"))
+		{
+			offline.Do("wait 1");
+			Assert.Contains("[ads] AdMob.requestInterstital", AdCalls(offline));
+		}
+		Environment.SetEnvironmentVariable("GAME_SERVER", served.Server.Url);
 		foreach (var (scene, leave) in new[] { ("mainMenu", "tap playButton"), ("loader", "tap mainMenuButton") })
 		{
 			using var off = new Play(("showAds", "false")).Start(scene);
@@ -93,6 +104,9 @@ public class DonationAdsTests
 		"inmobi,admob,admob,inmobi,admob,admob,inmobi,admob,admob,inmobi")]
 	[InlineData("4|admob|10|2|inmobi|0|0|unityads|0|5|upsight|0|3", "admob,admob,admob,admob,admob,admob,admob,admob,admob,admob",
 		"unityads,unityads,unityads,upsight,unityads,admob,upsight,unityads,admob,upsight")]
+	// A second banner network of weight 3 takes two slots.
+	[InlineData("2|admob|10|10|inmobi|3|0", "admob,admob,admob,admob,admob,admob,admob,inmobi,admob,inmobi",
+		"admob,admob,admob,admob,admob,admob,admob,admob,admob,admob")]
 	// A count beyond the entries sent is refused: the saved schedule (AdMob everywhere) stays.
 	[InlineData("3|inmobi|10|10", "admob,admob,admob,admob,admob,admob,admob,admob,admob,admob",
 		"admob,admob,admob,admob,admob,admob,admob,admob,admob,admob")]

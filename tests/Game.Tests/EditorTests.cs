@@ -1,5 +1,6 @@
 // J15 level editor, J16 upload, J17 accounts, J18 level statistics, and the rules they rest on:
 // AddObject's columns, test-play, the upload's empty name and the statistics started by their holders.
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -96,6 +97,11 @@ public class EditorTests
 		Assert.Equal(new Vector3(1, 1, 1) * 0.005f, Play.Find("editMenu4").transform.localScale);
 		Assert.Equal("ann", served.Server.Levels["first"].User);
 		Assert.Equal(PlayerPrefs.GetString("userLevelData000"), served.Server.Levels["first"].Data);
+		// With the server out of reach the upload fails to connect; it is not the last one's success again.
+		Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:1");
+		play.Do("tap uploadButton", "tap uploadEnterButton", "wait 2.5");
+		Assert.Contains("[text] uploadLevelStatusText: Can't connect to database.", play.Lines);
+		Environment.SetEnvironmentVariable("GAME_SERVER", served.Server.Url);
 		play.Do("tap uploadButton", "tap uploadEnterButton", "wait 2.5");
 		Assert.Contains("[text] uploadLevelStatusText: Level name has already been used.", play.Lines);
 		Assert.True(Shown("uploadLevelMenuItems"));
@@ -112,7 +118,13 @@ public class EditorTests
 		Assert.True(Shown("emailsDontMatch"));
 		Assert.Empty(served.Server.Accounts);
 		play.Do("tap menuButton", "tap newUserButton", "tap newUserName", "type ann", "tap newUserEmail", "type ann@x.org",
-			"tap newUserEmailRepeat", "type ann@x.org", "tap newUserEnterButton", "wait 2.5");
+			"tap newUserEmailRepeat", "type ann@x.org");
+		// With the server out of reach the account fails to connect; the name is not said to be taken.
+		Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:1");
+		play.Do("tap newUserEnterButton", "wait 2.5");
+		Assert.Contains("[text] newUserStatusText: Can't connect to database.", play.Lines);
+		Environment.SetEnvironmentVariable("GAME_SERVER", served.Server.Url);
+		play.Do("tap newUserEnterButton", "wait 2.5");
 		Assert.Equal("ann@x.org", served.Server.Accounts["ann"]);
 		Assert.Contains("[text] loginText: LOG OUT", play.Lines);
 		Assert.False(Shown("newUser"));
