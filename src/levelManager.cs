@@ -1021,11 +1021,11 @@ public partial class levelManager : MonoBehaviour
         if (gc.totalTransporters > 2)
         {
             int i = 0;
-            while (i < gc.totalTransporters - 1)
+            while (i < gc.totalTransporters)
             {
                 int thisTranspX = (int)gc.transporterList[i].transform.position.x;
                 int thisTranspY = (int)gc.transporterList[i].transform.position.y;
-                for (int iCheck = 0; iCheck < gc.totalTransporters - 1; ++iCheck)
+                for (int iCheck = 0; iCheck < gc.totalTransporters; ++iCheck)
                 {
                     if (i == iCheck)
                         transporterArrowQuad[i, iCheck] = 0;

@@ -147,9 +147,9 @@ public class robotController : MonoBehaviour
       sleepingNow = false;
       
 		if(directionHoriz == right)
-			StartCoroutine(TurnRobotTo270(-1));
+			StartCoroutine(TurnRobotTo270(0));
 		if(directionHoriz == left)
-			StartCoroutine(TurnRobotTo90(-1));
+			StartCoroutine(TurnRobotTo90(0));
       
       // There are two slots because a robot can overlap at most two treadmill triggers at once.
       treadmillLocation = new Vector3[2];
@@ -1101,10 +1101,10 @@ public class robotController : MonoBehaviour
             other.gameObject.BroadcastMessage("RemoveContact");
             break;
          case "treadmill":
-            // When one treadmill is left and another is still touched, the remaining one is moved
-            // into slot 0, because the walking code reads slot 0 when the count is 1.
+            // When the treadmill in slot 0 is left and another is still touched, the remaining one
+            // is moved into slot 0, because the walking code reads slot 0 when the count is 1.
             onTreadmill--;
-            if(onTreadmill != 0)
+            if(onTreadmill != 0 && treadmillLocation[0] == other.gameObject.transform.position)
             {
                treadmillLocation[0] = treadmillLocation[1];
             }
@@ -1290,8 +1290,6 @@ public class robotController : MonoBehaviour
       // The collider is removed first, so the collapsed robot cannot catch the player or block
       // anything.
       Destroy(gameObject.collider);
-      if(crateOwned)
-         DroppingCrate();
       if(robotStatus == magnetized)
       {
          StartCoroutine(TurnRobotTo0(1800));
@@ -1318,6 +1316,9 @@ public class robotController : MonoBehaviour
          audio.pitch = Random.Range(0.95f, 1.05f);
          audio.PlayOneShot(robotCollapseSound);
       }
+      // The crate is dropped once the status is collapsed, so it falls instead of being set down.
+      if(crateOwned)
+         DroppingCrate();
    }
    
    public virtual IEnumerator TurnRobotTo0 (int rotationSpeed)
@@ -2159,7 +2160,7 @@ public class robotController : MonoBehaviour
             if(robotStatus == sliding) //on a pole
             {
                animationPlaying = true;
-               animation.CrossFade("lookAtPlayerCaughtTubeRight", 0.1f);
+               animation.CrossFade("lookAtPlayerCaughtTubeLeft", 0.1f);
                iTween.ValueTo(gameObject, iTween.Hash( "from", 0, "to", 1, "time", theTime, "onupdate", "DelayUpdate", "oncomplete", "PlayCelebrationTubeAnim"));
             }
             else if(robotStatus == climbing) //climbing up or down a ladder
@@ -2393,7 +2394,7 @@ public class robotController : MonoBehaviour
       // active, this counts as a catch at once.
       if(!gc.decoyActive && playerController.playerX == robotX && playerController.playerY == robotY) 
       {
-         CaughtPlayer(new Vector3(playerController.playerX, playerController.playerY, 0));
+         CaughtPlayer(player.transform.position);
          playerScript.PlayerFailed(transform.position);
          gc.PlayerFailed();      
       }
