@@ -416,9 +416,8 @@ public class crate : MonoBehaviour {
 
 	public void PauseCrate () {
 
-		// Clears slots 0..19 only; slot 20 keeps its last value, so a later unpause can restore
-		// crateDownTubeWithRobot speed even when it was not playing.
-		for (int s = 0; s < 20; s++) { animSpeed[s] = 0; }
+		// Clears every slot, so a later unpause restores only the clips playing now.
+		for (int s = 0; s < 21; s++) { animSpeed[s] = 0; }
 
 		if (GetComponent<Animation>().IsPlaying("cratePlayerIdle")) {
 			animSpeed[0] = GetComponent<Animation>()["cratePlayerIdle"].speed;

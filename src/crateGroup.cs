@@ -440,8 +440,7 @@ public class crateGroup : MonoBehaviour
 		float curX = Mathf.Round(transform.position.x / 4);
 		float curY = Mathf.Round(transform.position.y / 7);
 		
-		// A robot lock uses a different offset (z -2.5, y -0.15) from PlayerLockCrate and does not
-		// clear layer 1.
+		// A robot lock uses a different offset (z -2.5, y -0.15) from PlayerLockCrate.
 		if(group == gc.tileData[(int) curX, (int) curY, 1] && gc.tileData[(int) curX,(int) curY, 0] == 9){
 			transform.eulerAngles = new Vector3(0,0,0);
 			iTween.MoveTo(gameObject, iTween.Hash(
@@ -455,6 +454,7 @@ public class crateGroup : MonoBehaviour
 			audio.PlayOneShot(crateLockedSound);
 			
 			gc.LockCrate();
+			gc.tileData[(int) curX, (int) curY, 1] = -1;
 
 		} else if(gc.tileData[(int) curX,(int) curY, 0] == 4) {
 			if(gc.tileData[(int) curX,(int) curY, 3] == -1 && gc.tileData[(int) curX,(int) curY, 2] != -1 || gc.tileData[(int) curX,(int) curY, 3] == 1 && gc.tileData[(int) curX,(int) curY, 2] != 1){

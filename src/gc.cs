@@ -435,7 +435,10 @@ public class gc : MonoBehaviour {
     {
         string lData = PlayerPrefs.GetString ("currentLevel");
         // The level number is everything after the first four characters, so "b01l20" gives 20.
-        int currentLevelNumber = int.Parse(lData.Substring(4, lData.Length-4));
+        // A custom level ("userLevel") has no number and unlocks nothing.
+        int currentLevelNumber;
+        if (!int.TryParse(lData.Substring(4, lData.Length-4), out currentLevelNumber))
+            return;
         int stars = PlayerPrefs.GetInt ("totalStars", 0);
         int highestLevel = PlayerPrefs.GetInt ("highestLevel", 1);
 

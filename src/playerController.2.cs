@@ -256,7 +256,7 @@ if (upGoingToClimb == false && Mathf.Abs(playerStatus) != climbing && Mathf.Abs(
 if (selectingTransporter == true && transporterUp == false) {CheckUpForTransporter();
 }
 } else {if (requestedDirection == 2) {var downGoingToClimb= false;
-if (Mathf.Abs(playerStatus) == climbing) {if (touchingLadderTop == 0) {downGoingToClimb = true;
+if (Mathf.Abs(playerStatus) == climbing) {if (touchingLadderBottom == 0) {downGoingToClimb = true;
 // crateLocationY of -1 stops the downward climb. It is set outside this method.
 if (crateLocationY != -1) {ClimbDown();
 }

@@ -14,8 +14,8 @@ public partial class playerController : MonoBehaviour
                     {
                         crateOwned.SendMessage ("PlayerSetOffCrate");
                         bCrateSetOffByRobot = true;
-                        // With scared robots, a robot to the right turns the player to 270. The
-                        // branch below uses the opposite comparison for the same angles.
+                        // With scared robots, a robot to the right turns the player to 270,
+                        // toward it.
                         if (collision.gameObject.transform.position.x > transform.position.x)
                             transform.eulerAngles = new Vector3 (transform.eulerAngles.x, 270, transform.eulerAngles.z);
                         else
@@ -35,8 +35,8 @@ public partial class playerController : MonoBehaviour
                     {
                         crateOwned.SendMessage ("PlayerSetOffCrate");
                         bCrateSetOffByRobot = true;
-                        // With robots not scared, a robot to the left turns the player to 270.
-                        if (collision.gameObject.transform.position.x < transform.position.x)
+                        // With robots not scared, a robot to the right turns the player to 270 too.
+                        if (collision.gameObject.transform.position.x > transform.position.x)
                             transform.eulerAngles = new Vector3 (transform.eulerAngles.x, 270, transform.eulerAngles.z);
                         else
                             transform.eulerAngles = new Vector3 (transform.eulerAngles.x, 90, transform.eulerAngles.z);
@@ -223,10 +223,12 @@ public partial class playerController : MonoBehaviour
                     touchingLadderTop--;
                     touchingLadderTop = Mathf.Clamp (touchingLadderTop, 0, 1000);
                     break;
+                case "tubeBaseUpper":
                 case "poleHalf":
                     touchingPoleTop--;
                     touchingPoleTop = Mathf.Clamp (touchingPoleTop, 0, 1000);
                     break;
+                case "floorTube":
                 case "floorPole":
                     touchingPoleBottom--;
                     touchingPoleBottom = Mathf.Clamp (touchingPoleBottom, 0, 1000);
@@ -387,9 +389,8 @@ public partial class playerController : MonoBehaviour
                 other.gameObject.BroadcastMessage ("TurnOffFlare");
                 touchingComputer--;
                 touchingComputer = Mathf.Clamp (touchingComputer, 0, 100);
-                // The colour to stop is read from the player's cell, not the computer's cell as on
-                // entry.
-                colorIndicatorGroup.BroadcastMessage ("FlashColorStop", gc.tileData [playerX, playerY, 1]);
+                // The colour to stop is read from the computer's cell kept on entry.
+                colorIndicatorGroup.BroadcastMessage ("FlashColorStop", gc.tileData [touchingComputerX, touchingComputerY, 1]);
                 break;
             case "powerUp":
                 other.gameObject.BroadcastMessage ("TurnOffFlare");

@@ -209,7 +209,7 @@ public partial class playerController : MonoBehaviour
 	public virtual void UpdateDirectionFound(int removeDir)
 	{
 		int directionFound = touchInput.directionFound;
-		switch (directionFound)
+		switch (removeDir)
 		{
 		case 1:
 			if (directionFound == 1)
@@ -344,7 +344,7 @@ public partial class playerController : MonoBehaviour
 		int num = 0;
 		// Clear the saved speeds first, so a clip that is not playing now will not be restored
 		// from an earlier pause.
-		while (num < 26)
+		while (num < 28)
 		{
 			animSpeed[num] = 0f;
 			num++;
@@ -576,7 +576,7 @@ public partial class playerController : MonoBehaviour
 		}
 		if (animSpeed[19] != 0f)
 		{
-			animation.Play("playerSlammedAndKickedAway_freeFalling");
+			animation["playerSlammedAndKickedAway_freeFalling"].speed = animSpeed[19];
 		}
 		if (animSpeed[20] != 0f)
 		{

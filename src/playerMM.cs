@@ -199,9 +199,7 @@ public class playerMM : MonoBehaviour
       transform.localPosition = localPosition;
       climbing = false;
       SetPositionX(-8);
-      Quaternion rotation = transform.rotation;
-      rotation.y = 0;
-      transform.rotation = rotation;
+      SetEulerY(0);
       animation.CrossFade("idleHQ", 0.1F);
       shadow.active = true;
    }

@@ -274,8 +274,10 @@ public class powerUpIcon : MonoBehaviour {
 		// because StartTimer only runs when it is above 0.
 		timerObject.renderer.material.mainTextureOffset = new Vector2 (-.5f*(1-currentDuration/timerDuration), 0);
 		// Writes the remaining time into the shared gc.timers row for this pickup's group (9, 10
-		// or 11). The other code reads that row to tell whether a countdown is live.
-		gc.timers[group,0] = currentDuration;
+		// or 11). The other code reads that row to tell whether a countdown is live, so a
+		// countdown that KillAllTimers ended no longer writes it.
+		if(timer0Active || timer1Active)
+			gc.timers[group,0] = currentDuration;
 	}
 	
 	public virtual void  KillAllTimers (){

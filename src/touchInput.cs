@@ -457,7 +457,7 @@ public class touchInput : MonoBehaviour
 			// e.Selection is what lies under the finger now, so sliding across the pad switches
 			// direction without lifting. Sliding off every button keeps the last direction until
 			// the finger lifts.
-			string objName = e.Selection.name;
+			string objName = e.Selection ? e.Selection.name : "";
             if ((objName == "controllerButton0") ||
                 (objName == "controllerButton1") ||
                 (objName == "controllerButton2") ||

@@ -12,7 +12,9 @@ public class CutsceneTests
 		play.Do("wait 1.6", "tap continueButton", "wait 1.1", "tap continueButton");
 		Assert.True(Play.Find("scene03").activeInHierarchy);
 		Assert.False(Play.Find("scene01").activeInHierarchy);
-		play.Do("wait 0.6", "tap continueButton", "wait 1.1", "tap continueButton", "wait 4.6", "tap continueButton", "wait 1.1");
+		play.Do("wait 2");
+		Assert.Equal(Quaternion.identity, Play.Find("player").transform.rotation);
+		play.Do("tap continueButton", "wait 1.1", "tap continueButton", "wait 4.6", "tap continueButton", "wait 1.1");
 		string[] story = play.Lines.Where(l => l.StartsWith("[text] storyText: ")).ToArray();
 		Assert.Equal(4, story.Length);
 		Assert.EndsWith("STOP THE BOTS!!!", story[3]);

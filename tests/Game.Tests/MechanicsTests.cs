@@ -46,7 +46,14 @@ public class MechanicsTests
 		Assert.Null(Play.Find("robot"));
 		Assert.NotNull(Play.Find("robotDebris(Clone)"));
 		Assert.Equal(-1, Game.gameStatus);
-		Assert.Empty(play.Faults.Concat(tube.Faults).Concat(armed.Faults));
+		// A robot reaching a cage from the next cell, stopped there by the magnet, drops its crate in it; the cage
+		// then takes no second crate.
+		using var magnet = Level(Cell(0, 0, 9), Cell(1, 0, 5), Cell(2, 0, 8), Cell(3, 0, 25), Cell(4, 0, 9), Cell(7, 0, 8), Cell(10, 0, 6, 0, 0, -1));
+		magnet.Do("contact robot crateGroup@28,0", "hold RightArrow", "wait 0.5", "release RightArrow", "contact player crateGroup@8,0", Act, "wait 0.5",
+			"hold RightArrow", "wait 0.5", "release RightArrow", Act, "wait 0.1", "contact robot crateCage0@16,0", "wait 0.6", "contact robot magnet",
+			"wait 0.5", "hold RightArrow", "wait 0.5", "release RightArrow", "contact player crateCage0@16,0", Act, "wait 1");
+		Assert.Equal((1, 0), (gc.cratesLocked, Game.gameStatus));
+		Assert.Empty(play.Faults.Concat(tube.Faults).Concat(armed.Faults).Concat(magnet.Faults));
 	}
 
 	[Fact]
@@ -83,7 +90,11 @@ public class MechanicsTests
 		Assert.Null(Play.Find("timerIcon(Clone)"));
 		play.Do("hold LeftArrow", "wait 0.5", "release LeftArrow", "contact player trigger", "wait 0.1");
 		Assert.True(Play.Find("zapper").collider.enabled);
-		Assert.Empty(play.Faults);
+		// Leaving the computer for the next cell stops the flashing of the computer's colour.
+		using var leave = Level(Cell(1, 0, 507, 1), Cell(4, 0, 14, 1, 0, -1));
+		leave.Do("contact player computer", "hold RightArrow", "wait 0.5", "release RightArrow", "apart player computer", "wait 0.1");
+		Assert.Equal(new Color(0, 0.5f, 0), Play.Find("colorIndicator(Clone)").renderer.material.color);
+		Assert.Empty(play.Faults.Concat(leave.Faults));
 	}
 
 	[Fact]
@@ -208,13 +219,13 @@ public class MechanicsTests
 	[Fact]
 	public void ANewerTimedPowerUpEndsTheOlderOneAndReplacesItsHudCountdown()
 	{
-		// Scare, decoy and sleep, each for 5 s, taken in turn.
-		using var play = Level(Cell(1, 0, 5), Cell(2, 0, 23, -1, 5), Cell(3, 0, 26, -1, 5), Cell(4, 0, 24, -1, 5), Cell(9, 0, 6));
-		foreach (int x in new[] { 2, 3, 4 })
+		// Scare, decoy, sleep and scare again, each for 5 s, taken in turn.
+		using var play = Level(Cell(1, 0, 5), Cell(2, 0, 23, -1, 5), Cell(3, 0, 26, -1, 5), Cell(4, 0, 24, -1, 5), Cell(5, 0, 23, -1, 5), Cell(9, 0, 6));
+		foreach (int x in new[] { 2, 3, 4, 5 })
 		{
 			play.Do("hold RightArrow", "wait 0.5", "release RightArrow", Act, "wait 0.1");
-			Assert.Equal(new[] { x == 2, x == 3, x == 4 }, new[] { gc.robotsScared, gc.decoyActive, gc.robotsSleeping }.Select(o => o == gc.tileObject[x, 0]));
-			Assert.Equal(new[] { 9, 11, 10 }[x - 2], Assert.Single(Engine.All, o => o.name == "timerPowerUp" && o.activeInHierarchy).GetComponent<powerUpGroup>().group);
+			Assert.Equal(new[] { x == 2 || x == 5, x == 3, x == 4 }, new[] { gc.robotsScared, gc.decoyActive, gc.robotsSleeping }.Select(o => o == gc.tileObject[x, 0]));
+			Assert.Equal(new[] { 9, 11, 10, 9 }[x - 2], Assert.Single(Engine.All, o => o.name == "timerPowerUp" && o.activeInHierarchy).GetComponent<powerUpGroup>().group);
 		}
 		Assert.Empty(play.Faults);
 	}

@@ -52,9 +52,12 @@ public class PlayTests
 		Assert.Equal(20, Player.transform.position.x, 0);
 		play.Do("hold UpArrow", "wait 2", "release UpArrow");
 		Assert.Equal(14, Player.transform.position.y, 1);
-		play.Do("hold DownArrow", "wait 2", "release DownArrow");
+		play.Do("contact player ladderHalf", "hold DownArrow", "wait 2", "release DownArrow");
 		Assert.Equal(7, Player.transform.position.y, 1);
-		play.Do("down controllerButton3", "wait 1.5", "up controllerButton3", "down controllerButton1", "wait 0.5");
+		// The finger on the pad slides off it and keeps its direction.
+		play.Do("down controllerButton3");
+		FingerGestures.Move(null, new Vector2(0, 0));
+		play.Do("wait 1.5", "up controllerButton3", "down controllerButton1", "wait 0.5");
 		Assert.True(Player.transform.position.y > 8);
 		play.Do("wait 1.5", "contact player tubeBaseUpper", "up controllerButton1", "wait 0.2");
 		Assert.Equal(new Vector3(32, 14, 0), Player.transform.position);
@@ -86,7 +89,9 @@ public class PlayTests
 		Assert.Equal("winMusic", Play.Find("music").audio.clip.name);
 
 		play.Level("b01l05", Of(Floor(1, 1, 9).Append(Cell(2, 1, 501)).Append(Cell(6, 1, -601)).ToArray()));
-		play.Do("contact player robot", "wait 2.5");
+		play.Do("contact player robot", "key Escape", "wait 0.1", "key Escape", "wait 0.1");
+		Assert.Equal(1, Player.animation["playerSlammedAndKickedAway_freeFalling"].speed);
+		play.Do("wait 2.5");
 		Assert.Equal(-1, Game.gameStatus);
 		Assert.True(Play.Find("failText").activeInHierarchy);
 		Assert.True(Play.Find("retryLevelButton").activeInHierarchy);
@@ -152,7 +157,8 @@ public class PlayTests
 	[InlineData("b01l05", 5, 0, 0, 6)]
 	[InlineData("b01l20", 20, 27, 0, 21)]
 	[InlineData("b01l20", 20, 26, 0, 20)]
-	public void AWinUnlocksTheNextLevelExceptAtAStarGate(string level, int highest, int totalStars, int oldStars, int unlocked)
+	[InlineData("userLevel", 5, 0, 0, 5)]
+	public void AWinUnlocksTheNextLevelExceptAtAStarGateOrACustomLevel(string level, int highest, int totalStars, int oldStars, int unlocked)
 	{
 		using var play = new Play().Level("b01l05", ShortLevel());
 		PlayerPrefs.SetString("currentLevel", level);
