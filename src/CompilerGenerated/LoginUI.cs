@@ -4,13 +4,13 @@ namespace CompilerGenerated {
 	/// <summary>
 	/// The parameterless callback that the adapters below wrap.
 	/// </summary>
-	internal delegate void eh();
+	internal delegate void Callback();
 
 	[System.Serializable]
-	internal sealed class ej {
-		protected eh target;
+	internal sealed class FieldChangeAdapter {
+		protected Callback target;
 		
-		public ej(eh from) {
+		public FieldChangeAdapter(Callback from) {
 			this.target = from;
 		}
 		
@@ -22,15 +22,15 @@ namespace CompilerGenerated {
 			target.Invoke();
 		}
 		
-		public static System.Action<string, string> Adapt(eh from) {
-			return new System.Action<string, string>(new ej(from).Invoke);
+		public static System.Action<string, string> Adapt(Callback from) {
+			return new System.Action<string, string>(new FieldChangeAdapter(from).Invoke);
 		}
 	}
 	[System.Serializable]
-	internal sealed class ek {
-		protected eh target;
+	internal sealed class TileSelectAdapter {
+		protected Callback target;
 		
-		public ek(eh from) {
+		public TileSelectAdapter(Callback from) {
 			this.target = from;
 		}
 		
@@ -41,8 +41,8 @@ namespace CompilerGenerated {
 			target.Invoke();
 		}
 		
-		public static System.Action<int> Adapt(eh from) {
-			return new System.Action<int>(new ek(from).Invoke);
+		public static System.Action<int> Adapt(Callback from) {
+			return new System.Action<int>(new TileSelectAdapter(from).Invoke);
 		}
 	}
 }
