@@ -194,12 +194,12 @@ public class newUser : MonoBehaviour
         {
             if (w.error == null)
             {
-                formText = ((string) w.text);
+                formText = w.text;
                 w.Dispose();
                 Debug.Log(RuntimeServices.op_Addition("Error code from login verification: ", formText));
                 // The server replies with a numeric code; 1 means registered, anything else is
                 // reported as a taken name.
-                errorCode = UnityBuiltins.parseInt(((string) formText));
+                errorCode = UnityBuiltins.parseInt(formText);
             }
             if (errorCode == 1)
             {
@@ -207,8 +207,8 @@ public class newUser : MonoBehaviour
                 newUserStatusText.Text = "Registered!";
                 // Login state and details are stored locally so later sessions start logged in.
                 PlayerPrefs.SetInt("loggedIn", 1);
-                PlayerPrefs.SetString("userName", ((string) newUserName.Text));
-                PlayerPrefs.SetString("userEmail", ((string) newUserEmail.Text));
+                PlayerPrefs.SetString("userName", newUserName.Text);
+                PlayerPrefs.SetString("userEmail", newUserEmail.Text);
                 yield return new WaitForSeconds(2);
                 // The menu is shrunk to near zero scale rather than deactivated.
                 editMenu4.transform.localScale = new Vector3(0.005f, 0.005f, 0.005f);
