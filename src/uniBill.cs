@@ -148,8 +148,8 @@ public class uniBill : MonoBehaviour
             GameObject objectSelected = gesture.Selection;
             if (objectSelected)
             {
-                string _switch10 = objectSelected.name;
-                if (_switch10 == "donationButton")
+                string buttonName = objectSelected.name;
+                if (buttonName == "donationButton")
                 {
                     audio.PlayOneShot(menuSelect);
                     // Until the biller reports ready, the page is not shown and a store contact
@@ -161,89 +161,89 @@ public class uniBill : MonoBehaviour
                     }
                     else storeContactFailedMessage.SetActive(true);
                 }
-                else if (_switch10 == "cancelDonationPage")
+                else if (buttonName == "cancelDonationPage")
                 {
                     audio.PlayOneShot(menuMove);
                     donationPage.SetActive(false);
                 }
-                else if (_switch10 == "donate_01")
+                else if (buttonName == "donate_01")
                 {
                     audio.PlayOneShot(menuSelect);
                     // The argument indexes both the non-consumable list and items, so both lists
                     // must share the same order for the four tiers.
                     PurchaseRequest(0);
                 }
-                else if (_switch10 == "donate_03")
+                else if (buttonName == "donate_03")
                 {
                     audio.PlayOneShot(menuSelect);
                     PurchaseRequest(1);
                 }
-                else if (_switch10 == "donate_10")
+                else if (buttonName == "donate_10")
                 {
                     audio.PlayOneShot(menuSelect);
                     PurchaseRequest(2);
                 }
-                else if (_switch10 == "donate_20")
+                else if (buttonName == "donate_20")
                 {
                     audio.PlayOneShot(menuSelect);
                     PurchaseRequest(3);
                 }
-                else if (_switch10 == "thanks_01")
+                else if (buttonName == "thanks_01")
                 {
                     audio.PlayOneShot(menuSelect);
                     donation01Menu.SetActive(true);
                 }
-                else if (_switch10 == "thanks_03")
+                else if (buttonName == "thanks_03")
                 {
                     audio.PlayOneShot(menuSelect);
                     donation03Menu.SetActive(true);
                 }
-                else if (_switch10 == "thanks_10")
+                else if (buttonName == "thanks_10")
                 {
                     audio.PlayOneShot(menuSelect);
                     donation10Menu.SetActive(true);
                 }
-                else if (_switch10 == "thanks_20")
+                else if (buttonName == "thanks_20")
                 {
                     audio.PlayOneShot(menuSelect);
                     donation20Menu.SetActive(true);
                 }
-                else if (_switch10 == "restoreDonation") RestoreDonation();
-                else if (_switch10 == "storeContactFailedButton")
+                else if (buttonName == "restoreDonation") RestoreDonation();
+                else if (buttonName == "storeContactFailedButton")
                 {
                     audio.PlayOneShot(menuMove);
                     storeContactFailedMessage.SetActive(false);
                 }
-                else if (_switch10 == "donationFailedButton")
+                else if (buttonName == "donationFailedButton")
                 {
                     audio.PlayOneShot(menuMove);
                     donationFailedMessage.SetActive(false);
                 }
-                else if (_switch10 == "donation01Button")
+                else if (buttonName == "donation01Button")
                 {
                     audio.PlayOneShot(menuMove);
                     donation01Menu.SetActive(false);
                     donationPage.SetActive(false);
                 }
-                else if (_switch10 == "donation03Button")
+                else if (buttonName == "donation03Button")
                 {
                     audio.PlayOneShot(menuMove);
                     donation03Menu.SetActive(false);
                     donationPage.SetActive(false);
                 }
-                else if (_switch10 == "donation10Button")
+                else if (buttonName == "donation10Button")
                 {
                     audio.PlayOneShot(menuMove);
                     donation10Menu.SetActive(false);
                     donationPage.SetActive(false);
                 }
-                else if (_switch10 == "donation20Button")
+                else if (buttonName == "donation20Button")
                 {
                     audio.PlayOneShot(menuMove);
                     donation20Menu.SetActive(false);
                     donationPage.SetActive(false);
                 }
-                else if (_switch10 == "thanksButton")
+                else if (buttonName == "thanksButton")
                 {
                     audio.PlayOneShot(menuSelect);
                     // Shows the thank-you screen for the highest tier donated; nothing appears if
@@ -253,27 +253,27 @@ public class uniBill : MonoBehaviour
                     else if (donationGiven[1] > 0) donation03Menu.SetActive(true);
                     else if (donationGiven[0] > 0) donation01Menu.SetActive(true);
                 }
-                else if (_switch10 == "donation01VideoButton")
+                else if (buttonName == "donation01VideoButton")
                 {
                     audio.PlayOneShot(menuSelect);
                     Application.OpenURL("https://vimeo.com/98466162");
                 }
-                else if (_switch10 == "donation03VideoButton")
+                else if (buttonName == "donation03VideoButton")
                 {
                     audio.PlayOneShot(menuSelect);
                     Application.OpenURL("https://vimeo.com/98466929");
                 }
-                else if (_switch10 == "donation10VideoButton")
+                else if (buttonName == "donation10VideoButton")
                 {
                     audio.PlayOneShot(menuSelect);
                     Application.OpenURL("https://vimeo.com/98467234");
                 }
-                else if (_switch10 == "donation20VideoButton")
+                else if (buttonName == "donation20VideoButton")
                 {
                     audio.PlayOneShot(menuSelect);
                     Application.OpenURL("https://vimeo.com/98467293");
                 }
-                else if (_switch10 == "superThanksVideoButton")
+                else if (buttonName == "superThanksVideoButton")
                 {
                     audio.PlayOneShot(menuSelect);
                     Application.OpenURL("https://vimeo.com/98467367");
@@ -328,10 +328,8 @@ public class uniBill : MonoBehaviour
     {
         processingMessage.SetActive(false);
         int count = 0;
-        PurchasableItem item = null;
-        foreach (PurchasableItem item_loopVariable in Unibiller.AllNonConsumablePurchasableItems)
+        foreach (PurchasableItem item in Unibiller.AllNonConsumablePurchasableItems)
         {
-            item = item_loopVariable;
             // Assumes exactly four non-consumable items in tier order; more items would write past
             // the end of the array.
             donationGiven[count] = Unibiller.GetPurchaseCount(item);
@@ -355,31 +353,31 @@ public class uniBill : MonoBehaviour
     {
         processingMessage.SetActive(false);
         {
-            string _switch11 = e.PurchasedItem.name;
+            string itemName = e.PurchasedItem.name;
             // Matched against the item names in the store inventory; a renamed item would complete
             // the purchase without updating any flag.
-            if (_switch11 == "Donate $0.99")
+            if (itemName == "Donate $0.99")
             {
                 PlayerPrefs.SetInt("donation1", 1);
                 donationGiven[0] = 1;
                 CompletePurchase();
                 donation01Menu.SetActive(true);
             }
-            else if (_switch11 == "Donate $2.99")
+            else if (itemName == "Donate $2.99")
             {
                 PlayerPrefs.SetInt("donation3", 1);
                 donationGiven[1] = 1;
                 CompletePurchase();
                 donation03Menu.SetActive(true);
             }
-            else if (_switch11 == "Donate $9.99")
+            else if (itemName == "Donate $9.99")
             {
                 PlayerPrefs.SetInt("donation10", 1);
                 donationGiven[2] = 1;
                 CompletePurchase();
                 donation10Menu.SetActive(true);
             }
-            else if (_switch11 == "Donate $19.99")
+            else if (itemName == "Donate $19.99")
             {
                 PlayerPrefs.SetInt("donation20", 1);
                 donationGiven[3] = 1;
@@ -408,10 +406,10 @@ public class uniBill : MonoBehaviour
     public virtual void TurnOffAds()
     {
         {
-            string _switch12 = availableScript;
-            if (_switch12 == "gameController") gameControllerScript.ShutOffAds();
-            else if (_switch12 == "mainMenu") mainMenuScript.ShutOffAds();
-            else if (_switch12 == "levelsMenu") levelSelectScript.ShutOffAds();
+            string menuName = availableScript;
+            if (menuName == "gameController") gameControllerScript.ShutOffAds();
+            else if (menuName == "mainMenu") mainMenuScript.ShutOffAds();
+            else if (menuName == "levelsMenu") levelSelectScript.ShutOffAds();
         }
     }
 
@@ -504,13 +502,13 @@ public class uniBill : MonoBehaviour
         TurnOffAds();
         donationsFull = true;
         {
-            string _switch13 = availableScript;
-            if (_switch13 == "mainMenu")
+            string menuName = availableScript;
+            if (menuName == "mainMenu")
             {
                 print("Tell main menu to switch buttons NOW!");
                 mainMenuScript.RepositionButtons();
             }
-            else if (_switch13 == "levelsMenu") levelSelectScript.RepositionButtons();
+            else if (menuName == "levelsMenu") levelSelectScript.RepositionButtons();
         }
     }
 
