@@ -98,7 +98,7 @@ public class updateDatabase : MonoBehaviour
         form.AddField("passw", PlayerPrefs.GetString("databasePassword"));
         form.AddField("level", theLevel);
         form.AddField("starsLevel", theStarsLevel);
-        form.AddField("stars", "" + stars);
+        form.AddField("stars", stars);
         form.AddField("timeLevel", theTimeLevel);
         form.AddField("time", "" + ((int)Time.time - gc.levelTime));
         WWW w = new WWW("https://levels.example/php/levelUpdate2.php", form);
