@@ -131,7 +131,7 @@ public class editorTouchManager : MonoBehaviour {
 			newUserScript.AcceptNewUserInput();
 		} else if (name == "loginButton") {
 			OpenForm(userLoginScript.gameObject);
-			userLoginScript.StartNewUser();
+			userLoginScript.StartLogin();
 		} else if (name == "userLoginName") {
 			userLoginScript.SwitchToUserName();
 		} else if (name == "userLoginEmail") {

@@ -51,7 +51,7 @@ public class userLogin : MonoBehaviour
 	
 	}
 	
-	public void StartNewUser() {
+	public void StartLogin() {
 	
 	loginStatusText.Text = string.Empty;
 	userLoginName.Text = string.Empty;
