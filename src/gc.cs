@@ -433,11 +433,11 @@ public class gc : MonoBehaviour {
 
     public void UnlockLevelCheck(int oldStars)
     {
-        string lData = PlayerPrefs.GetString ("currentLevel");
+        string levelName = PlayerPrefs.GetString ("currentLevel");
         // The level number is everything after the first four characters, so "b01l20" gives 20.
         // A custom level ("userLevel") has no number and unlocks nothing.
         int currentLevelNumber;
-        if (!int.TryParse(lData.Substring(4, lData.Length-4), out currentLevelNumber))
+        if (!int.TryParse(levelName.Substring(4, levelName.Length-4), out currentLevelNumber))
             return;
         int stars = PlayerPrefs.GetInt ("totalStars", 0);
         int highestLevel = PlayerPrefs.GetInt ("highestLevel", 1);
@@ -448,7 +448,7 @@ public class gc : MonoBehaviour {
         if (coinsCollected == coins)
             stars = stars + (3 - oldStars);
         else
-            if (((float)coinsCollected / (float)coins) >= 0.5f)
+            if (((float)coinsCollected / coins) >= 0.5f)
                 stars = stars + Mathf.Clamp(2 - oldStars, 0, 3);
             else
                 stars = stars + Mathf.Clamp(1 - oldStars, 0, 3);
@@ -664,15 +664,15 @@ public class gc : MonoBehaviour {
         {
             // Level ids end in a two-digit number after four characters, so "b01l09" gives 9 + 1 =
             // 10 and "b01l19" gives 20.
-            int pn = int.Parse(currentLevel.Substring(4, 2)) + 1;
+            int nextLevelNumber = int.Parse(currentLevel.Substring(4, 2)) + 1;
 
             // A one-digit number keeps the leading zero from the prefix: "b01l05" becomes "b01l0"
             // + 6 = "b01l06", while 10 and up replace both digits, so "b01l09" becomes "b01l" + 10
             // = "b01l10".
-            if (pn < 10)
-                currentLevel = currentLevel.Substring(0, 5) + pn;
+            if (nextLevelNumber < 10)
+                currentLevel = currentLevel.Substring(0, 5) + nextLevelNumber;
             else
-                currentLevel = currentLevel.Substring(0, 4) + pn;
+                currentLevel = currentLevel.Substring(0, 4) + nextLevelNumber;
 
             PlayerPrefs.SetString ("solution", PlayerPrefs.GetString ("s_" + currentLevel, string.Empty));
         }
@@ -680,9 +680,9 @@ public class gc : MonoBehaviour {
         if (!changeScene)
         {
             // "-1" marks a level with no stored layout, and in that case no scene is loaded.
-            string ld = PlayerPrefs.GetString(currentLevel, "-1");
+            string layout = PlayerPrefs.GetString(currentLevel, "-1");
 
-            if(ld != "-1")
+            if(layout != "-1")
             {
                 PlayerPrefs.SetString("currentLevel", currentLevel);
                 int startString = 0;
@@ -699,12 +699,12 @@ public class gc : MonoBehaviour {
                         {
                             // This advances endString to the next comma or to the end of the
                             // string, leaving startString..endString as one number.
-                            for(; endString < ld.Length && ld.Substring(endString,1) != ","; endString++)
+                            for(; endString < layout.Length && layout.Substring(endString,1) != ","; endString++)
                             {
                                 
                             }
                             
-                            levelData.tileData[i,j,k] = int.Parse(ld.Substring(startString, endString - startString));
+                            levelData.tileData[i,j,k] = int.Parse(layout.Substring(startString, endString - startString));
                             // This skips the comma so the next value starts just after it.
                             endString++;
                             startString = endString;
