@@ -5,7 +5,7 @@ public partial class playerController : MonoBehaviour {
 var newCursorPos= 0;
 if (gc.gameplayPaused == true) {if (playerPaused == false) {PausePlayer();
 }
-} else {GameObject command = null;
+} else {GameObject smoke = null;
 var newCommand= 0;
 var playbackCommand= 0;
 if (playerPaused == true) {UnpausePlayer();
@@ -394,7 +394,7 @@ if (buttonDown == false) {buttonDown = true;
 // The last case is dropping a held crate, which is blocked on tiles 10 and 15, though tile 15
 // allows it when layer 3 is not 1.
 if (crateAvailable && crateOwned == null && gc.tileData[playerX, playerY, 0] != 20) {crateButtonPressed = true;
-} else {if (gc.tileData[playerX, playerY, 0] == 7) {actionButtonPressed = true;
+} else {if (gc.tileData[playerX, playerY, 0] == computer) {actionButtonPressed = true;
 } else {if (gc.tileData[playerX, playerY, 0] == 12) {actionButtonPressed = true;
 } else {if (gc.tileData[playerX, playerY, 0] == 20) {actionButtonPressed = true;
 } else {if (gc.tileData[playerX, playerY, 0] == 21 && crateOwned) {actionButtonPressed = true;
@@ -464,29 +464,29 @@ if (actionButtonPressed == true) {actionButtonPressed = false;
 // Tile 7 only acts within 2 units of the tile centre. A positive layer-2 value starts the timer on
 // whichever computer contact lies on this tile; otherwise the press goes to the game controller
 // with layer 1.
-if (actionButtonDown == false) {if (gc.tileData[playerX, playerY, 0] == 7) {float twist1= 0;
-var stillCool= false;
-if (playerX * 4 < transform.position.x) {twist1 = transform.position.x - playerX * 4;
-} else {twist1 = playerX * 4 - transform.position.x;
+if (actionButtonDown == false) {if (gc.tileData[playerX, playerY, 0] == computer) {float distanceFromCentre= 0;
+var withinReach= false;
+if (playerX * 4 < transform.position.x) {distanceFromCentre = transform.position.x - playerX * 4;
+} else {distanceFromCentre = playerX * 4 - transform.position.x;
 }
-if (Mathf.Abs(twist1) < 2) {stillCool = true;
+if (Mathf.Abs(distanceFromCentre) < 2) {withinReach = true;
 }
-if (stillCool == true) {if (gc.tileData[playerX, playerY, 2] > 0) {var usedTimer1 = false;
-if (computerContact1 != null) {var twist2= Mathf.Round(computerContact1.transform.position.x/4);
-var twist3= Mathf.Round(computerContact1.transform.position.y/7);
-if (twist2 == playerX) {if (twist3 == playerY) {usedTimer1 = true;
+if (withinReach == true) {if (gc.tileData[playerX, playerY, 2] > 0) {var usedTimer1 = false;
+if (computerContact1 != null) {var contact1X= Mathf.Round(computerContact1.transform.position.x/4);
+var contact1Y= Mathf.Round(computerContact1.transform.position.y/7);
+if (contact1X == playerX) {if (contact1Y == playerY) {usedTimer1 = true;
 computerContact1.BroadcastMessage("StartTimer", gc.tileData[playerX, playerY, 2]);
 }
 }}
-if (computerContact2 != null && !usedTimer1) {var twist4= Mathf.Round(computerContact2.transform.position.x/4);
-var twist5= Mathf.Round(computerContact2.transform.position.y/7);
-if (twist4 == playerX && twist5 == playerY) {computerContact2.BroadcastMessage("StartTimer", gc.tileData[playerX, playerY, 2]);
+if (computerContact2 != null && !usedTimer1) {var contact2X= Mathf.Round(computerContact2.transform.position.x/4);
+var contact2Y= Mathf.Round(computerContact2.transform.position.y/7);
+if (contact2X == playerX && contact2Y == playerY) {computerContact2.BroadcastMessage("StartTimer", gc.tileData[playerX, playerY, 2]);
 }
 }} else {gc.ProcessComputerPress(gc.tileData[playerX, playerY, 1]);
 }
 if (gc.tileData[playerX, playerY, 0] == computer) {actionButtonDown = true;
-if (gc.tileData[playerX, playerY, 3] != 1) {command = CFX_SpawnSystem.GetNextObject(keyboardSmoke, true);
-command.transform.position = new Vector3(playerX * 4, playerY * 7 + 2.2f, 1);
+if (gc.tileData[playerX, playerY, 3] != 1) {smoke = CFX_SpawnSystem.GetNextObject(keyboardSmoke, true);
+smoke.transform.position = new Vector3(playerX * 4, playerY * 7 + 2.2f, 1);
 }
 if (requestedDirection == 0) {if (crateOwned != null) {animation.Rewind("idleButtonPressWithCrate");
 animation.Play("idleButtonPressWithCrate");
@@ -528,8 +528,8 @@ gc.tileObject[playerX, playerY].BroadcastMessage("ShowDecoy", transform.position
 break;
 }
 actionButtonDown = true;
-command = CFX_SpawnSystem.GetNextObject(keyboardSmoke, true);
-command.transform.position = new Vector3(playerX * 4, playerY * 7 + 2.2f, 1);
+smoke = CFX_SpawnSystem.GetNextObject(keyboardSmoke, true);
+smoke.transform.position = new Vector3(playerX * 4, playerY * 7 + 2.2f, 1);
 if (requestedDirection == 0) {if (crateOwned != null) {animation.Rewind("idleButtonPressWithCrate");
 animation.Play("idleButtonPressWithCrate");
 currentAnim = "idleButtonPress";
@@ -545,8 +545,8 @@ animation.Play("runningButtonPress");
 }
 }
 gc.tileObject[playerX, playerY].SendMessage("PlayAnim");
-// Once used, the pickup tile is changed to type 1, so it cannot be collected again.
-gc.tileData[playerX, playerY, 0] = 1;
+// Once used, the pickup tile is changed to floor, so it cannot be collected again.
+gc.tileData[playerX, playerY, 0] = floor;
 }
 }}}
 }
