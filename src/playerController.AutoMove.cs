@@ -20,8 +20,8 @@ public partial class playerController : MonoBehaviour
             // Mathf.Round rounds halves to even, so exactX = 10 gives column 2, not 3.
             targetX = (int)Mathf.Round(exactX / 4);
             targetY = (int)Mathf.Round((exactY - 2.5f) / 7);
-            bool lockOnX = true;
-            bool lockOnY = true;
+            bool goUp = true;
+            bool goDown = true;
             bool commandActive = true;
 
 
@@ -40,7 +40,7 @@ public partial class playerController : MonoBehaviour
                     autoPilotHoriz = 0;
                 }
 
-                // lockOnX means climb (autoPilotVert = 1) and lockOnY means descend (autoPilotVert
+                // goUp means climb (autoPilotVert = 1) and goDown means descend (autoPilotVert
                 // = -1). When both are false the character walks horizontally to exactX. The
                 // branches below only choose among these three modes.
                 if (gc.tileData[playerX, playerY, 0] == ladder) {
@@ -48,16 +48,16 @@ public partial class playerController : MonoBehaviour
                         // Already on the target row: if within 0.2 units of the row's height, walk
                         // off. Otherwise move vertically back onto the row.
                         if (Mathf.Abs(transform.position.y - playerY * 7) < 0.2f) {
-                            lockOnX = false;
-                            lockOnY = false;
+                            goUp = false;
+                            goDown = false;
                         }
                         else if (transform.position.y > playerY * 7) {
-                            lockOnX = false;
-                            lockOnY = true;
+                            goUp = false;
+                            goDown = true;
                         }
                         else {
-                            lockOnX = true;
-                            lockOnY = false;
+                            goUp = true;
+                            goDown = false;
                         }
                     }
                     else if (playerStatus == climbing) {
@@ -65,16 +65,16 @@ public partial class playerController : MonoBehaviour
                         // ladder's bottom cell. A bottom cell still counts as blocking only once
                         // the character is within 0.2 units of its row.
                         if (transform.position.y > (targetY * 7) && (gc.tileData[playerX, playerY, 2] != atBottom || Mathf.Abs(transform.position.y - playerY * 7) > 0.2f)) {
-                            lockOnX = false;
-                            lockOnY = true;
+                            goUp = false;
+                            goDown = true;
                         }
                         else if (transform.position.y < (targetY * 7) && (gc.tileData[playerX, playerY, 2] != atTop || (playerY * 7) - transform.position.y > 0.2f)) {
-                            lockOnX = true;
-                            lockOnY = false;
+                            goUp = true;
+                            goDown = false;
                         }
                         else {
-                            lockOnX = false;
-                            lockOnY = false;
+                            goUp = false;
+                            goDown = false;
                         }
                     }
                     else {
@@ -84,51 +84,51 @@ public partial class playerController : MonoBehaviour
                         // needed vertical direction, and no empty (0) cell lies between. Starting
                         // at playerX and stopping before targetX keeps the index at targetX - 1
                         // within the grid, because targetX > playerX here.
-                        bool preciousButtonPresent = true;
+                        bool targetXReachable = true;
                         if (targetX > playerX) {
                             if ((gc.tileData[targetX, playerY, 0] == ladder || gc.tileData[targetX, playerY, 0] == pole) && (targetY > playerY && gc.tileData[targetX, playerY, 2] != 1 || targetY < playerY && gc.tileData[targetX, playerY, 2] != -1)
                             || (gc.tileData[targetX - 1, playerY, 0] == ladder || gc.tileData[targetX - 1, playerY, 0] == pole) && (targetY > playerY && gc.tileData[targetX - 1, playerY, 2] != 1 || targetY < playerY && gc.tileData[targetX - 1, playerY, 2] != -1)) {
-                                for (int fy = playerX; fy < targetX; fy++) {
-                                    if (gc.tileData[fy, playerY, 0] == 0) {
-                                        preciousButtonPresent = false;
+                                for (int i = playerX; i < targetX; i++) {
+                                    if (gc.tileData[i, playerY, 0] == 0) {
+                                        targetXReachable = false;
                                         break;
                                     }
                                 }
                             }
                             else
-                                preciousButtonPresent = false;
+                                targetXReachable = false;
                         }
                         else if (targetX < playerX) {
                             // Mirror of the rightward case. targetX + 1 is in range because
                             // targetX < playerX.
                             if ((gc.tileData[targetX, playerY, 0] == ladder || gc.tileData[targetX, playerY, 0] == pole) && (targetY > playerY && gc.tileData[targetX, playerY, 2] != 1 || targetY < playerY && gc.tileData[targetX, playerY, 2] != -1)
                             || (gc.tileData[targetX + 1, playerY, 0] == ladder || gc.tileData[targetX + 1, playerY, 0] == pole) && (targetY > playerY && gc.tileData[targetX + 1, playerY, 2] != 1 || targetY < playerY && gc.tileData[targetX + 1, playerY, 2] != -1)) {
-                                for (int fy = playerX; fy > targetX; fy--) {
-                                    if (gc.tileData[fy, playerY, 0] == 0) {
-                                        preciousButtonPresent = false;
+                                for (int i = playerX; i > targetX; i--) {
+                                    if (gc.tileData[i, playerY, 0] == 0) {
+                                        targetXReachable = false;
                                         break;
                                     }
                                 }
                             }
                             else
-                                preciousButtonPresent = false;
+                                targetXReachable = false;
                         }
                         else
-                            preciousButtonPresent = false;
+                            targetXReachable = false;
 
                         // Climb here only when no better ladder was found along the row. The 0.2
                         // tolerance works the same way as in the climbing case above.
-                        if (transform.position.y > (targetY * 7) && (gc.tileData[playerX, playerY, 2] != atBottom || Mathf.Abs(transform.position.y - playerY * 7) > 0.2f) && preciousButtonPresent == false) {
-                            lockOnX = false;
-                            lockOnY = true;
+                        if (transform.position.y > (targetY * 7) && (gc.tileData[playerX, playerY, 2] != atBottom || Mathf.Abs(transform.position.y - playerY * 7) > 0.2f) && targetXReachable == false) {
+                            goUp = false;
+                            goDown = true;
                         }
-                        else if (transform.position.y < (targetY * 7) && (gc.tileData[playerX, playerY, 2] != atTop || (playerY * 7) - transform.position.y > 0.2f) && preciousButtonPresent == false) {
-                            lockOnX = true;
-                            lockOnY = false;
+                        else if (transform.position.y < (targetY * 7) && (gc.tileData[playerX, playerY, 2] != atTop || (playerY * 7) - transform.position.y > 0.2f) && targetXReachable == false) {
+                            goUp = true;
+                            goDown = false;
                         }
                         else {
-                            lockOnX = false;
-                            lockOnY = false;
+                            goUp = false;
+                            goDown = false;
                         }
 
                     }
@@ -144,25 +144,25 @@ public partial class playerController : MonoBehaviour
                         // counting as arrived while exactY is still more than half a row (3.5
                         // units) away.
                         if (Mathf.Abs(transform.position.y - playerY * 7) < 0.2f && Mathf.Abs(transform.position.y - exactY) <= 3.5f) {
-                            lockOnX = false;
-                            lockOnY = false;
+                            goUp = false;
+                            goDown = false;
                         }
                         else if (transform.position.y > (targetY * 7) && (gc.tileData[playerX, playerY, 2] != atBottom || transform.position.y - playerY * 7 > 0.2f) && (playerStatus == climbing || gc.tileData[playerX, playerY, 3] == goingDown)) {
-                            lockOnX = false;
-                            lockOnY = true;
+                            goUp = false;
+                            goDown = true;
                         }
                         else if (transform.position.y < (targetY * 7) && (gc.tileData[playerX, playerY, 2] != atTop || (playerY * 7) - transform.position.y > 0.2f) && (playerStatus == climbing || gc.tileData[playerX, playerY, 3] == goingUp)) {
-                            lockOnX = true;
-                            lockOnY = false;
+                            goUp = true;
+                            goDown = false;
                         }
                         else {
-                            lockOnX = false;
-                            lockOnY = false;
+                            goUp = false;
+                            goDown = false;
                         }
                     }
                     else {
-                        bool preciousButtonPresent = true;
-                        // While sliding, lockOnX and lockOnY are not changed here. They keep the
+                        bool targetXReachable = true;
+                        // While sliding, goUp and goDown are not changed here. They keep the
                         // values from the previous frame.
                         if (playerStatus != sliding) {
                             if (targetX > playerX) {
@@ -170,56 +170,56 @@ public partial class playerController : MonoBehaviour
                                 // whichever way the target lies.
                                 if ((gc.tileData[targetX, playerY, 0] == ladder || gc.tileData[targetX, playerY, 0] == pole) && gc.tileData[targetX, playerY, 2] != 1
                                 || (gc.tileData[targetX - 1, playerY, 0] == ladder || gc.tileData[targetX - 1, playerY, 0] == pole) && gc.tileData[targetX - 1, playerY, 2] != 1) {
-                                    for (int fy = playerX; fy < targetX; fy++) {
-                                        if (gc.tileData[fy, playerY, 0] == 0) {
-                                            preciousButtonPresent = false;
+                                    for (int i = playerX; i < targetX; i++) {
+                                        if (gc.tileData[i, playerY, 0] == 0) {
+                                            targetXReachable = false;
                                             break;
                                         }
                                     }
                                 }
                                 else
-                                    preciousButtonPresent = false;
+                                    targetXReachable = false;
                             }
                             else if (targetX < playerX) {
                                 if ((gc.tileData[targetX, playerY, 0] == ladder || gc.tileData[targetX, playerY, 0] == pole) && gc.tileData[targetX, playerY, 2] != 1
                                 || (gc.tileData[targetX + 1, playerY, 0] == ladder || gc.tileData[targetX + 1, playerY, 0] == pole) && gc.tileData[targetX + 1, playerY, 2] != 1) {
-                                    for (int fy = playerX; fy > targetX; fy--) {
-                                        if (gc.tileData[fy, playerY, 0] == 0) {
-                                            preciousButtonPresent = false;
+                                    for (int i = playerX; i > targetX; i--) {
+                                        if (gc.tileData[i, playerY, 0] == 0) {
+                                            targetXReachable = false;
                                             break;
                                         }
                                     }
                                 }
                                 else
-                                    preciousButtonPresent = false;
+                                    targetXReachable = false;
                             }
                             else
-                                preciousButtonPresent = false;
+                                targetXReachable = false;
 
                             // On a pole the character moves vertically only in the pole's own
                             // direction (layer 3 equal to -1 for down, 1 for up).
-                            if (transform.position.y > (targetY * 7) && gc.tileData[playerX, playerY, 2] != atBottom && gc.tileData[playerX, playerY, 3] == -1 && preciousButtonPresent == false) {
-                                lockOnX = false;
-                                lockOnY = true;
+                            if (transform.position.y > (targetY * 7) && gc.tileData[playerX, playerY, 2] != atBottom && gc.tileData[playerX, playerY, 3] == -1 && targetXReachable == false) {
+                                goUp = false;
+                                goDown = true;
                             }
-                            else if (transform.position.y < (targetY * 7) && gc.tileData[playerX, playerY, 2] != atTop && gc.tileData[playerX, playerY, 3] == 1 && preciousButtonPresent == false) {
-                                lockOnX = true;
-                                lockOnY = false;
+                            else if (transform.position.y < (targetY * 7) && gc.tileData[playerX, playerY, 2] != atTop && gc.tileData[playerX, playerY, 3] == 1 && targetXReachable == false) {
+                                goUp = true;
+                                goDown = false;
                             }
                             else {
-                                lockOnX = false;
-                                lockOnY = false;
+                                goUp = false;
+                                goDown = false;
                             }
                         }
                     }
                 }
 
                 else {
-                    lockOnX = false;
-                    lockOnY = false;
+                    goUp = false;
+                    goDown = false;
                 }
 
-                if (lockOnX)
+                if (goUp)
                 {
                     // Arrival needs both the right column and the vertical position within 0.2
                     // units of exactY.
@@ -272,7 +272,7 @@ public partial class playerController : MonoBehaviour
                         }
                     }
                 }
-                else  if (lockOnY)
+                else  if (goDown)
                 {
                     if (Mathf.Abs(exactY - transform.position.y ) <= 0.2f && playerX == targetX)
                     {
