@@ -2,9 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 public partial class playerController : MonoBehaviour
 {
@@ -16,187 +14,187 @@ public partial class playerController : MonoBehaviour
 	/// </summary>
 	public virtual void CheckRightForTransporter()
 	{
-		bool flag = false;
+		bool found = false;
 		transporterUp = false;
 		transporterDown = false;
 		transporterLeft = false;
 		transporterRight = true;
 		// World position is converted to grid cells: columns are 4 units wide and rows 7 units
 		// tall. For example, x = 12 gives column 3, and y = 14.2 rounds to row 2.
-		int num = (int)Mathf.Round(gc.destinationTransporter.transform.position.x / 4f);
-		int num2 = (int)Mathf.Round(gc.destinationTransporter.transform.position.y / 7f);
-		int num3 = num + 1;
+		int tileX = (int)Mathf.Round(gc.destinationTransporter.transform.position.x / 4f);
+		int tileY = (int)Mathf.Round(gc.destinationTransporter.transform.position.y / 7f);
+		int xIndex = tileX + 1;
 		// First pass: scan each column to the right, looking at the same row and then up to two
 		// rows below or above. A near row in a nearer column beats a far row in a closer one.
-		while (num3 < gc.maxX - 1)
+		while (xIndex < gc.maxX - 1)
 		{
-			if (flag)
+			if (found)
 			{
 				break;
 			}
-			int num4 = num3;
-			if (num4 > gc.maxX - 1)
+			int column = xIndex;
+			if (column > gc.maxX - 1)
 			{
 				break;
 			}
-			if (gc.tileData[num4, num2, 0] == 20 && num4 != 0)
+			if (gc.tileData[column, tileY, 0] == 20 && column != 0)
 			{
-				flag = true;
-				gc.destinationTransporter = gc.tileObject[num4, num2];
+				found = true;
+				gc.destinationTransporter = gc.tileObject[column, tileY];
 				cursor.SetActiveRecursively(true);
 				// The cursor goes back from cell to world units. It is lifted 2.5 above the row
 				// base, so column 3, row 2 puts it at (12, 16.5).
-				cursor.transform.position = new Vector3(num4 * 4, (float)(num2 * 7) + 2.5f, 0f);
+				cursor.transform.position = new Vector3(column * 4, (tileY * 7) + 2.5f, 0f);
 				break;
 			}
-			if (!flag)
+			if (!found)
 			{
-				int num5 = 1;
-				while (num5 <= 2)
+				int rowOffset = 1;
+				while (rowOffset <= 2)
 				{
 					// The row must stay above 0, so row 0 is never tested on the downward side.
-					if (!flag && num2 - num5 > 0 && gc.tileData[num4, num2 - num5, 0] == 20 && num4 != 0)
+					if (!found && tileY - rowOffset > 0 && gc.tileData[column, tileY - rowOffset, 0] == 20 && column != 0)
 					{
-						flag = true;
-						gc.destinationTransporter = gc.tileObject[num4, num2 - num5];
+						found = true;
+						gc.destinationTransporter = gc.tileObject[column, tileY - rowOffset];
 						cursor.SetActiveRecursively(true);
-						cursor.transform.position = new Vector3(num4 * 4, (num2 - num5) * 7 + 2.5f, 0f);
+						cursor.transform.position = new Vector3(column * 4, (tileY - rowOffset) * 7 + 2.5f, 0f);
 						break;
 					}
-					if (!flag && num2 + num5 < gc.maxY && gc.tileData[num4, num2 + num5, 0] == 20 && num4 != 0)
+					if (!found && tileY + rowOffset < gc.maxY && gc.tileData[column, tileY + rowOffset, 0] == 20 && column != 0)
 					{
-						flag = true;
-						gc.destinationTransporter = gc.tileObject[num4, num2 + num5];
+						found = true;
+						gc.destinationTransporter = gc.tileObject[column, tileY + rowOffset];
 						cursor.SetActiveRecursively(true);
-						cursor.transform.position = new Vector3(num4 * 4, (num2 + num5) * 7 + 2.5f, 0f);
+						cursor.transform.position = new Vector3(column * 4, (tileY + rowOffset) * 7 + 2.5f, 0f);
 						break;
 					}
-					num5++;
+					rowOffset++;
 				}
 			}
-			num3++;
+			xIndex++;
 		}
 		// Second pass, only when nothing was found nearby: the same columns to the right, now at
 		// row offsets of 3 or more.
-		if (!flag)
+		if (!found)
 		{
-			num3 = num + 1;
-			while (num3 < gc.maxX - 1)
+			xIndex = tileX + 1;
+			while (xIndex < gc.maxX - 1)
 			{
-				if (flag)
+				if (found)
 				{
 					break;
 				}
-				int num6 = num3;
-				if (num6 > gc.maxX - 1)
+				int column = xIndex;
+				if (column > gc.maxX - 1)
 				{
 					break;
 				}
-				int num7 = 3;
-				while (num7 < gc.maxY)
+				int rowOffset = 3;
+				while (rowOffset < gc.maxY)
 				{
-					if (num2 - num7 > 0 && gc.tileData[num6, num2 - num7, 0] == 20 && num6 != 0)
+					if (tileY - rowOffset > 0 && gc.tileData[column, tileY - rowOffset, 0] == 20 && column != 0)
 					{
-						flag = true;
-						gc.destinationTransporter = gc.tileObject[num6, num2 - num7];
+						found = true;
+						gc.destinationTransporter = gc.tileObject[column, tileY - rowOffset];
 						cursor.SetActiveRecursively(true);
-						cursor.transform.position = new Vector3(num6 * 4, (num2 - num7) * 7 + 2.5f, 0f);
+						cursor.transform.position = new Vector3(column * 4, (tileY - rowOffset) * 7 + 2.5f, 0f);
 						break;
 					}
-					if (num2 + num7 < gc.maxY && gc.tileData[num6, num2 + num7, 0] == 20 && num6 != 0)
+					if (tileY + rowOffset < gc.maxY && gc.tileData[column, tileY + rowOffset, 0] == 20 && column != 0)
 					{
-						flag = true;
-						gc.destinationTransporter = gc.tileObject[num6, num2 + num7];
+						found = true;
+						gc.destinationTransporter = gc.tileObject[column, tileY + rowOffset];
 						cursor.SetActiveRecursively(true);
-						cursor.transform.position = new Vector3(num6 * 4, (num2 + num7) * 7 + 2.5f, 0f);
+						cursor.transform.position = new Vector3(column * 4, (tileY + rowOffset) * 7 + 2.5f, 0f);
 						break;
 					}
-					num7++;
+					rowOffset++;
 				}
-				num3++;
+				xIndex++;
 			}
 		}
 		// Wrap round and scan columns 0 up to the current one with the near-row rule. The column
 		// the search started from is never revisited.
-		num3 = 0;
-		while (num3 < num)
+		xIndex = 0;
+		while (xIndex < tileX)
 		{
-			if (flag)
+			if (found)
 			{
 				break;
 			}
-			int num8 = num3;
-			if (num8 > gc.maxX - 1)
+			int column = xIndex;
+			if (column > gc.maxX - 1)
 			{
 				break;
 			}
-			if (gc.tileData[num8, num2, 0] == 20 && num8 != 0)
+			if (gc.tileData[column, tileY, 0] == 20 && column != 0)
 			{
-				flag = true;
-				gc.destinationTransporter = gc.tileObject[num8, num2];
+				found = true;
+				gc.destinationTransporter = gc.tileObject[column, tileY];
 				cursor.SetActiveRecursively(true);
-				cursor.transform.position = new Vector3(num8 * 4, (float)(num2 * 7) + 2.5f, 0f);
+				cursor.transform.position = new Vector3(column * 4, (tileY * 7) + 2.5f, 0f);
 				break;
 			}
-			if (!flag)
+			if (!found)
 			{
-				int num9 = 1;
-				while (num9 <= 2)
+				int rowOffset = 1;
+				while (rowOffset <= 2)
 				{
-					if (!flag && num2 - num9 > 0 && gc.tileData[num8, num2 - num9, 0] == 20 && num8 != 0)
+					if (!found && tileY - rowOffset > 0 && gc.tileData[column, tileY - rowOffset, 0] == 20 && column != 0)
 					{
-						flag = true;
-						gc.destinationTransporter = gc.tileObject[num8, num2 - num9];
+						found = true;
+						gc.destinationTransporter = gc.tileObject[column, tileY - rowOffset];
 						cursor.SetActiveRecursively(true);
-						cursor.transform.position = new Vector3(num8 * 4, (num2 - num9) * 7 + 2.5f, 0f);
+						cursor.transform.position = new Vector3(column * 4, (tileY - rowOffset) * 7 + 2.5f, 0f);
 						break;
 					}
-					if (!flag && num2 + num9 < gc.maxY && gc.tileData[num8, num2 + num9, 0] == 20 && num8 != 0)
+					if (!found && tileY + rowOffset < gc.maxY && gc.tileData[column, tileY + rowOffset, 0] == 20 && column != 0)
 					{
-						flag = true;
-						gc.destinationTransporter = gc.tileObject[num8, num2 + num9];
+						found = true;
+						gc.destinationTransporter = gc.tileObject[column, tileY + rowOffset];
 						cursor.SetActiveRecursively(true);
-						cursor.transform.position = new Vector3(num8 * 4, (num2 + num9) * 7 + 2.5f, 0f);
+						cursor.transform.position = new Vector3(column * 4, (tileY + rowOffset) * 7 + 2.5f, 0f);
 						break;
 					}
-					num9++;
+					rowOffset++;
 				}
 			}
-			num3++;
+			xIndex++;
 		}
 		// Last resort: the wrapped columns at row offsets of 3 or more.
-		if (!flag)
+		if (!found)
 		{
-			num3 = 0;
-			while (num3 < num)
+			xIndex = 0;
+			while (xIndex < tileX)
 			{
-				int num10 = num3;
-				if (num10 > gc.maxX - 1)
+				int column = xIndex;
+				if (column > gc.maxX - 1)
 				{
 					break;
 				}
-				int num11 = 3;
-				while (num11 < gc.maxY)
+				int rowOffset = 3;
+				while (rowOffset < gc.maxY)
 				{
-					if (!flag && num2 - num11 > 0 && gc.tileData[num10, num2 - num11, 0] == 20 && num10 != 0)
+					if (!found && tileY - rowOffset > 0 && gc.tileData[column, tileY - rowOffset, 0] == 20 && column != 0)
 					{
-						flag = true;
-						gc.destinationTransporter = gc.tileObject[num10, num2 - num11];
+						found = true;
+						gc.destinationTransporter = gc.tileObject[column, tileY - rowOffset];
 						cursor.SetActiveRecursively(true);
-						cursor.transform.position = new Vector3(num10 * 4, (num2 - num11) * 7 + 2.5f, 0f);
+						cursor.transform.position = new Vector3(column * 4, (tileY - rowOffset) * 7 + 2.5f, 0f);
 						break;
 					}
-					if (!flag && num2 + num11 < gc.maxY && gc.tileData[num10, num2 + num11, 0] == 20 && num10 != 0)
+					if (!found && tileY + rowOffset < gc.maxY && gc.tileData[column, tileY + rowOffset, 0] == 20 && column != 0)
 					{
-						flag = true;
-						gc.destinationTransporter = gc.tileObject[num10, num2 + num11];
+						found = true;
+						gc.destinationTransporter = gc.tileObject[column, tileY + rowOffset];
 						cursor.SetActiveRecursively(true);
-						cursor.transform.position = new Vector3(num10 * 4, (num2 + num11) * 7 + 2.5f, 0f);
+						cursor.transform.position = new Vector3(column * 4, (tileY + rowOffset) * 7 + 2.5f, 0f);
 						break;
 					}
-					num11++;
+					rowOffset++;
 				}
-				num3++;
+				xIndex++;
 			}
 		}
 	}
@@ -255,28 +253,27 @@ public partial class playerController : MonoBehaviour
 	/// </summary>
 	public virtual void UpdateDirectionArrow()
 	{
-		int num = 0;
+		int directionMask = 0;
 		if (upPressed)
 		{
-			num = 1;
+			directionMask = 1;
 		}
 		if (downPressed)
 		{
-			num += 2;
+			directionMask += 2;
 		}
 		if (leftPressed)
 		{
-			num += 4;
+			directionMask += 4;
 		}
 		if (rightPressed)
 		{
-			num += 8;
+			directionMask += 8;
 		}
 		// The arrow is switched on before the switch. A mask with no case, such as 3 (up and down)
 		// or 12 (left and right), leaves it visible with its previous transform.
 		playerArrow.active = true;
-		int num2 = num;
-		switch (num2)
+		switch (directionMask)
 		{
 		case 0:
 			playerArrow.active = false;
@@ -341,13 +338,13 @@ public partial class playerController : MonoBehaviour
 	public virtual void PausePlayer()
 	{
 		playerPaused = true;
-		int num = 0;
+		int i = 0;
 		// Clear the saved speeds first, so a clip that is not playing now will not be restored
 		// from an earlier pause.
-		while (num < 28)
+		while (i < 28)
 		{
-			animSpeed[num] = 0f;
-			num++;
+			animSpeed[i] = 0f;
+			i++;
 		}
 		if (animation.IsPlaying("idle"))
 		{
@@ -620,60 +617,59 @@ public partial class playerController : MonoBehaviour
 	/// </summary>
 	public virtual void CompressSolution()
 	{
-		int num = 0;
-		int num2 = 0;
+		int entryStart = 0;
 		// -1 means no previous value has been read yet. The recorded values are not expected to be
 		// -1 themselves.
-		int num3 = -1;
-		int num4 = 1;
-		int num5 = 0;
+		int previousValue = -1;
+		int runLength = 1;
+		int value = 0;
 		compressedGameplaySolution = string.Empty;
-		int num6 = num2;
-		while (num6 < Extensions.get_length(playbackRecording))
+		int i = entryStart;
+		while (i < playbackRecording.Length)
 		{
-			if (playbackRecording.Substring(num6, 1) == ",")
+			if (playbackRecording.Substring(i, 1) == ",")
 			{
-				num5 = int.Parse(playbackRecording.Substring(num2, num6 - num2));
-				if (num3 == num5)
+				value = int.Parse(playbackRecording.Substring(entryStart, i - entryStart));
+				if (previousValue == value)
 				{
-					num4++;
+					runLength++;
 					// A run that reaches the end of the input has no later value to flush it, so
 					// it is written here.
-					if (num6 == Extensions.get_length(playbackRecording) - 1)
+					if (i == playbackRecording.Length - 1)
 					{
-						compressedGameplaySolution = RuntimeServices.op_Addition(compressedGameplaySolution, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("-", num4), ","), num3), ","));
+						compressedGameplaySolution = compressedGameplaySolution + "-" + runLength + "," + previousValue + ",";
 					}
 				}
 				else
 				{
-					if (num4 == 1)
+					if (runLength == 1)
 					{
 						// Skipped on the very first value, because no previous value exists to
 						// emit yet.
-						if (num3 != -1)
+						if (previousValue != -1)
 						{
-							compressedGameplaySolution = RuntimeServices.op_Addition(compressedGameplaySolution, RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, num3), ","));
+							compressedGameplaySolution = compressedGameplaySolution + previousValue + ",";
 						}
-						num3 = num5;
+						previousValue = value;
 					}
 					else
 					{
-						compressedGameplaySolution = RuntimeServices.op_Addition(compressedGameplaySolution, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("-", num4), ","), num3), ","));
-						num4 = 1;
-						num3 = num5;
+						compressedGameplaySolution = compressedGameplaySolution + "-" + runLength + "," + previousValue + ",";
+						runLength = 1;
+						previousValue = value;
 					}
 					// The final value has just become the pending one and nothing will follow, so
 					// it is written here as a single entry.
-					if (num6 == Extensions.get_length(playbackRecording) - 1 && num3 != -1)
+					if (i == playbackRecording.Length - 1 && previousValue != -1)
 					{
-						compressedGameplaySolution = RuntimeServices.op_Addition(compressedGameplaySolution, RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, num3), ","));
+						compressedGameplaySolution = compressedGameplaySolution + previousValue + ",";
 					}
 				}
-				num2 = num6 + 1;
+				entryStart = i + 1;
 			}
-			num6 = num6 + 1;
+			i = i + 1;
 		}
-		MonoBehaviour.print(RuntimeServices.op_Addition("Compressed solution:", compressedGameplaySolution));
+		MonoBehaviour.print("Compressed solution:" + compressedGameplaySolution);
 		// Stored under the key "solution", replacing any solution saved earlier.
 		PlayerPrefs.SetString("solution", compressedGameplaySolution);
 	}
