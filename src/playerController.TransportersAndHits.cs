@@ -275,7 +275,7 @@ public partial class playerController : MonoBehaviour {
 	
 	// Check square above player for transporter.
 	public void CheckUpForTransporter() {
-        bool searching = false; // Set once a transporter has been found
+        bool found = false; // Set once a transporter has been found
 		transporterUp = true;
 		transporterDown = false;
 		transporterLeft = false;
@@ -290,7 +290,7 @@ public partial class playerController : MonoBehaviour {
 		
 		// Search from directly above player to top of structure.
 		for (Yindex = tileY + 1; Yindex < gc.maxY; Yindex++) {
-			if (searching) {
+			if (found) {
 				break;
 			}
 			YindexUp = Yindex;
@@ -301,7 +301,7 @@ public partial class playerController : MonoBehaviour {
 			// layer 0 of tileData.
 			if (gc.tileData[tileX, YindexUp, 0] == 20 && YindexUp != 0) {
                 
-				searching = true;
+				found = true;
 				gc.destinationTransporter = gc.tileObject[tileX, YindexUp];
 				cursor.SetActiveRecursively(true);
 				// The cursor sits 2.5 units above the tile's base. For example, tile (3, 2) gives
@@ -310,24 +310,24 @@ public partial class playerController : MonoBehaviour {
 				break;
 			}
 			// If no transporter found check over 2 either way.
-			if (!searching) {
+			if (!found) {
                 // The left neighbour is tested before the right one at each distance, so on a tie
                 // the left transporter wins.
                 for (YindexSide = 1; YindexSide <= 2; YindexSide++) {
                     // Column 0 and column maxX-1 are excluded by the bounds checks, so these side
                     // searches never pick edge columns.
-                    if (!searching && (tileX - YindexSide) > 0 && gc.tileData[tileX - YindexSide, YindexUp, 0] == 20 && YindexUp != 0) {
+                    if (!found && (tileX - YindexSide) > 0 && gc.tileData[tileX - YindexSide, YindexUp, 0] == 20 && YindexUp != 0) {
                         
-                        searching = true;
+                        found = true;
                         gc.destinationTransporter = gc.tileObject[tileX - YindexSide, YindexUp];
                         cursor.SetActiveRecursively(true);
                         cursor.transform.position = new Vector3((tileX - YindexSide)*4, (YindexUp*7)+2.5f, 0);
                         break;
                         
                     }
-                    if (!searching && (tileX + YindexSide) < gc.maxX-1 && gc.tileData[tileX + YindexSide, YindexUp, 0] == 20 && YindexUp != 0) {
+                    if (!found && (tileX + YindexSide) < gc.maxX-1 && gc.tileData[tileX + YindexSide, YindexUp, 0] == 20 && YindexUp != 0) {
                         
-                        searching = true;
+                        found = true;
                         gc.destinationTransporter = gc.tileObject[tileX + YindexSide, YindexUp];
                         cursor.SetActiveRecursively(true);
                         cursor.transform.position = new Vector3((tileX + YindexSide)*4, (YindexUp*7)+2.5f, 0);
@@ -337,9 +337,9 @@ public partial class playerController : MonoBehaviour {
 			}
 		}
 		// Search for 3+ from above.
-		if (!searching) {
+		if (!found) {
 			for (Yindex = tileY + 1; Yindex < gc.maxY; Yindex++) {
-				if (searching) {
+				if (found) {
 					break;
 				}
 				YindexUp = Yindex;
@@ -352,7 +352,7 @@ public partial class playerController : MonoBehaviour {
 					if ((tileX - YindexSide) > 0 && gc.tileData[tileX - YindexSide, YindexUp, 0] == 20
 							 && YindexUp != 0) {
 						
-						searching = true;
+						found = true;
 						gc.destinationTransporter = gc.tileObject[tileX - YindexSide, YindexUp];
 						cursor.SetActiveRecursively(true);
 						cursor.transform.position = new Vector3((tileX - YindexSide)*4, (YindexUp*7)+2.5f, 0);
@@ -361,7 +361,7 @@ public partial class playerController : MonoBehaviour {
 					}
 					if ((tileX + YindexSide) < gc.maxX-1 && gc.tileData[tileX + YindexSide, YindexUp, 0] == 20 && YindexUp != 0) {
 						
-						searching = true;
+						found = true;
 						gc.destinationTransporter = gc.tileObject[tileX + YindexSide, YindexUp];
 						cursor.SetActiveRecursively(true);
 						cursor.transform.position = new Vector3((tileX + YindexSide)*4, (YindexUp*7)+2.5f, 0);
@@ -372,7 +372,7 @@ public partial class playerController : MonoBehaviour {
 		}
 		// Search from player below.
 		for (Yindex = 0; Yindex < tileY; Yindex++) {
-			if (searching) {
+			if (found) {
 				break;
 			}
 			YindexUp = Yindex;
@@ -381,28 +381,28 @@ public partial class playerController : MonoBehaviour {
 			}
 			if (gc.tileData[tileX, YindexUp, 0] == 20 && YindexUp != 0) {
 				
-				searching = true;
+				found = true;
 				gc.destinationTransporter = gc.tileObject[tileX, YindexUp];
 				cursor.SetActiveRecursively(true);
 				cursor.transform.position = new Vector3(tileX*4, (YindexUp*7)+2.5f, 0);
 				break;
 			}
-			if (!searching) {
+			if (!found) {
                 for (YindexSide = 1; YindexSide <= 2; YindexSide++) {
-					if (!searching && (tileX - YindexSide) > 0 && gc.tileData[tileX - YindexSide, YindexUp, 0] == 20 
+					if (!found && (tileX - YindexSide) > 0 && gc.tileData[tileX - YindexSide, YindexUp, 0] == 20 
 							&& YindexUp != 0) {
 						
-						searching = true;
+						found = true;
 						gc.destinationTransporter = gc.tileObject[tileX - YindexSide, YindexUp];
 						cursor.SetActiveRecursively(true);
 						cursor.transform.position = new Vector3((tileX - YindexSide)*4, (YindexUp*7)+2.5f, 0);
 						break;
 						
 					}
-					if (!searching && (tileX + YindexSide) < gc.maxX-1 
+					if (!found && (tileX + YindexSide) < gc.maxX-1 
 							&& gc.tileData[tileX + YindexSide, YindexUp, 0] == 20 && YindexUp != 0) {
 						
-						searching = true;
+						found = true;
 						gc.destinationTransporter = gc.tileObject[tileX + YindexSide, YindexUp];
 						cursor.SetActiveRecursively(true);
 						cursor.transform.position = new Vector3((tileX + YindexSide)*4, (YindexUp*7)+2.5f, 0);
@@ -412,8 +412,8 @@ public partial class playerController : MonoBehaviour {
 			}
 		}
 		// Search for 3+ from below.
-		if (!searching) {
-			// This last pass has no early break on searching. The !searching guards stop later
+		if (!found) {
+			// This last pass has no early break on found. The !found guards stop later
 			// hits from overwriting the first one.
 			for (Yindex = 0; Yindex < tileY; Yindex++) {
 				YindexUp = Yindex;
@@ -421,20 +421,20 @@ public partial class playerController : MonoBehaviour {
 					return;
 				}
                 for (YindexSide = 3; YindexSide < gc.maxX-1; YindexSide++) {
-					if (!searching && (tileX - YindexSide) > 0 && gc.tileData[tileX - YindexSide, YindexUp, 0] == 20 
+					if (!found && (tileX - YindexSide) > 0 && gc.tileData[tileX - YindexSide, YindexUp, 0] == 20 
 							&& YindexUp != 0) {
 						
-						searching = true;
+						found = true;
 						gc.destinationTransporter = gc.tileObject[tileX - YindexSide, YindexUp];
 						cursor.SetActiveRecursively(true);
 						cursor.transform.position = new Vector3((tileX - YindexSide)*4, (YindexUp*7)+2.5f, 0);
 						break;
 						
 					}
-					if (!searching && (tileX + YindexSide) < gc.maxX-1 && gc.tileData[tileX + YindexSide, YindexUp, 0] == 20 
+					if (!found && (tileX + YindexSide) < gc.maxX-1 && gc.tileData[tileX + YindexSide, YindexUp, 0] == 20 
 							&& YindexUp != 0) {
 						
-						searching = true;
+						found = true;
 						gc.destinationTransporter = gc.tileObject[tileX + YindexSide, YindexUp];
 						cursor.SetActiveRecursively(true);
 						cursor.transform.position = new Vector3((tileX + YindexSide)*4, (YindexUp*7)+2.5f, 0);
@@ -447,7 +447,7 @@ public partial class playerController : MonoBehaviour {
 
 	// Check square below player for transporter.
 	public void CheckDownForTransporter() {
-		bool searching = false;
+		bool found = false;
 		transporterUp = false;
 		transporterDown = true;
 		transporterLeft = false;
@@ -462,7 +462,7 @@ public partial class playerController : MonoBehaviour {
 		
 		// Search from directly below player down.
 		for (Yindex = (tileY - 1); Yindex >= 0; Yindex--) {
-			if (searching) {
+			if (found) {
 				break;
 			}
 			YindexUp = Yindex;
@@ -471,26 +471,26 @@ public partial class playerController : MonoBehaviour {
 			}
 			if (gc.tileData[tileX, YindexUp, 0] == 20 && YindexUp != 0) {
 				
-				searching = true;
+				found = true;
 				gc.destinationTransporter = gc.tileObject[tileX, YindexUp];
 				cursor.SetActiveRecursively(true);
 				cursor.transform.position = new Vector3(tileX*4, (YindexUp*7)+2.5f, 0);
 				break;
 			}
-			if (!searching) {
+			if (!found) {
                 for (YindexSide = 1; YindexSide <= 2; YindexSide++) {
-                    if (!searching && (tileX - YindexSide) > 0 && gc.tileData[tileX - YindexSide, YindexUp, 0] == 20 && YindexUp != 0) {
+                    if (!found && (tileX - YindexSide) > 0 && gc.tileData[tileX - YindexSide, YindexUp, 0] == 20 && YindexUp != 0) {
                         
-                        searching = true;
+                        found = true;
                         gc.destinationTransporter = gc.tileObject[tileX - YindexSide, YindexUp];
                         cursor.SetActiveRecursively(true);
                         cursor.transform.position = new Vector3((tileX - YindexSide)*4, (YindexUp*7)+2.5f, 0);
                         break;
                         
                     }
-                    if (!searching && (tileX + YindexSide) < gc.maxX-1 && gc.tileData[tileX + YindexSide, YindexUp, 0] == 20 && YindexUp != 0) {
+                    if (!found && (tileX + YindexSide) < gc.maxX-1 && gc.tileData[tileX + YindexSide, YindexUp, 0] == 20 && YindexUp != 0) {
                         
-                        searching = true;
+                        found = true;
                         gc.destinationTransporter = gc.tileObject[tileX + YindexSide, YindexUp];
                         cursor.SetActiveRecursively(true);
                         cursor.transform.position = new Vector3((tileX + YindexSide)*4, (YindexUp*7)+2.5f, 0);
@@ -500,9 +500,9 @@ public partial class playerController : MonoBehaviour {
 			}
 		}
 		// Search for 3+ from below
-		if (!searching) {
+		if (!found) {
 			for (Yindex = (tileY - 1); Yindex >= 0; Yindex--) {
-				if (searching) {
+				if (found) {
 					break;
 				}
 				YindexUp = Yindex;
@@ -513,7 +513,7 @@ public partial class playerController : MonoBehaviour {
 					if ((tileX - YindexSide) > 0 && gc.tileData[tileX - YindexSide, YindexUp, 0] == 20
 							 && YindexUp != 0) {
 						
-						searching = true;
+						found = true;
 						gc.destinationTransporter = gc.tileObject[tileX - YindexSide, YindexUp];
 						cursor.SetActiveRecursively(true);
 						cursor.transform.position = new Vector3((tileX - YindexSide)*4, (YindexUp*7)+2.5f, 0);
@@ -522,7 +522,7 @@ public partial class playerController : MonoBehaviour {
 					}
 					if ((tileX + YindexSide) < gc.maxX-1 && gc.tileData[tileX + YindexSide, YindexUp, 0] == 20 && YindexUp != 0) {
 						
-						searching = true;
+						found = true;
 						gc.destinationTransporter = gc.tileObject[tileX + YindexSide, YindexUp];
 						cursor.SetActiveRecursively(true);
 						cursor.transform.position = new Vector3((tileX + YindexSide)*4, (YindexUp*7)+2.5f, 0);
@@ -533,7 +533,7 @@ public partial class playerController : MonoBehaviour {
 		}
 		// Search from top downwards.
 		for (Yindex = (gc.maxY - 1); Yindex > tileY; Yindex--) {
-			if (searching) {
+			if (found) {
 				break;
 			}
 			YindexUp = Yindex;
@@ -542,28 +542,28 @@ public partial class playerController : MonoBehaviour {
 			}
 			if (gc.tileData[tileX, YindexUp, 0] == 20 && YindexUp != 0) {
 				
-				searching = true;
+				found = true;
 				gc.destinationTransporter = gc.tileObject[tileX, YindexUp];
 				cursor.SetActiveRecursively(true);
 				cursor.transform.position = new Vector3(tileX*4, (YindexUp*7)+2.5f, 0);
 				break;
 			}
-			if (!searching) {
+			if (!found) {
                 for (YindexSide = 1; YindexSide <= 2; YindexSide++) {
-					if (!searching && (tileX - YindexSide) > 0 && gc.tileData[tileX - YindexSide, YindexUp, 0] == 20 
+					if (!found && (tileX - YindexSide) > 0 && gc.tileData[tileX - YindexSide, YindexUp, 0] == 20 
 							&& YindexUp != 0) {
 						
-						searching = true;
+						found = true;
 						gc.destinationTransporter = gc.tileObject[tileX - YindexSide, YindexUp];
 						cursor.SetActiveRecursively(true);
 						cursor.transform.position = new Vector3((tileX - YindexSide)*4, (YindexUp*7)+2.5f, 0);
 						break;
 						
 					}
-					if (!searching && (tileX + YindexSide) < gc.maxX-1 
+					if (!found && (tileX + YindexSide) < gc.maxX-1 
 							&& gc.tileData[tileX + YindexSide, YindexUp, 0] == 20 && YindexUp != 0) {
 						
-						searching = true;
+						found = true;
 						gc.destinationTransporter = gc.tileObject[tileX + YindexSide, YindexUp];
 						cursor.SetActiveRecursively(true);
 						cursor.transform.position = new Vector3((tileX + YindexSide)*4, (YindexUp*7)+2.5f, 0);
@@ -573,27 +573,27 @@ public partial class playerController : MonoBehaviour {
 			}
 		}
 		// Search for 3+ from top.
-		if (!searching) {
+		if (!found) {
 			for (Yindex = (gc.maxY - 1); Yindex > tileY; Yindex--) {
 				YindexUp = Yindex;
 				if (YindexUp < 0) {
 					return;
 				}
                 for (YindexSide = 3; YindexSide < gc.maxX-1; YindexSide++) {
-					if (!searching && (tileX - YindexSide) > 0 && gc.tileData[tileX - YindexSide, YindexUp, 0] == 20 
+					if (!found && (tileX - YindexSide) > 0 && gc.tileData[tileX - YindexSide, YindexUp, 0] == 20 
 							&& YindexUp != 0) {
 						
-						searching = true;
+						found = true;
 						gc.destinationTransporter = gc.tileObject[tileX - YindexSide, YindexUp];
 						cursor.SetActiveRecursively(true);
 						cursor.transform.position = new Vector3((tileX - YindexSide)*4, (YindexUp*7)+2.5f, 0);
 						break;
 						
 					}
-					if (!searching && (tileX + YindexSide) < gc.maxX-1 && gc.tileData[tileX + YindexSide, YindexUp, 0] == 20 
+					if (!found && (tileX + YindexSide) < gc.maxX-1 && gc.tileData[tileX + YindexSide, YindexUp, 0] == 20 
 							&& YindexUp != 0) {
 						
-						searching = true;
+						found = true;
 						gc.destinationTransporter = gc.tileObject[tileX + YindexSide, YindexUp];
 						cursor.SetActiveRecursively(true);
 						cursor.transform.position = new Vector3((tileX + YindexSide)*4, (YindexUp*7)+2.5f, 0);
@@ -607,7 +607,7 @@ public partial class playerController : MonoBehaviour {
 	// Check square to left of the player for transporter.
 	public void CheckLeftForTransporter() {
         print("checking left");
-		bool searching = false;
+		bool found = false;
 		transporterUp = false;
 		transporterDown = false;
 		transporterLeft = true;
@@ -622,7 +622,7 @@ public partial class playerController : MonoBehaviour {
 		
 		// Search immediately to the left of the player.
 		for (Yindex = (tileX - 1); Yindex >= 0; Yindex--) {
-			if (searching) {
+			if (found) {
 				break;
 			}
 			YindexUp = Yindex;
@@ -632,27 +632,27 @@ public partial class playerController : MonoBehaviour {
 			// Here YindexUp holds a column index. The non-zero check excludes column 0, not row 0.
 			if (gc.tileData[YindexUp, tileY, 0] == 20 && YindexUp != 0) {
 				
-				searching = true;
+				found = true;
 				gc.destinationTransporter = gc.tileObject[YindexUp, tileY];
 				cursor.SetActiveRecursively(true);
 				cursor.transform.position = new Vector3(YindexUp*4, (tileY*7)+2.5f, 0);
 				break;
 			}
-			if (!searching) {
+			if (!found) {
                 for (YindexSide = 1; YindexSide <= 2; YindexSide++) {
                     // Row 0 is excluded on the lower side. The upper bound allows rows up to
                     // maxY-1, unlike the column limit of maxX-1 used in the vertical searches.
-                    if (!searching && (tileY - YindexSide) > 0 && gc.tileData[YindexUp, tileY - YindexSide, 0] == 20 && YindexUp != 0) {
-                        searching = true;
+                    if (!found && (tileY - YindexSide) > 0 && gc.tileData[YindexUp, tileY - YindexSide, 0] == 20 && YindexUp != 0) {
+                        found = true;
                         gc.destinationTransporter = gc.tileObject[YindexUp, tileY - YindexSide];
                         cursor.SetActiveRecursively(true);
                         cursor.transform.position = new Vector3(YindexUp*4, ((tileY - YindexSide)*7)+2.5f, 0);
                         break;
                         
                     }
-                    if (!searching && (tileY + YindexSide) < gc.maxY && gc.tileData[YindexUp, tileY + YindexSide, 0] == 20 && YindexUp != 0) {
+                    if (!found && (tileY + YindexSide) < gc.maxY && gc.tileData[YindexUp, tileY + YindexSide, 0] == 20 && YindexUp != 0) {
                         
-                        searching = true;
+                        found = true;
                         gc.destinationTransporter = gc.tileObject[YindexUp, tileY + YindexSide];
                         cursor.SetActiveRecursively(true);
                         cursor.transform.position = new Vector3(YindexUp*4, ((tileY + YindexSide)*7)+2.5f, 0);
@@ -662,9 +662,9 @@ public partial class playerController : MonoBehaviour {
 			}
 		}
 		// Search for 3+ on left to left edge.
-		if (!searching) {
+		if (!found) {
 			for (Yindex = (tileX - 1); Yindex >= 0; Yindex--) {
-				if (searching) {
+				if (found) {
 					break;
 				}
 				YindexUp = Yindex;
@@ -674,7 +674,7 @@ public partial class playerController : MonoBehaviour {
 				for (YindexSide = 3; YindexSide < gc.maxY; YindexSide++) {
 					if ((tileY - YindexSide) > 0 && gc.tileData[YindexUp, tileY - YindexSide, 0] == 20 && YindexUp != 0) {
 						
-						searching = true;
+						found = true;
 						gc.destinationTransporter = gc.tileObject[YindexUp, tileY - YindexSide];
 						cursor.SetActiveRecursively(true);
 						cursor.transform.position = new Vector3(YindexUp*4, ((tileY - YindexSide)*7)+2.5f, 0);
@@ -683,7 +683,7 @@ public partial class playerController : MonoBehaviour {
 					}
 					if ((tileY + YindexSide) < gc.maxY && gc.tileData[YindexUp, tileY + YindexSide, 0] == 20 && YindexUp != 0) {
 						
-						searching = true;
+						found = true;
 						gc.destinationTransporter = gc.tileObject[YindexUp, tileY + YindexSide];
 						cursor.SetActiveRecursively(true);
 						cursor.transform.position = new Vector3(YindexUp*4, ((tileY + YindexSide)*7)+2.5f, 0);
@@ -694,7 +694,7 @@ public partial class playerController : MonoBehaviour {
 		}
 		// Search from farthest right to the square directly to the right of the player.
 		for (Yindex = (gc.maxX - 1); Yindex > tileX; Yindex--) {
-			if (searching) {
+			if (found) {
 				break;
 			}
 			YindexUp = Yindex;
@@ -703,28 +703,28 @@ public partial class playerController : MonoBehaviour {
 			}
 			if (gc.tileData[YindexUp, tileY, 0] == 20 && YindexUp != 0) {
 				
-				searching = true;
+				found = true;
 				gc.destinationTransporter = gc.tileObject[YindexUp, tileY];
 				cursor.SetActiveRecursively(true);
 				cursor.transform.position = new Vector3(YindexUp*4, (tileY*7)+2.5f, 0);
 				break;
 			}
-			if (!searching) {
+			if (!found) {
                 for (YindexSide = 1; YindexSide <= 2; YindexSide++) {
-					if (!searching && (tileY - YindexSide) > 0 && gc.tileData[YindexUp, tileY - YindexSide, 0] == 20 
+					if (!found && (tileY - YindexSide) > 0 && gc.tileData[YindexUp, tileY - YindexSide, 0] == 20 
 							&& YindexUp != 0) {
 						
-						searching = true;
+						found = true;
 						gc.destinationTransporter = gc.tileObject[YindexUp, tileY - YindexSide];
 						cursor.SetActiveRecursively(true);
 						cursor.transform.position = new Vector3(YindexUp*4, ((tileY - YindexSide)*7)+2.5f, 0);
 						break;
 						
 					}
-					if (!searching && (tileY + YindexSide) < gc.maxY 
+					if (!found && (tileY + YindexSide) < gc.maxY 
 							&& gc.tileData[YindexUp, tileY + YindexSide, 0] == 20 && YindexUp != 0) {
 						
-						searching = true;
+						found = true;
 						gc.destinationTransporter = gc.tileObject[YindexUp, tileY + YindexSide];
 						cursor.SetActiveRecursively(true);
 						cursor.transform.position = new Vector3(YindexUp*4, ((tileY + YindexSide)*7)+2.5f, 0);
@@ -734,27 +734,27 @@ public partial class playerController : MonoBehaviour {
 			}
 		}
 		// Search for 3 from the right.
-		if (!searching) {
+		if (!found) {
 			for (Yindex = (gc.maxX - 1); Yindex > tileX; Yindex--) {
 				YindexUp = Yindex;
 				if (YindexUp < 0) {
 					return;
 				}
                 for (YindexSide = 3; YindexSide < gc.maxY; YindexSide++) {
-					if (!searching && (tileY - YindexSide) > 0 && gc.tileData[YindexUp, tileY - YindexSide, 0] == 20 
+					if (!found && (tileY - YindexSide) > 0 && gc.tileData[YindexUp, tileY - YindexSide, 0] == 20 
 							&& YindexUp != 0) {
 						
-						searching = true;
+						found = true;
 						gc.destinationTransporter = gc.tileObject[YindexUp, tileY - YindexSide];
 						cursor.SetActiveRecursively(true);
 						cursor.transform.position = new Vector3(YindexUp*4, ((tileY - YindexSide)*7)+2.5f, 0);
 						break;
 						
 					}
-					if (!searching && (tileY + YindexSide) < gc.maxY && gc.tileData[YindexUp, tileY + YindexSide, 0] == 20 
+					if (!found && (tileY + YindexSide) < gc.maxY && gc.tileData[YindexUp, tileY + YindexSide, 0] == 20 
 							&& YindexUp != 0) {
 						
-						searching = true;
+						found = true;
 						gc.destinationTransporter = gc.tileObject[YindexUp, tileY + YindexSide];
 						cursor.SetActiveRecursively(true);
 						cursor.transform.position = new Vector3(YindexUp*4, ((tileY + YindexSide)*7)+2.5f, 0);
