@@ -160,9 +160,9 @@ public partial class levelManager : MonoBehaviour
         // instead.
         if (lvlName == "b01l01")
         {
-            inGameTutorialMenuObject = (GameObject)MonoBehaviour.Instantiate(this.inGameTutorialMenuPrefab, new Vector3((float)0, (float)0, (float)0), Quaternion.identity);
+            inGameTutorialMenuObject = (GameObject)MonoBehaviour.Instantiate(this.inGameTutorialMenuPrefab, new Vector3(0, 0, 0), Quaternion.identity);
             inGameTutorialMenuObject.transform.parent = this.HUDcamera.transform;
-            inGameTutorialMenuObject.transform.localPosition = new Vector3(-0.127f, 0.04f, (float)1);
+            inGameTutorialMenuObject.transform.localPosition = new Vector3(-0.127f, 0.04f, 1);
             inGameTutorialMenuObject.SendMessage("SetLevel", 1);
         }
         else if (lvlName == "b01l02" || lvlName == "b01l04" || lvlName == "b01l08" || lvlName == "b01l10" || lvlName == "b01l13" || lvlName == "b01l16" || lvlName == "b01l42" || lvlName == "b01l44" || lvlName == "b01l46" || lvlName == "b01l48" || lvlName == "b01l50" || lvlName == "b01l53" || lvlName == "b01l57" || lvlName == "b01l62" || lvlName == "b01l66" || lvlName == "b01l72" || lvlName == "b01l78" || lvlName == "b01l83")
@@ -175,9 +175,9 @@ public partial class levelManager : MonoBehaviour
                 // The overlay fades in from alpha 0 over 0.3 seconds.
                 iTween.ColorFrom(this.blackTransparent, iTween.Hash("a", 0, "time", 0.3f));
 
-                tutorialMenuObject = (GameObject)MonoBehaviour.Instantiate(this.tutorialMenuPrefab, new Vector3((float)0, (float)0, (float)0), Quaternion.identity);
+                tutorialMenuObject = (GameObject)MonoBehaviour.Instantiate(this.tutorialMenuPrefab, new Vector3(0, 0, 0), Quaternion.identity);
                 tutorialMenuObject.transform.parent = this.HUDcamera.transform;
-                tutorialMenuObject.transform.localPosition = new Vector3((float)0, (float)0, 0.85f);
+                tutorialMenuObject.transform.localPosition = new Vector3(0, 0, 0.85f);
                 tutorialMenuObject.SendMessage("ShowTutorialMenu", PlayerPrefs.GetString("currentLevel"));
             }
         }
@@ -199,7 +199,7 @@ public partial class levelManager : MonoBehaviour
                         minX = xData;
                     if (xData > maxX)
                         maxX = xData;
-                    tempObject = (GameObject)MonoBehaviour.Instantiate(this.playerObject, new Vector3((float)(xData * 4), (float)(yData1 * 7), (float)0), this.transform.rotation);
+                    tempObject = (GameObject)MonoBehaviour.Instantiate(this.playerObject, new Vector3(xData * 4, yData1 * 7, 0), this.transform.rotation);
                     tempObject.name = "player";
                     gc.playerID = tempObject.GetInstanceID();
                     this.playerControllerScript = (playerController)tempObject.GetComponent("playerController");
@@ -209,34 +209,34 @@ public partial class levelManager : MonoBehaviour
                     playerController.playerX = xData;
                     playerController.playerY = yData1;
 
-                    tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorObject, new Vector3((float)(xData * 4), (float)(yData1 * 7), (float)0), this.transform.rotation);
+                    tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorObject, new Vector3(xData * 4, yData1 * 7, 0), this.transform.rotation);
                     tempObject.transform.parent = this.floorGroup.transform;
                     // Both passes use the same grid-to-world mapping: one column is 4 units in x
                     // and one row is 7 units in y. For example, cell (3,2) sits at (12,14,0).
                     AddTouchBlock(xData * 4, yData1 * 7, tempObject);
                     AddEdges(xData, yData1);
 
-                    tempObject = (GameObject)MonoBehaviour.Instantiate(this.cameraTarget, new Vector3((float)(xData * 4), (float)(yData1 * 7), (float)0), this.transform.rotation);
+                    tempObject = (GameObject)MonoBehaviour.Instantiate(this.cameraTarget, new Vector3(xData * 4, yData1 * 7, 0), this.transform.rotation);
                     tempObject.name = "cameraTarget";
                     Camera.main.BroadcastMessage("StartTrackingPlayer");
                     // This break only ends the scan of the current column. The outer loop still
                     // goes on through the remaining columns.
                     break;
                 }
-                else if (Mathf.Floor((float)((int)levelData.tileData[xData, yData1, 0] / 100)) == (float)5)
+                else if (Mathf.Floor(levelData.tileData[xData, yData1, 0] / 100) == 5)
                 {
                     if (xData < minX)
                         minX = xData;
                     if (xData > maxX)
                         maxX = xData;
-                    tempObject = (GameObject)MonoBehaviour.Instantiate(this.playerObject, new Vector3((float)(xData * 4), (float)(yData1 * 7), (float)0), this.transform.rotation);
+                    tempObject = (GameObject)MonoBehaviour.Instantiate(this.playerObject, new Vector3(xData * 4, yData1 * 7, 0), this.transform.rotation);
                     tempObject.name = "player";
                     gc.playerID = tempObject.GetInstanceID();
                     this.playerControllerScript = (playerController)tempObject.GetComponent("playerController");
                     this.playerControllerScript.enabled = false;
                     playerController.playerX = xData;
                     playerController.playerY = yData1;
-                    tempObject = (GameObject)MonoBehaviour.Instantiate(this.cameraTarget, new Vector3((float)(xData * 4), (float)(yData1 * 7), (float)0), this.transform.rotation);
+                    tempObject = (GameObject)MonoBehaviour.Instantiate(this.cameraTarget, new Vector3(xData * 4, yData1 * 7, 0), this.transform.rotation);
                     tempObject.name = "cameraTarget";
                     Camera.main.BroadcastMessage("StartTrackingPlayer");
                     break;
@@ -268,14 +268,14 @@ public partial class levelManager : MonoBehaviour
                     {
                         // The magnitude is taken after the truncating division. So both 603 and
                         // -603 give an addObject of 6.
-                        int addObject = (int)Mathf.Floor((float)Mathf.Abs((int)levelData.tileData[xData, yData, 0] / 100));
+                        int addObject = (int)Mathf.Floor(Mathf.Abs(levelData.tileData[xData, yData, 0] / 100));
                         gc.tileData[xData, yData, 0] = Mathf.Abs(levelData.tileData[xData, yData, 0]) - Mathf.Abs(addObject * 100);
                         if (xData == 0)
                         {
                             if (Mathf.Abs(levelData.tileData[xData, yData, 0]) != 0)
                             {
-                                MonoBehaviour.print("y:" + yData + " addObject:" + Mathf.Floor((float)Mathf.Abs((int)levelData.tileData[xData, yData, 0] / 100)));
-                                MonoBehaviour.print("tileData:" + Mathf.Abs(levelData.tileData[xData, yData, 0]) + " - " + Mathf.Abs(addObject * 100) + " = " + (int)gc.tileData[xData, yData, 0]);
+                                MonoBehaviour.print("y:" + yData + " addObject:" + Mathf.Floor(Mathf.Abs(levelData.tileData[xData, yData, 0] / 100)));
+                                MonoBehaviour.print("tileData:" + Mathf.Abs(levelData.tileData[xData, yData, 0]) + " - " + Mathf.Abs(addObject * 100) + " = " + gc.tileData[xData, yData, 0]);
                             }
                         }
 
@@ -286,11 +286,11 @@ public partial class levelManager : MonoBehaviour
                         if (Mathf.Abs(addObject) == 6)
                         {
                             robotController tempRobotScript = null;
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.robotObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.robotObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             tempObject.transform.parent = this.gc.robotGroup.transform;
                             tempObject.name = "robot";
                             tempRobotScript = (robotController)tempObject.GetComponent("robotController");
-                            tempRobotScript.directionHoriz = (int)(Mathf.Floor((float)((int)levelData.tileData[xData, yData, 0] / 100)) / 6);
+                            tempRobotScript.directionHoriz = (int)(Mathf.Floor(levelData.tileData[xData, yData, 0] / 100) / 6);
                             if (tempRobotScript.directionHoriz == 1)
                             {
                                 tempObject.transform.eulerAngles = new Vector3(tempObject.transform.eulerAngles.x, 270, tempObject.transform.eulerAngles.z);
@@ -308,7 +308,7 @@ public partial class levelManager : MonoBehaviour
                         // tile does. No extra floor is built for it here.
                         if (addObject == 11)
                         {
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.coinObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.coinObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             tempObject.name = "coin";
                             ++gc.coins;
                         }
@@ -325,7 +325,7 @@ public partial class levelManager : MonoBehaviour
                     int tileType = gc.tileData[xData, yData, 0];
                     if (tileType == 1)
                     {
-                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                         tempObject.name = "floor";
                         tempObject.transform.parent = this.floorGroup.transform;
                         AddTouchBlock(xData * 4, yData * 7, tempObject);
@@ -336,42 +336,42 @@ public partial class levelManager : MonoBehaviour
                         // Layer 2 picks the ladder piece. 1 is a half ladder over a gap, 0 is a
                         // midway section over a gap, -1 is the ladder foot on a floor, and 2 is a
                         // half ladder on a floor.
-                        int ladderPart = (int)levelData.tileData[xData, yData, 2];
+                        int ladderPart = levelData.tileData[xData, yData, 2];
                         if (ladderPart == 1)
                         {
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.ladderHalfObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.ladderHalfObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             tempObject.name = "ladderHalf";
                             tempObject.transform.parent = this.floorGroup.transform;
 
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.ladderGapObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.ladderGapObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             tempObject.name = "ladderGap";
                             tempObject.transform.parent = this.floorGroup.transform;
 
                             AddTouchBlock(xData * 4, yData * 7, tempObject);
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.gapBeamObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.gapBeamObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             tempObject.name = "gapBeam";
                         }
                         else if (ladderPart == 0)
                         {
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.ladderMidwayObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.ladderMidwayObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             tempObject.name = "ladderMidway";
                             tempObject.transform.parent = this.floorGroup.transform;
 
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.ladderGapObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.ladderGapObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             tempObject.name = "ladderGap";
                             tempObject.transform.parent = this.floorGroup.transform;
 
                             AddTouchBlock(xData * 4, yData * 7, tempObject);
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.gapBeamObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.gapBeamObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             tempObject.name = "gapBeam";
                         }
                         else if (ladderPart == -1)
                         {
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.ladderObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.ladderObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             tempObject.name = "ladder";
                             tempObject.transform.parent = this.floorGroup.transform;
 
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorLadderObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorLadderObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             tempObject.name = "floorLadder";
                             tempObject.transform.parent = this.floorGroup.transform;
 
@@ -379,10 +379,10 @@ public partial class levelManager : MonoBehaviour
                         }
                         else if (ladderPart == 2)
                         {
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.ladderHalfObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.ladderHalfObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             tempObject.name = "ladderHalf";
                             tempObject.transform.parent = this.floorGroup.transform;
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorLadderObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorLadderObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             tempObject.name = "floorLadder";
                             tempObject.transform.parent = this.floorGroup.transform;
                             AddTouchBlock(xData * 4, yData * 7, tempObject);
@@ -397,43 +397,43 @@ public partial class levelManager : MonoBehaviour
                         // Layer 2 picks the tube piece. 1 is the top over a gap, 0 is a middle
                         // over a gap, -1 is the bottom that builds the whole tube, and 2 is a base
                         // cell only.
-                        int tubePart = (int)levelData.tileData[xData, yData, 2];
+                        int tubePart = levelData.tileData[xData, yData, 2];
                         tubeBeam tempTubeScript = null;
                         if (tubePart == 1)
                         {
                             if (xData == 0)
-                                MonoBehaviour.print("TOP x:" + xData + "y:" + yData + " levelData:" + levelData.tileData[xData, yData, 0] + " tileData:" + (int)gc.tileData[xData, yData, 0]);
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.tubeGapTopObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                                MonoBehaviour.print("TOP x:" + xData + "y:" + yData + " levelData:" + levelData.tileData[xData, yData, 0] + " tileData:" + gc.tileData[xData, yData, 0]);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.tubeGapTopObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             tempObject.name = "tubeGapTop";
                             tempObject.transform.parent = this.floorGroup.transform;
                             AddTouchBlock(xData * 4, yData * 7, tempObject);
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.gapBeamObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.gapBeamObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             tempObject.name = "gapBeam";
 
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.tubeBaseUpperObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), Quaternion.identity);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.tubeBaseUpperObject, new Vector3(xData * 4, yData * 7, 0), Quaternion.identity);
                             tempObject.name = "tubeBaseUpper";
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.tubeUpperObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.tubeUpperObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             tempObject.name = "tubeTop";
                         }
                         else if (tubePart == 0)
                         {
                             if (xData == 0)
-                                MonoBehaviour.print("MIDDLE x:" + xData + "y:" + yData + " levelData:" + levelData.tileData[xData, yData, 0] + " tileData:" + (int)gc.tileData[xData, yData, 0]);
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.tubeGapObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                                MonoBehaviour.print("MIDDLE x:" + xData + "y:" + yData + " levelData:" + levelData.tileData[xData, yData, 0] + " tileData:" + gc.tileData[xData, yData, 0]);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.tubeGapObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             tempObject.name = "tubeGap";
                             tempObject.transform.parent = this.floorGroup.transform;
                             AddTouchBlock(xData * 4, yData * 7, tempObject);
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.gapBeamObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.gapBeamObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             tempObject.name = "gapBeam";
 
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.tubeUpperObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.tubeUpperObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             tempObject.name = "tubeMidway";
                         }
                         else if (tubePart == -1)
                         {
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.tubeBaseObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.tubeBaseObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
 
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorTubeObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorTubeObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             tempObject.name = "floorTube";
                             tempObject.transform.parent = this.floorGroup.transform;
                             AddTouchBlock(xData * 4, yData * 7, tempObject);
@@ -446,7 +446,7 @@ public partial class levelManager : MonoBehaviour
                             int checkSegment = yData;
                             while (checkSegment < 9)
                             {
-                                if ((int)(Mathf.Abs((int)levelData.tileData[xData, checkSegment, 0]) - Mathf.Abs((int)Mathf.Floor((float)Mathf.Abs((int)levelData.tileData[xData, checkSegment, 0] / 100)) * 100)) != 3)
+                                if (Mathf.Abs(levelData.tileData[xData, checkSegment, 0]) - Mathf.Abs((int)Mathf.Floor(Mathf.Abs(levelData.tileData[xData, checkSegment, 0] / 100)) * 100) != 3)
                                 {
                                     break;
                                 }
@@ -455,46 +455,46 @@ public partial class levelManager : MonoBehaviour
                             int theLength = checkSegment - yData;
                             // Only lengths 2 to 9 have a matching multi-segment prefab.
                             if (theLength == 2)
-                                tempObject = (GameObject)MonoBehaviour.Instantiate(this.tube2Seg, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                                tempObject = (GameObject)MonoBehaviour.Instantiate(this.tube2Seg, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             else if (theLength == 3)
-                                tempObject = (GameObject)MonoBehaviour.Instantiate(this.tube3Seg, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                                tempObject = (GameObject)MonoBehaviour.Instantiate(this.tube3Seg, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             else if (theLength == 4)
-                                tempObject = (GameObject)MonoBehaviour.Instantiate(this.tube4Seg, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                                tempObject = (GameObject)MonoBehaviour.Instantiate(this.tube4Seg, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             else if (theLength == 5)
-                                tempObject = (GameObject)MonoBehaviour.Instantiate(this.tube5Seg, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                                tempObject = (GameObject)MonoBehaviour.Instantiate(this.tube5Seg, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             else if (theLength == 6)
-                                tempObject = (GameObject)MonoBehaviour.Instantiate(this.tube6Seg, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                                tempObject = (GameObject)MonoBehaviour.Instantiate(this.tube6Seg, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             else if (theLength == 7)
-                                tempObject = (GameObject)MonoBehaviour.Instantiate(this.tube7Seg, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                                tempObject = (GameObject)MonoBehaviour.Instantiate(this.tube7Seg, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             else if (theLength == 8)
-                                tempObject = (GameObject)MonoBehaviour.Instantiate(this.tube8Seg, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                                tempObject = (GameObject)MonoBehaviour.Instantiate(this.tube8Seg, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             else if (theLength == 9)
-                                tempObject = (GameObject)MonoBehaviour.Instantiate(this.tube9Seg, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                                tempObject = (GameObject)MonoBehaviour.Instantiate(this.tube9Seg, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             tempObject.name = "tubeBottom";
                             // The bottom cell owns the tube object in gc.tileObject. Its direction
                             // comes from layer 3.
                             gc.tileObject[xData, yData] = tempObject;
-                            tempObject.SendMessage("SetDirection", (int)levelData.tileData[xData, yData, 3]);
+                            tempObject.SendMessage("SetDirection", levelData.tileData[xData, yData, 3]);
                             if (gc.tileData[xData, yData, 1] > -1)
                                 AddColorIndicator(xData, yData, true);
                         }
                         else if (tubePart == 2)
                         {
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.tubeBaseObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.tubeBaseObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
 
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorTubeObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorTubeObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             tempObject.name = "floorTube";
                             tempObject.transform.parent = this.floorGroup.transform;
                             AddTouchBlock(xData * 4, yData * 7, tempObject);
 
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.tubeLowerObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.tubeLowerObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             tempObject.name = "tubeBottom";
                             // The lower tube piece on a base-only cell has its collider removed,
                             // and it is grouped under tubeBaseGroup.
-                            UnityEngine.Object.Destroy((UnityEngine.Object)tempObject.collider);
+                            UnityEngine.Object.Destroy(tempObject.collider);
                             tempObject.transform.parent = this.tubeBaseGroup.transform;
 
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.tubeBaseUpperObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.tubeBaseUpperObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             // A base-only tube cell is then treated as empty in gc. Its colour is
                             // also cleared to -1 in the shared levelData, so that change affects
                             // any later reads of this cell.
@@ -507,42 +507,42 @@ public partial class levelManager : MonoBehaviour
                     {
                         // Crate tubes use the same layer-2 part codes as tubes (1, 0, -1, 2). The
                         // top and middle pieces get ReverseDirection as soon as they are created.
-                        int crateTubePart = (int)levelData.tileData[xData, yData, 2];
+                        int crateTubePart = levelData.tileData[xData, yData, 2];
                         if (crateTubePart == 1)
                         {
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.tubeGapTopObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.tubeGapTopObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             tempObject.name = "tubeGapTop";
                             tempObject.transform.parent = this.floorGroup.transform;
                             AddTouchBlock(xData * 4, yData * 7, tempObject);
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.gapBeamObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.gapBeamObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             tempObject.name = "gapBeam";
 
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.tubeBaseUpperObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), Quaternion.identity);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.tubeBaseUpperObject, new Vector3(xData * 4, yData * 7, 0), Quaternion.identity);
                             tempObject.name = "tubeBaseUpper";
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.crateTubeTop, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.crateTubeTop, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             tempObject.name = "tubeTop";
                             gc.tileObject[xData, yData] = tempObject;
                             tempObject.SendMessage("ReverseDirection");
                         }
                         else if (crateTubePart == 0)
                         {
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.tubeGapObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.tubeGapObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             tempObject.name = "tubeGap";
                             tempObject.transform.parent = this.floorGroup.transform;
                             AddTouchBlock(xData * 4, yData * 7, tempObject);
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.gapBeamObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.gapBeamObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             tempObject.name = "gapBeam";
 
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.crateTubeMiddle, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.crateTubeMiddle, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             tempObject.name = "tube";
                             gc.tileObject[xData, yData] = tempObject;
                             tempObject.SendMessage("ReverseDirection");
                         }
                         else if (crateTubePart == -1)
                         {
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.tubeBaseObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.tubeBaseObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
 
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorTubeObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorTubeObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             tempObject.name = "floorTube";
                             tempObject.transform.parent = this.floorGroup.transform;
                             AddTouchBlock(xData * 4, yData * 7, tempObject);
@@ -553,41 +553,41 @@ public partial class levelManager : MonoBehaviour
                             int checkSegment = yData;
                             while (checkSegment < 9)
                             {
-                                if ((int)(Mathf.Abs((int)levelData.tileData[xData, checkSegment, 0]) - Mathf.Abs((int)Mathf.Floor((float)Mathf.Abs((int)levelData.tileData[xData, checkSegment, 0] / 100)) * 100)) != 4)
+                                if (Mathf.Abs(levelData.tileData[xData, checkSegment, 0]) - Mathf.Abs((int)Mathf.Floor(Mathf.Abs(levelData.tileData[xData, checkSegment, 0] / 100)) * 100) != 4)
                                     break;
                                 checkSegment = checkSegment + 1;
                             }
                             int theLength = checkSegment - yData;
                             if (theLength == 2)
-                                tempObject = (GameObject)MonoBehaviour.Instantiate(this.crates2Seg, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                                tempObject = (GameObject)MonoBehaviour.Instantiate(this.crates2Seg, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             else if (theLength == 3)
-                                tempObject = (GameObject)MonoBehaviour.Instantiate(this.crates3Seg, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                                tempObject = (GameObject)MonoBehaviour.Instantiate(this.crates3Seg, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             else if (theLength == 4)
-                                tempObject = (GameObject)MonoBehaviour.Instantiate(this.crates4Seg, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                                tempObject = (GameObject)MonoBehaviour.Instantiate(this.crates4Seg, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             else if (theLength == 5)
-                                tempObject = (GameObject)MonoBehaviour.Instantiate(this.crates5Seg, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                                tempObject = (GameObject)MonoBehaviour.Instantiate(this.crates5Seg, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             else if (theLength == 6)
-                                tempObject = (GameObject)MonoBehaviour.Instantiate(this.crates6Seg, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                                tempObject = (GameObject)MonoBehaviour.Instantiate(this.crates6Seg, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             else if (theLength == 7)
-                                tempObject = (GameObject)MonoBehaviour.Instantiate(this.crates7Seg, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                                tempObject = (GameObject)MonoBehaviour.Instantiate(this.crates7Seg, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             else if (theLength == 8)
-                                tempObject = (GameObject)MonoBehaviour.Instantiate(this.crates8Seg, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                                tempObject = (GameObject)MonoBehaviour.Instantiate(this.crates8Seg, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             else if (theLength == 9)
-                                tempObject = (GameObject)MonoBehaviour.Instantiate(this.crates9Seg, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                                tempObject = (GameObject)MonoBehaviour.Instantiate(this.crates9Seg, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             gc.tileObject[xData, yData] = tempObject;
-                            tempObject.SendMessage("SetDirection", (int)levelData.tileData[xData, yData, 3]);
+                            tempObject.SendMessage("SetDirection", levelData.tileData[xData, yData, 3]);
                         }
                         else if (crateTubePart == 2)
                         {
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.tubeBaseUpperObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), Quaternion.identity);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.tubeBaseUpperObject, new Vector3(xData * 4, yData * 7, 0), Quaternion.identity);
                             tempObject.name = "tubeBaseUpper";
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.tubeBaseObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorTubeObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.tubeBaseObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorTubeObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             tempObject.name = "floorTube";
                             tempObject.transform.parent = this.floorGroup.transform;
                             AddTouchBlock(xData * 4, yData * 7, tempObject);
 
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.crateTubeBottom, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.crateTubeBottom, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             tempObject.name = "tubeBottom";
                             // As with tubes, a base-only crate tube cell becomes empty in gc, and
                             // its colour in levelData is set to -1.
@@ -599,19 +599,19 @@ public partial class levelManager : MonoBehaviour
                     else if (tileType == 6)
                     {
                         robotController tempRobotScript = null;
-                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.robotObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.robotObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                         tempObject.transform.parent = this.gc.robotGroup.transform;
                         tempObject.name = "robot";
                         tempRobotScript = (robotController)tempObject.GetComponent("robotController");
                         // A type-6 robot takes its facing from layer 3. 1 turns it to 270 degrees
                         // and -1 turns it to 90 degrees. Any other value leaves the prefab
                         // rotation unchanged.
-                        tempRobotScript.directionHoriz = (int)levelData.tileData[xData, yData, 3];
+                        tempRobotScript.directionHoriz = levelData.tileData[xData, yData, 3];
                         if (tempRobotScript.directionHoriz == 1)
                             tempObject.transform.eulerAngles = new Vector3(tempObject.transform.eulerAngles.x, 270, tempObject.transform.eulerAngles.z);
                         if (tempRobotScript.directionHoriz == -1)
                             tempObject.transform.eulerAngles = new Vector3(tempObject.transform.eulerAngles.x, 90, tempObject.transform.eulerAngles.z);
-                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                         tempObject.transform.parent = this.floorGroup.transform;
                         AddTouchBlock(xData * 4, yData * 7, tempObject);
                         AddEdges(xData, yData);
@@ -620,11 +620,11 @@ public partial class levelManager : MonoBehaviour
                     else if (tileType == 7)
                     {
                         computer tempComputerScript = null;
-                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.computerObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.computerObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                         tempObject.name = "computer";
                         gc.tileObject[xData, yData] = tempObject;
                         tempComputerScript = (computer)tempObject.GetComponent("computer");
-                        tempComputerScript.group = (int)levelData.tileData[xData, yData, 1];
+                        tempComputerScript.group = levelData.tileData[xData, yData, 1];
                         tempComputerScript.UpdateScreenColor(levelData.tileData[xData, yData, 1]);
                         tempComputerScript.oneUse = false;
                         tempComputerScript.xPos = xData;
@@ -632,18 +632,18 @@ public partial class levelManager : MonoBehaviour
                         // For a computer, a positive layer 2 shows the stopwatch. Layer 3 equal to
                         // 1 makes it single-use and plays the shake animation. Any other value
                         // hides the smoke.
-                        if ((int)levelData.tileData[xData, yData, 2] > 0)
+                        if (levelData.tileData[xData, yData, 2] > 0)
                             tempComputerScript.stopwatchObject.active = true;
                         else
                             tempComputerScript.stopwatchObject.active = false;
-                        if ((int)levelData.tileData[xData, yData, 3] == 1)
+                        if (levelData.tileData[xData, yData, 3] == 1)
                         {
                             tempComputerScript.oneUse = true;
                             tempObject.BroadcastMessage("PlayShakeAnim");
                         }
                         else
                             tempComputerScript.HideSmoke();
-                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                         tempObject.transform.parent = this.floorGroup.transform;
                         AddTouchBlock(xData * 4, yData * 7, tempObject);
                         AddEdges(xData, yData);
@@ -651,10 +651,10 @@ public partial class levelManager : MonoBehaviour
                     else if (tileType == 8)
                     {
                         crate tempCrateScript = null;
-                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.crateObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
-                        tempObject.BroadcastMessage("UpdateColor", (int)levelData.tileData[xData, yData, 1]);
+                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.crateObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
+                        tempObject.BroadcastMessage("UpdateColor", levelData.tileData[xData, yData, 1]);
                         tempObject.name = "crateGroup";
-                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                         tempObject.transform.parent = this.floorGroup.transform;
                         AddTouchBlock(xData * 4, yData * 7, tempObject);
                         AddEdges(xData, yData);
@@ -667,11 +667,11 @@ public partial class levelManager : MonoBehaviour
                         tubeBeam tempObjectScript = null;
                         crateArms tempCrateCageScript = null;
                         gc.tileData[xData, yData, 1] = levelData.tileData[xData, yData, 1];
-                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                         tempObject.name = "floor";
                         tempObject.transform.parent = this.floorGroup.transform;
                         AddTouchBlock(xData * 4, yData * 7, tempObject);
-                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.crateCageObject, new Vector3((float)(4 * xData), (float)(7 * yData), (float)0), Quaternion.identity);
+                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.crateCageObject, new Vector3(4 * xData, 7 * yData, 0), Quaternion.identity);
                         // The cage name carries its colour group from layer 1, for example
                         // "crateCage2".
                         tempObject.name = "crateCage" + levelData.tileData[xData, yData, 1];
@@ -682,25 +682,25 @@ public partial class levelManager : MonoBehaviour
                     }
                     else if (tileType == 10)
                     {
-                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.wallObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.wallObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                         tempObject.name = "wall";
-                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                         tempObject.name = "floor";
                         // From here on, many tile types keep their floor visual but lose the floor
                         // collider. The touch block and edges are still added.
-                        UnityEngine.Object.Destroy((UnityEngine.Object)tempObject.collider);
+                        UnityEngine.Object.Destroy(tempObject.collider);
                         tempObject.transform.parent = this.floorGroup.transform;
                         AddTouchBlock(xData * 4, yData * 7, tempObject);
                         AddEdges(xData, yData);
                     }
                     else if (tileType == 11)
                     {
-                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.coinObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.coinObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                         tempObject.name = "coin";
 
-                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                         tempObject.name = "floor";
-                        UnityEngine.Object.Destroy((UnityEngine.Object)tempObject.collider);
+                        UnityEngine.Object.Destroy(tempObject.collider);
                         tempObject.transform.parent = this.floorGroup.transform;
                         ++gc.coins;
                         AddTouchBlock(xData * 4, yData * 7, tempObject);
@@ -708,30 +708,30 @@ public partial class levelManager : MonoBehaviour
                     }
                     else if (tileType == 12)
                     {
-                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.hidingObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.hidingObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                         tempObject.name = "hiding";
 
-                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                         tempObject.name = "floor";
-                        UnityEngine.Object.Destroy((UnityEngine.Object)tempObject.collider);
+                        UnityEngine.Object.Destroy(tempObject.collider);
                         tempObject.transform.parent = this.floorGroup.transform;
                         AddTouchBlock(xData * 4, yData * 7, tempObject);
                         AddEdges(xData, yData);
                     }
                     else if (tileType == 13)
                     {
-                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.triggerObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.triggerObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                         tempObject.name = "trigger";
                         // For a trigger, layer 3 equal to 1 starts it flickering. Any other value
                         // turns the flicker off.
-                        if ((int)gc.tileData[xData, yData, 3] == 1)
+                        if (gc.tileData[xData, yData, 3] == 1)
                             tempObject.SendMessage("TurnOnFlicker");
                         else
                             tempObject.SendMessage("TurnOffFlicker");
 
-                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorTriggerObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorTriggerObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                         tempObject.name = "floorTrigger";
-                        UnityEngine.Object.Destroy((UnityEngine.Object)tempObject.collider);
+                        UnityEngine.Object.Destroy(tempObject.collider);
                         tempObject.transform.parent = this.floorGroup.transform;
                         AddTouchBlock(xData * 4, yData * 7, tempObject);
                         if (gc.tileData[xData, yData, 1] > -1)
@@ -740,19 +740,19 @@ public partial class levelManager : MonoBehaviour
                     }
                     else if (tileType == 14)
                     {
-                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.zapperObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.zapperObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                         tempObject.name = "zapper";
 
                         gc.tileObject[xData, yData] = tempObject;
                         // For a zapper, layer 3 equal to 1 starts it on. Any other value starts it
                         // off.
-                        if ((int)gc.tileData[xData, yData, 3] == 1)
+                        if (gc.tileData[xData, yData, 3] == 1)
                             tempObject.SendMessage("InitialTurnOn");
                         else
                             tempObject.SendMessage("TurnOff");
-                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                         tempObject.name = "floor";
-                        UnityEngine.Object.Destroy((UnityEngine.Object)tempObject.collider);
+                        UnityEngine.Object.Destroy(tempObject.collider);
                         tempObject.transform.parent = this.floorGroup.transform;
                         AddTouchBlock(xData * 4, yData * 7, tempObject);
                         if (gc.tileData[xData, yData, 1] > -1)
@@ -761,17 +761,17 @@ public partial class levelManager : MonoBehaviour
                     }
                     else if (tileType == 15)
                     {
-                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.doorObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.doorObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                         tempObject.name = "door";
 
                         gc.tileObject[xData, yData] = tempObject;
                         // For a door, layer 3 equal to 1 starts it closed. Otherwise it is left in
                         // its prefab state.
-                        if ((int)gc.tileData[xData, yData, 3] == 1)
+                        if (gc.tileData[xData, yData, 3] == 1)
                             tempObject.SendMessage("CloseDoor");
-                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorDoorObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorDoorObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                         tempObject.name = "floorDoor";
-                        UnityEngine.Object.Destroy((UnityEngine.Object)tempObject.collider);
+                        UnityEngine.Object.Destroy(tempObject.collider);
                         tempObject.transform.parent = this.floorGroup.transform;
                         AddTouchBlock(xData * 4, yData * 7, tempObject);
                         if (gc.tileData[xData, yData, 1] > -1)
@@ -780,17 +780,17 @@ public partial class levelManager : MonoBehaviour
                     }
                     else if (tileType == 16)
                     {
-                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.crusherObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.crusherObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                         tempObject.name = "crusher";
                         // For a crusher, any layer 3 value other than 1 removes its collider. The
                         // crusher is also turned to face 180 degrees.
-                        if ((int)gc.tileData[xData, yData, 3] != 1)
+                        if (gc.tileData[xData, yData, 3] != 1)
                             tempObject.SendMessage("RemoveCollider");
                         gc.tileObject[xData, yData] = tempObject;
                         tempObject.transform.eulerAngles = new Vector3(tempObject.transform.eulerAngles.x, 180, tempObject.transform.eulerAngles.z);
-                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorCrusherObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorCrusherObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                         tempObject.name = "floorCrusher";
-                        UnityEngine.Object.Destroy((UnityEngine.Object)tempObject.collider);
+                        UnityEngine.Object.Destroy(tempObject.collider);
                         tempObject.transform.parent = this.floorGroup.transform;
                         AddTouchBlock(xData * 4, yData * 7, tempObject);
                         if (gc.tileData[xData, yData, 1] > -1)
@@ -802,26 +802,26 @@ public partial class levelManager : MonoBehaviour
                         // A meteor sits 2.5 units above its row and gets no floor and no edges.
                         // Its direction comes from layer 3. AddEdges treats a type-17 neighbour as
                         // empty.
-                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.meteorObject, new Vector3((float)(xData * 4), 2.5f + (float)(yData * 7), (float)0), this.transform.rotation);
+                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.meteorObject, new Vector3(xData * 4, 2.5f + yData * 7, 0), this.transform.rotation);
                         tempObject.name = "meteor";
 
                         gc.tileObject[xData, yData] = tempObject;
-                        gc.tileObject[xData, yData].SendMessage("ChangeDirection", (int)gc.tileData[xData, yData, 3]);
+                        gc.tileObject[xData, yData].SendMessage("ChangeDirection", gc.tileData[xData, yData, 3]);
                         AddTouchBlock(xData * 4, yData * 7, tempObject);
                         if (gc.tileData[xData, yData, 1] > -1)
                             AddColorIndicator(xData, yData, true);
                     }
                     else if (tileType == 18)
                     {
-                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.treadmillObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.treadmillObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                         tempObject.name = "treadmill";
 
                         gc.tileObject[xData, yData] = tempObject;
                         // For a treadmill, layer 3 is passed as its direction.
-                        gc.tileObject[xData, yData].SendMessage("ReverseDirection", (int)gc.tileData[xData, yData, 3]);
-                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorTreadmillObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                        gc.tileObject[xData, yData].SendMessage("ReverseDirection", gc.tileData[xData, yData, 3]);
+                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorTreadmillObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                         tempObject.name = "floorTreadmill";
-                        UnityEngine.Object.Destroy((UnityEngine.Object)tempObject.collider);
+                        UnityEngine.Object.Destroy(tempObject.collider);
                         tempObject.transform.parent = this.floorGroup.transform;
                         AddTouchBlock(xData * 4, yData * 7, tempObject);
                         if (gc.tileData[xData, yData, 1] > -1)
@@ -834,19 +834,19 @@ public partial class levelManager : MonoBehaviour
                         // A cradle robot starts with no horizontal direction and identity
                         // rotation. It is put in the cradle and attached to it, and the cradle,
                         // not the robot, owns the cell.
-                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.robotObject, new Vector3((float)(4 * xData), (float)(7 * yData), (float)0), Quaternion.identity);
+                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.robotObject, new Vector3(4 * xData, 7 * yData, 0), Quaternion.identity);
                         tempObject.transform.parent = this.gc.robotGroup.transform;
                         tempObject.name = "robot";
                         tempRobotScript = (robotController)tempObject.GetComponent("robotController");
                         tempRobotScript.directionHoriz = 0;
                         tempObject.SendMessage("PutInCradle");
-                        tempObject2 = (GameObject)MonoBehaviour.Instantiate(this.cradleObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                        tempObject2 = (GameObject)MonoBehaviour.Instantiate(this.cradleObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                         tempObject2.name = "cradle";
                         gc.tileObject[xData, yData] = tempObject2;
                         gc.tileObject[xData, yData].SendMessage("AttachRobot", tempObject);
-                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                         tempObject.name = "floor";
-                        UnityEngine.Object.Destroy((UnityEngine.Object)tempObject.collider);
+                        UnityEngine.Object.Destroy(tempObject.collider);
                         tempObject.transform.parent = this.floorGroup.transform;
                         ++gc.totalRobots;
                         AddTouchBlock(xData * 4, yData * 7, tempObject);
@@ -856,7 +856,7 @@ public partial class levelManager : MonoBehaviour
                     }
                     else if (tileType == 20)
                     {
-                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.transporterObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.transporterObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                         tempObject.name = "transporter";
                         // Only the first 9 transporters are registered. A registered transporter's
                         // index is stored in layer 2 of gc.tileData. Any later transporters are
@@ -868,16 +868,16 @@ public partial class levelManager : MonoBehaviour
                             gc.totalTransporters = gc.totalTransporters + 1;
                         }
                         gc.tileObject[xData, yData] = tempObject;
-                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                         tempObject.name = "floor";
-                        UnityEngine.Object.Destroy((UnityEngine.Object)tempObject.collider);
+                        UnityEngine.Object.Destroy(tempObject.collider);
                         tempObject.transform.parent = this.floorGroup.transform;
                         AddTouchBlock(xData * 4, yData * 7, tempObject);
                         AddEdges(xData, yData);
                     }
                     else if (tileType == 21 || tileType == 22 || tileType == 23 || tileType == 24 || tileType == 25 || tileType == 26 || tileType == 27)
                     {
-                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.powerUpObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.powerUpObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                         tempObject.name = "powerUp";
                         // Power-up types 21 to 27 map to screens 0 to 6. Types 22, 25 and 26 also
                         // attach a hammer, magnet or decoy as a child of the power-up.
@@ -886,40 +886,40 @@ public partial class levelManager : MonoBehaviour
                         int powerUpType = gc.tileData[xData, yData, 0];
                         if (powerUpType == 22)
                         {
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.hammerObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
-                            tempObject.transform.eulerAngles = new Vector3((float)90, (float)0, (float)0);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.hammerObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
+                            tempObject.transform.eulerAngles = new Vector3(90, 0, 0);
                             tempObject.name = "hammer";
                             tempObject.transform.parent = gc.tileObject[xData, yData].transform;
                             tempObject.SendMessage("HideHammer");
                         }
                         else if (powerUpType == 25)
                         {
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.magnetObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
-                            tempObject.transform.eulerAngles = new Vector3((float)90, (float)0, (float)0);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.magnetObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
+                            tempObject.transform.eulerAngles = new Vector3(90, 0, 0);
                             tempObject.name = "magnet";
                             tempObject.transform.parent = gc.tileObject[xData, yData].transform;
                             tempObject.SendMessage("HideMagnet");
                         }
                         else if (powerUpType == 26)
                         {
-                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.decoyObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                            tempObject = (GameObject)MonoBehaviour.Instantiate(this.decoyObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                             tempObject.name = "decoy";
                             tempObject.transform.parent = gc.tileObject[xData, yData].transform;
                             gc.tileObject[xData, yData].SendMessage("GetDecoy", tempObject);
                         }
-                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.floorObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
                         tempObject.name = "floor";
-                        UnityEngine.Object.Destroy((UnityEngine.Object)tempObject.collider);
+                        UnityEngine.Object.Destroy(tempObject.collider);
                         tempObject.transform.parent = this.floorGroup.transform;
                         AddTouchBlock(xData * 4, yData * 7, tempObject);
                         AddEdges(xData, yData);
                     }
                     // Layer 4 values from 10 to 19 place a crate on top, with colour equal to the
                     // value minus 10. For example, 13 gives a crate of colour 3.
-                    if (Mathf.Floor((float)((int)gc.tileData[xData, yData, 4] / 10)) == (float)1)
+                    if (Mathf.Floor(gc.tileData[xData, yData, 4] / 10) == 1)
                     {
-                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.crateObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
-                        tempObject.BroadcastMessage("UpdateColor", (int)gc.tileData[xData, yData, 4] - 10);
+                        tempObject = (GameObject)MonoBehaviour.Instantiate(this.crateObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
+                        tempObject.BroadcastMessage("UpdateColor", gc.tileData[xData, yData, 4] - 10);
                         tempObject.name = "crateGroup";
                     }
                 }
@@ -1090,25 +1090,25 @@ public partial class levelManager : MonoBehaviour
         GameObject edgeObject = null;
         if (xData == 0)
         {
-            edgeObject = (GameObject)MonoBehaviour.Instantiate(this.edgeLeftObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+            edgeObject = (GameObject)MonoBehaviour.Instantiate(this.edgeLeftObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
             edgeObject.name = "floorSideLeft";
             edgeObject.transform.parent = this.floorGroup.transform;
         }
-        else if ((int)levelData.tileData[xData - 1, yData, 0] == 0 || (int)levelData.tileData[xData - 1, yData, 0] == 17)
+        else if (levelData.tileData[xData - 1, yData, 0] == 0 || levelData.tileData[xData - 1, yData, 0] == 17)
         {
-            edgeObject = (GameObject)MonoBehaviour.Instantiate(this.edgeLeftObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+            edgeObject = (GameObject)MonoBehaviour.Instantiate(this.edgeLeftObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
             edgeObject.name = "floorSideLeft";
             edgeObject.transform.parent = this.floorGroup.transform;
         }
         if (xData == gc.totalX)
         {
-            edgeObject = (GameObject)MonoBehaviour.Instantiate(this.edgeRightObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+            edgeObject = (GameObject)MonoBehaviour.Instantiate(this.edgeRightObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
             edgeObject.name = "floorSideRight";
             edgeObject.transform.parent = this.floorGroup.transform;
         }
-        else if ((int)levelData.tileData[xData + 1, yData, 0] == 0 || (int)levelData.tileData[xData + 1, yData, 0] == 17)
+        else if (levelData.tileData[xData + 1, yData, 0] == 0 || levelData.tileData[xData + 1, yData, 0] == 17)
         {
-            edgeObject = (GameObject)MonoBehaviour.Instantiate(this.edgeRightObject, new Vector3((float)(xData * 4), (float)(yData * 7), (float)0), this.transform.rotation);
+            edgeObject = (GameObject)MonoBehaviour.Instantiate(this.edgeRightObject, new Vector3(xData * 4, yData * 7, 0), this.transform.rotation);
             edgeObject.name = "floorSideRight";
             edgeObject.transform.parent = this.floorGroup.transform;
         }
@@ -1130,7 +1130,7 @@ public partial class levelManager : MonoBehaviour
     /// </summary>
     public virtual void AddColorIndicator(int x, int y, bool group)
     {
-        GameObject colorIndObj = (GameObject)MonoBehaviour.Instantiate(this.colorIndicatorObject, new Vector3((float)(x * 4), (float)(y * 7) + 0.3f, -0.075f), this.transform.rotation);
+        GameObject colorIndObj = (GameObject)MonoBehaviour.Instantiate(this.colorIndicatorObject, new Vector3(x * 4, y * 7 + 0.3f, -0.075f), this.transform.rotation);
         int indicatorColor = gc.tileData[x, y, 1];
         if (indicatorColor == 0)
         {
