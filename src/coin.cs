@@ -1,15 +1,15 @@
 using UnityEngine;
 [System.Serializable]
 public class coin : MonoBehaviour {
-	public GameObject ib;
+	public GameObject coinGeo;
 	public GameObject flare;
 	
 	public void Start () {
 		// Sets a starting z of 180 so the spin in FixedUpdate only turns y.
 		int degrees = 180;
-		Vector3 ibAngles = ib.transform.eulerAngles;
-		ibAngles.z = degrees;
-		ib.transform.eulerAngles = ibAngles;
+		Vector3 geoAngles = coinGeo.transform.eulerAngles;
+		geoAngles.z = degrees;
+		coinGeo.transform.eulerAngles = geoAngles;
 	}
 	
 	public gc gc;
@@ -17,9 +17,9 @@ public class coin : MonoBehaviour {
 	public void FixedUpdate () {
 		if (!gc.gameplayPaused)
 		{
-			Vector3 ibAngles = ib.transform.eulerAngles;
-			ibAngles.y += 10;
-			ib.transform.eulerAngles = ibAngles;
+			Vector3 geoAngles = coinGeo.transform.eulerAngles;
+			geoAngles.y += 10;
+			coinGeo.transform.eulerAngles = geoAngles;
 			
 			// Based on Time.time, so after a pause the flare jumps to the current angle rather
 			// than resuming.
