@@ -35,13 +35,10 @@ public class music : MonoBehaviour
             newSong = ((AudioClip) Resources.Load("music/stage6"));
             break;
         }
-        {
-            var source = audio;
-            var savedVolume = PlayerPrefs.GetFloat("musicVolume", 0.5f);
-            source.volume = savedVolume;
-            // Remembered so UnmuteMusic can restore the saved level rather than a fixed one.
-            volume = savedVolume;
-        }
+        var savedVolume = PlayerPrefs.GetFloat("musicVolume", 0.5f);
+        audio.volume = savedVolume;
+        // Remembered so UnmuteMusic can restore the saved level rather than a fixed one.
+        volume = savedVolume;
         audio.clip = newSong;
         audio.loop = true;
         audio.Play();

@@ -653,12 +653,12 @@ public partial class playerController : MonoBehaviour
 
     public virtual System.Collections.IEnumerator FadeVolume()
     {
-        // newVolume holds the end time, one second from now. Volume falls linearly from 1 to 0
+        // fadeEnd is the end time, one second from now. Volume falls linearly from 1 to 0
         // over that second.
-        float newVolume = Time.time+1;
-        while (newVolume >= Time.time)
+        float fadeEnd = Time.time+1;
+        while (fadeEnd >= Time.time)
         {
-            this.audio.volume = Mathf.Clamp(newVolume - Time.time, 0, 1);
+            this.audio.volume = Mathf.Clamp(fadeEnd - Time.time, 0, 1);
             yield return null;
         }
         this.audio.volume = 0;
