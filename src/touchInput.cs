@@ -572,8 +572,7 @@ public class touchInput : MonoBehaviour
     
     public virtual void ProcessFingerInput( string objName )
     {
-        string name = objName;
-        if (name == "controllerButton1") {
+        if (objName == "controllerButton1") {
             // Only one pad button is lit at a time: the old one is dimmed and its direction
             // cleared before the new one is recorded in buttonLit, where 0 means none.
             if (buttonLit != 1) {
@@ -585,7 +584,7 @@ public class touchInput : MonoBehaviour
             // Full alpha marks the lit button; TurnOffButton sets alpha back to 0.4.
             button1.renderer.material.SetColor("_Color", new Vector4(1,1,1,1));
             
-        } else if (name == "controllerButton2") {
+        } else if (objName == "controllerButton2") {
             if (buttonLit != 2) {
                 if (buttonLit != 0) {
                     TurnOffButton(buttonLit);
@@ -594,7 +593,7 @@ public class touchInput : MonoBehaviour
             }
             button2.renderer.material.SetColor("_Color", new Vector4(1,1,1,1));
             
-        } else if (name == "controllerButton3") {
+        } else if (objName == "controllerButton3") {
             if (buttonLit != 3) {
                 if (buttonLit != 0) {
                     TurnOffButton(buttonLit);
@@ -603,7 +602,7 @@ public class touchInput : MonoBehaviour
             }
             button3.renderer.material.SetColor("_Color", new Vector4(1,1,1,1));
             
-        } else if (name == "controllerButton4") {
+        } else if (objName == "controllerButton4") {
             if (buttonLit != 4) {
                 if (buttonLit != 0) {
                     TurnOffButton(buttonLit);
@@ -612,7 +611,7 @@ public class touchInput : MonoBehaviour
             }
             button4.renderer.material.SetColor("_Color", new Vector4(1,1,1,1));
             
-        } else if (name == "controllerButton5") {
+        } else if (objName == "controllerButton5") {
             if (buttonLit != 5) {
                 if (buttonLit != 0) {
                     TurnOffButton(buttonLit);
@@ -621,7 +620,7 @@ public class touchInput : MonoBehaviour
             }
             button5.renderer.material.SetColor("_Color", new Vector4(1,1,1,1));
             
-        } else if (name == "controllerButton6") {
+        } else if (objName == "controllerButton6") {
             if (buttonLit != 6) {
                 if (buttonLit != 0) {
                     TurnOffButton(buttonLit);
@@ -630,7 +629,7 @@ public class touchInput : MonoBehaviour
             }
             button6.renderer.material.SetColor("_Color", new Vector4(1,1,1,1));
             
-        } else if (name == "controllerButton7") {
+        } else if (objName == "controllerButton7") {
             if (buttonLit != 7) {
                 if (buttonLit != 0) {
                     TurnOffButton(buttonLit);
@@ -639,7 +638,7 @@ public class touchInput : MonoBehaviour
             }
             button7.renderer.material.SetColor("_Color", new Vector4(1,1,1,1));
             
-        } else if (name == "controllerButton8") {
+        } else if (objName == "controllerButton8") {
             if (buttonLit != 8) {
                 if (buttonLit != 0) {
                     TurnOffButton(buttonLit);
@@ -653,33 +652,32 @@ public class touchInput : MonoBehaviour
     
     public virtual void TurnOffButton( int theButton )
     {
-        int button = theButton;
         // Each diagonal button clears both of its axes; 1, 3, 5 and 7 clear one axis each.
-        if (button == 1) {
+        if (theButton == 1) {
             playerController.upPressed = false;
             button1.renderer.material.SetColor("_Color", new Vector4(1, 1, 1, 0.4f));
-        } else if (button == 2) {
+        } else if (theButton == 2) {
             playerController.upPressed = false;
             playerController.rightPressed = false;
             button2.renderer.material.SetColor("_Color", new Vector4(1, 1, 1, 0.4f));
-        } else if (button == 3) {
+        } else if (theButton == 3) {
             playerController.rightPressed = false;
             button3.renderer.material.SetColor("_Color", new Vector4(1, 1, 1, 0.4f));
-        } else if (button == 4) {
+        } else if (theButton == 4) {
             playerController.rightPressed = false;
             playerController.downPressed = false;
             button4.renderer.material.SetColor("_Color", new Vector4(1, 1, 1, 0.4f));
-        } else if (button == 5) {
+        } else if (theButton == 5) {
             playerController.downPressed = false;
             button5.renderer.material.SetColor("_Color", new Vector4(1, 1, 1, 0.4f));
-        } else if (button == 6) {
+        } else if (theButton == 6) {
             playerController.downPressed = false;
             playerController.leftPressed = false;
             button6.renderer.material.SetColor("_Color", new Vector4(1, 1, 1, 0.4f));
-        } else if (button == 7) {
+        } else if (theButton == 7) {
             playerController.leftPressed = false;
             button7.renderer.material.SetColor("_Color", new Vector4(1, 1, 1, 0.4f));
-        } else if (button == 8) {
+        } else if (theButton == 8) {
             playerController.upPressed = false;
             playerController.leftPressed = false;
             button8.renderer.material.SetColor("_Color", new Vector4(1, 1, 1, 0.4f));
@@ -786,8 +784,7 @@ public class touchInput : MonoBehaviour
             playerController.leftPressed = false;
             playerController.rightPressed = false;
             ProcessFingerInput(objName);
-            string name = objName;
-            if (name == "controllerButton1") {
+            if (objName == "controllerButton1") {
 				// lastUpDownPressed records 1 for any up component and 2 for any down component;
 				// pure left or right leaves it unchanged.
 				playerController.lastUpDownPressed = 1;
@@ -795,32 +792,32 @@ public class touchInput : MonoBehaviour
 				// The knob moves 0.03 along an axis, or 0.02 on each axis for a diagonal, giving
 				// about the same distance.
 				controllerStick.transform.localPosition = new Vector3(0,0.03f,0); 
-            } else if (name == "controllerButton2") {
+            } else if (objName == "controllerButton2") {
 				playerController.lastUpDownPressed = 1;
                 playerController.upPressed = true;
                 playerController.rightPressed = true;
 				controllerStick.transform.localPosition = new Vector3(0.02f,0.02f,0);
-            } else if (name == "controllerButton3") {
+            } else if (objName == "controllerButton3") {
                 playerController.rightPressed = true;
 				controllerStick.transform.localPosition = new Vector3(0.03f,0,0);
-            } else if (name == "controllerButton4") {
+            } else if (objName == "controllerButton4") {
 				playerController.lastUpDownPressed = 2;
                 playerController.downPressed = true;
                 playerController.rightPressed = true;
 				controllerStick.transform.localPosition = new Vector3(0.02f,-0.02f,0);
-            } else if (name == "controllerButton5") {
+            } else if (objName == "controllerButton5") {
 				playerController.lastUpDownPressed = 2;
                 playerController.downPressed = true;
 				controllerStick.transform.localPosition = new Vector3(0,-0.03f,0);
-            } else if (name == "controllerButton6") {
+            } else if (objName == "controllerButton6") {
 				playerController.lastUpDownPressed = 2;
                 playerController.downPressed = true;
                 playerController.leftPressed = true;
 				controllerStick.transform.localPosition = new Vector3(-0.02f,-0.02f,0);
-            } else if (name == "controllerButton7") {
+            } else if (objName == "controllerButton7") {
                 playerController.leftPressed = true;
 				controllerStick.transform.localPosition = new Vector3(-0.03f,0,0);
-            } else if (name == "controllerButton8") {
+            } else if (objName == "controllerButton8") {
 				playerController.lastUpDownPressed = 1;
                 playerController.upPressed = true;
                 playerController.leftPressed = true;
