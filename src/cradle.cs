@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class cradle : MonoBehaviour {
 
-	public GameObject ij;
+	public GameObject cradleArm;
 	private GameObject sleepingRobot;
 	public gc gc;
 	public bool cradlePaused;
@@ -22,9 +22,9 @@ public class cradle : MonoBehaviour {
 		if (gc.gameplayPaused) {
 			if (!cradlePaused) {
 				cradlePaused = true;
-				if (ij.animation["cradleSwing"].speed != 0) {
-					cradleSpeed = ij.animation["cradleSwing"].speed;
-					ij.animation["cradleSwing"].speed = 0;
+				if (cradleArm.animation["cradleSwing"].speed != 0) {
+					cradleSpeed = cradleArm.animation["cradleSwing"].speed;
+					cradleArm.animation["cradleSwing"].speed = 0;
 					}
 				}
 			} else {
@@ -33,7 +33,7 @@ public class cradle : MonoBehaviour {
 					// A zero saved speed means the swing was not running at pause, so nothing is
 					// restored.
 					if (cradleSpeed != 0) {
-						ij.animation["cradleSwing"].speed = cradleSpeed;
+						cradleArm.animation["cradleSwing"].speed = cradleSpeed;
 						}
 					}
 			}
@@ -49,7 +49,7 @@ public class cradle : MonoBehaviour {
 	public void LaunchRobot() {
 		
 		// Cradle and robot play the same clip name together so the robot rides the cradle swing.
-		ij.animation.Play("cradleSwing");
+		cradleArm.animation.Play("cradleSwing");
 		sleepingRobot.animation.Play("cradleSwing");
 		sleepingRobot.SendMessage("TurnOnCollider");
 		

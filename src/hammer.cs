@@ -3,7 +3,7 @@ using UnityEngine;
 [System.Serializable]
 public class hammer : MonoBehaviour {
 	
-public GameObject ja;
+public GameObject hammerHead;
 public GameObject hammerBase;
 public gc gc;
 
@@ -26,16 +26,16 @@ public float hammerSpeed;
 				hammerPaused = true;
 				// A zero speed is never captured, so a second pause cannot overwrite the saved
 				// speed with 0 and leave the animation frozen after resume.
-				if (ja.animation["Take 1"].speed != 0) {
-					hammerSpeed = ja.animation["Take 1"].speed;
-					ja.animation["Take 1"].speed = 0;
+				if (hammerHead.animation["Take 1"].speed != 0) {
+					hammerSpeed = hammerHead.animation["Take 1"].speed;
+					hammerHead.animation["Take 1"].speed = 0;
 				}
 			}
 		} else {
 			if (hammerPaused) {
 				hammerPaused = false;
 				if (hammerSpeed != 0) {
-				ja.animation["Take 1"].speed = hammerSpeed;
+				hammerHead.animation["Take 1"].speed = hammerSpeed;
 				}
 			}
 		}
@@ -43,7 +43,7 @@ public float hammerSpeed;
 	}
 	
 	public virtual void ShowHammer () {
-		ja.active = true;
+		hammerHead.active = true;
 		hammerBase.active = true;
 		// Both tweens share the 0.25 s delay; the collider is enabled only by HammerReady when the
 		// rotation finishes, so the hammer cannot be hit mid-animation.
@@ -52,7 +52,7 @@ public float hammerSpeed;
 	}
 	
 	public virtual void HideHammer () {
-		ja.active = false;
+		hammerHead.active = false;
 		hammerBase.active = false;
 		collider.enabled = false;
 	}
@@ -62,7 +62,7 @@ public float hammerSpeed;
 	}
 	
 	public virtual void SwingHammer() {
-		ja.animation.Play();
+		hammerHead.animation.Play();
 		// Disabled at once so a swing cannot be triggered again while it plays.
 		collider.enabled = false;
 		iTween.ValueTo(gameObject, iTween.Hash("from", 0, "to",1, "time", 0.75f, "onupdate", "HammerUpdate", "oncomplete", "RemoveHammer"));

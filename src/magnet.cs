@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class magnet : MonoBehaviour {
 	
-	public GameObject lt;
+	public GameObject magnetHead;
 	public GameObject magnetBase;
 	public bool magnetPaused;
 	public bool magnetUsed;
@@ -47,9 +47,9 @@ public class magnet : MonoBehaviour {
 	
 	void ShowMagnet(){
 		
-		lt.active = true;
+		magnetHead.active = true;
 		magnetBase.active = true;
-		lt.animation.Play("magnetMoveToStart");
+		magnetHead.animation.Play("magnetMoveToStart");
 		
 		// The collider stays off until the scale tween ends and MagnetReady runs, so robots cannot
 		// be caught while it animates in.
@@ -63,13 +63,13 @@ public class magnet : MonoBehaviour {
 	}
 	
 	void HideMagnet(){
-		lt.active = false;
+		magnetHead.active = false;
 		magnetBase.active = false;
 		collider.enabled = false;
 	}
 	
 	void PlayMagnetAnim(){
-		lt.animation.Play();
+		magnetHead.animation.Play();
 		magnetBase.animation.Play();
 		collider.enabled = false;
 	}
@@ -85,7 +85,7 @@ public class magnet : MonoBehaviour {
 	}
 	
 	public void RobotSnagged (GameObject theRobot) {
-		lt.animation.Play("magnetSnapUp");
+		magnetHead.animation.Play("magnetSnapUp");
 		magnetBase.animation.Play("magnetBaseSnapUp");
 		gameObject.name = "magnetFull";
 		robotCaught = theRobot;
@@ -109,13 +109,13 @@ public class magnet : MonoBehaviour {
 	/// </summary>
 	void PauseMagnet(){
 		if(!magnetUsed){
-			if(lt.animation["magnetSnapUp"].speed != 0){
-				magnetSnapUpSpeed = lt.animation["magnetSnapUp"].speed;
-				lt.animation["magnetSnapUp"].speed = 0;
+			if(magnetHead.animation["magnetSnapUp"].speed != 0){
+				magnetSnapUpSpeed = magnetHead.animation["magnetSnapUp"].speed;
+				magnetHead.animation["magnetSnapUp"].speed = 0;
 			}
-			if(lt.animation["magnetMoveToStart"].speed != 0){
-				magnetMoveToStartSpeed = lt.animation["magnetMoveToStart"].speed;
-				lt.animation["magnetMoveToStart"].speed = 0;
+			if(magnetHead.animation["magnetMoveToStart"].speed != 0){
+				magnetMoveToStartSpeed = magnetHead.animation["magnetMoveToStart"].speed;
+				magnetHead.animation["magnetMoveToStart"].speed = 0;
 			}
 			if(magnetBase.animation["magnetBaseSnapUp"].speed != 0){
 				magnetBaseSnapUpSpeed = magnetBase.animation["magnetBaseSnapUp"].speed;
@@ -130,9 +130,9 @@ public class magnet : MonoBehaviour {
 	void UnpauseMagnet(){
 		if(!magnetUsed){
 			if(magnetSnapUpSpeed != 0)
-				lt.animation["magnetSnapUp"].speed = magnetSnapUpSpeed;
+				magnetHead.animation["magnetSnapUp"].speed = magnetSnapUpSpeed;
 			if(magnetMoveToStartSpeed != 0)
-				lt.animation["magnetMoveToStart"].speed = magnetMoveToStartSpeed;
+				magnetHead.animation["magnetMoveToStart"].speed = magnetMoveToStartSpeed;
 			if(magnetBaseSnapUpSpeed != 0)
 				magnetBase.animation["magnetBaseSnapUp"].speed = magnetBaseSnapUpSpeed;
 		}

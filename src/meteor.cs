@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class meteor : MonoBehaviour {
 	
-	public GameObject lx;
+	public GameObject meteorBody;
 	public GameObject arrow;
 	public GameObject meteorFireLeft;
 	public GameObject meteorFireRight;
@@ -61,14 +61,14 @@ public class meteor : MonoBehaviour {
 			if(idle){
 				// The meteor body spins 7.5 degrees per step, and the sign of direction sets which
 				// way it turns.
-				lx.transform.eulerAngles = new Vector3(0, 0, lx.transform.eulerAngles.z - (7.5f * direction));
+				meteorBody.transform.eulerAngles = new Vector3(0, 0, meteorBody.transform.eulerAngles.z - (7.5f * direction));
 				arrow.transform.position = new Vector3(Mathf.Sin(Time.time * 10) * 0.5f + groupX, arrow.transform.position.y, arrow.transform.position.z);
 			}
 			else {
 				// In flight it moves 0.2 units per step along direction. Past x > 120 or x < -20
 				// it goes idle and deactivates itself.
 				transform.position = new Vector3(transform.position.x + (0.2f * direction), transform.position.y, transform.position.z);
-				lx.transform.eulerAngles = new Vector3(0, 0, lx.transform.eulerAngles.z - (7.5f * direction));
+				meteorBody.transform.eulerAngles = new Vector3(0, 0, meteorBody.transform.eulerAngles.z - (7.5f * direction));
 				if(transform.position.x > 120 || transform.position.x < -20){
 					idle = true;
 					gameObject.SetActiveRecursively(false);
@@ -151,7 +151,7 @@ public class meteor : MonoBehaviour {
 	
 	void DestroyMeteor () {
 		Instantiate(meteorExplosion, new Vector3(transform.position.x, transform.position.y, -1.5f), Quaternion.identity);
-		lx.SetActiveRecursively(false);
+		meteorBody.SetActiveRecursively(false);
 		// The fire objects are shifted 2 units toward each other, onto the explosion spot, while
 		// their particles fade out.
 		meteorFireLeft.transform.position = new Vector3(meteorFireLeft.transform.position.x + 2, meteorFireLeft.transform.position.y, meteorFireLeft.transform.position.z);

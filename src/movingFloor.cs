@@ -5,7 +5,7 @@ using UnityEngine;
 public class movingFloor : MonoBehaviour
 {
     public GameObject gear;
-    public GameObject ma;
+    public GameObject belt;
 
     int group;
     /// <summary>
@@ -30,7 +30,7 @@ public class movingFloor : MonoBehaviour
             }
             // Modulo 10 keeps the offset small; the wrap is seamless for a texture that repeats on
             // whole units.
-            ma.renderer.material.SetTextureOffset("_MainTex", new Vector2(Time.time * -1.75f * direction % 10, 0));
+            belt.renderer.material.SetTextureOffset("_MainTex", new Vector2(Time.time * -1.75f * direction % 10, 0));
 		}
     }
 

@@ -12,7 +12,7 @@ public class wall : MonoBehaviour
 
     public GameObject debris04;
 
-    public GameObject vl;
+    public GameObject wallIntact;
 
     public GameObject wallBroken;
 
@@ -104,7 +104,7 @@ public class wall : MonoBehaviour
         debrisActive = true;
         debrisTime = Time.time + 2;
         iTween.ValueTo(gameObject, iTween.Hash("from", 1, "to", 0, "time", 2, "onupdate", "UpdateOffset", "easetype", "easeoutsine", "oncomplete", "StopDebris"));
-        vl.active = false;
+        wallIntact.active = false;
         wallBroken.active = true;
         debris01.active = true;
         debris02.active = true;
