@@ -7,7 +7,7 @@ public class crateArms : MonoBehaviour {
 	public int group;
 	public GameObject flare;
 	public gc gc;
-	public bool cradlePaused;
+	public bool cagePaused;
 
 	public void Awake () {
 
@@ -23,7 +23,7 @@ public class crateArms : MonoBehaviour {
 
 	public void Start () {
 
-		cradlePaused = false;
+		cagePaused = false;
 		offset = Random.Range(1.0f,1000.0f);
 
 	}
@@ -31,13 +31,13 @@ public class crateArms : MonoBehaviour {
 
 		// Edge-triggered like the cradle; the flare only gets pause messages while active.
 		if (gc.gameplayPaused) {
-			if (!cradlePaused) {
-				cradlePaused = true;
+			if (!cagePaused) {
+				cagePaused = true;
 				if (flare.active) flare.SendMessage("PauseFlare");
 				}
 			} else {
-				if (cradlePaused) {
-					cradlePaused = false;
+				if (cagePaused) {
+					cagePaused = false;
 					if (flare.active) flare.SendMessage("UnpauseFlare");
 					}
 				// Offset scrolls only on y and stops while paused, freezing the texture in place.

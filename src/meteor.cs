@@ -101,24 +101,24 @@ public class meteor : MonoBehaviour {
 	
 	public void OnCollisionEnter(Collision collision) {
 		// Matching is done on the object name, not its tag.
-		string collideTag = collision.gameObject.name;
+		string collisionName = collision.gameObject.name;
 		
 		// Walls break without stopping the meteor, which keeps flying. Doors and other meteors end
 		// it.
-		if(collideTag == "wall"){
+		if(collisionName == "wall"){
 			audio.PlayOneShot(hitDoorSound);
 			
 			gc.ShakeCamera(.25f, .5f);
 			collision.gameObject.SendMessage("BreakWall", direction);
 		}
-		else if(collideTag == "robot"){
+		else if(collisionName == "robot"){
 			collision.gameObject.BroadcastMessage("MeteorHitRobot", gameObject);
 		}
-		else if(collideTag == "player"){
+		else if(collisionName == "player"){
 			collision.gameObject.BroadcastMessage("MeteorHitPlayer", gameObject);
 			gc.PlayerFailed();
 		}
-		else if(collideTag == "door"){
+		else if(collisionName == "door"){
 			audio.PlayOneShot(hitDoorSound);
 			
 			gc.ShakeCamera(1, 1);
@@ -126,7 +126,7 @@ public class meteor : MonoBehaviour {
 			collision.gameObject.SendMessage("BreakDoor", direction);
 			DestroyMeteor();
 		}
-		else if(collideTag == "meteor"){
+		else if(collisionName == "meteor"){
 			audio.PlayOneShot(hitDoorSound);
 			
 			gc.ShakeCamera(1, 1);
