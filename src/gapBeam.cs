@@ -1,4 +1,4 @@
-using global::System;
+using System;
 using UnityEngine;
 
 [Serializable]
@@ -6,7 +6,7 @@ public class gapBeam : MonoBehaviour
 {
     public int totalContacts;
 
-    public @gc gc;
+    public gc gc;
 
     public gapBeam()
     {
@@ -17,12 +17,11 @@ public class gapBeam : MonoBehaviour
 
     public virtual void FixedUpdate()
     {
-        if (!global::gc.gameplayPaused)
+        if (!gc.gameplayPaused)
         {
-            var offset = (float)0;
             // The V offset is time scaled by 0.1 and wrapped at 10, so after 25 seconds it reads
             // 2.5; the texture scrolls vertically at that rate.
-            var pos = new Vector2(offset, Time.time * 0.1f % 10);
+            var pos = new Vector2(0, Time.time * 0.1f % 10);
 
             renderer.material.SetTextureOffset("_MainTex", pos);
         }

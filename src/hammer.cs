@@ -21,7 +21,7 @@ public float hammerSpeed;
 	/// the speed is captured on entering the pause and restored only on leaving it.
 	/// </summary>
 	public virtual void FixedUpdate () {
-		if (global::gc.gameplayPaused) {
+		if (gc.gameplayPaused) {
 			if (!hammerPaused) {
 				hammerPaused = true;
 				// A zero speed is never captured, so a second pause cannot overwrite the saved

@@ -34,7 +34,7 @@ public class meteor1 : MonoBehaviour
         meteorFireLeft.SetActiveRecursively(false);
         meteorFireRight.SetActiveRecursively(false);
         var gameControllerObject = GameObject.Find("gameController");
-        if (gameControllerObject) gc = ((gc)gameControllerObject.GetComponent("gc"));
+        if (gameControllerObject) gc = (gc)gameControllerObject.GetComponent("gc");
         // Collider stays off until GoNow so an idle meteor cannot hit or trigger anything.
         collider.enabled = false;
 		meteorPaused = false;
@@ -153,7 +153,7 @@ public class meteor1 : MonoBehaviour
         case "trigger":
             // Tile indices come from world position, 4 units per column and 7 per row; a trigger
             // at (8, 14) reads tileData[2, 2, 1].
-            gc.ProcessComputerPress(gc.tileData[((int) Mathf.Round(other.gameObject.transform.position.x / 4)), ((int) Mathf.Round(other.gameObject.transform.position.y / 7)), 1]);
+            gc.ProcessComputerPress(gc.tileData[(int) Mathf.Round(other.gameObject.transform.position.x / 4), (int) Mathf.Round(other.gameObject.transform.position.y / 7), 1]);
             other.gameObject.SendMessage("ActivateTrigger");
             break;
         }

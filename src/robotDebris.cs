@@ -16,10 +16,6 @@ public class robotDebris : MonoBehaviour {
 
     private float               gravity;
 
-    /// <summary>
-    /// Field named after the type it refers to; FixedUpdate reaches the static flag through
-    /// global:: to bypass this field.
-    /// </summary>
     public gc                   gc;
 
     public bool                 groupController         = false;
@@ -46,7 +42,7 @@ public class robotDebris : MonoBehaviour {
 	public void FixedUpdate () {
         // Checks the static pause flag so debris freezes with the game. The tween keeps running,
         // so debris can still fade and be destroyed while paused.
-        if (!global::gc.gameplayPaused) {
+        if (!gc.gameplayPaused) {
             // Applied per physics step without deltaTime, so speed depends on the fixed timestep.
             // Horizontal speed eases from full to half: dirX 0.4 moves 0.4 per step at start, 0.2
             // at end. Vertical speed is dirY * slowing - 0.6; with dirY 1.2 it rises 1.2 - 0.6 =

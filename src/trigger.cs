@@ -32,7 +32,7 @@ public class trigger : MonoBehaviour
     public virtual void Start()
     {
         timeBase = Time.time;
-        gc = ((gc)GameObject.Find("gameController").GetComponent("gc"));
+        gc = (gc)GameObject.Find("gameController").GetComponent("gc");
         triggerPaused = false;
     }
 

@@ -33,13 +33,13 @@ public class tubeBeam : MonoBehaviour
 
     public virtual void Awake()
     {
-        gc = ((gc)GameObject.Find("gameController").GetComponent("gc"));
+        gc = (gc)GameObject.Find("gameController").GetComponent("gc");
     }
 
     public virtual void Start()
     {
         // A Y scale of -1 mirrors the arrow texture so it points the other way.
-        arrows.renderer.material.SetTextureScale("_MainTex", new Vector2(1, (float)direction));
+        arrows.renderer.material.SetTextureScale("_MainTex", new Vector2(1, direction));
     }
 
     public virtual void FixedUpdate()
@@ -57,7 +57,7 @@ public class tubeBeam : MonoBehaviour
     public virtual void ReverseDirection()
     {
         direction = -direction;
-        arrows.renderer.material.SetTextureScale("_MainTex", new Vector2(1, (float)direction));
+        arrows.renderer.material.SetTextureScale("_MainTex", new Vector2(1, direction));
     }
 
     /// <summary>
