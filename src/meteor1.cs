@@ -57,11 +57,10 @@ public class meteor1 : MonoBehaviour
 	        
 			if (idle) {
 	            {
-	                var oldAngles = meteor.transform.eulerAngles;
-	                var angles = oldAngles;
+	                var angles = meteor.transform.eulerAngles;
 	                // Spin follows direction: 7.5 degrees per physics step, negative when rolling
 	                // right.
-	                angles.z = (oldAngles.z - 7.5f * direction);
+	                angles.z = angles.z - 7.5f * direction;
 	                meteor.transform.eulerAngles = angles;
 	            }
 	            // Arrow swings 0.5 units either side of groupX; at Time.time 0.157 sin is about 1,
@@ -69,24 +68,21 @@ public class meteor1 : MonoBehaviour
 	            float x = (Mathf.Sin(Time.time * 10) * 0.5f + groupX);
 	
 	            {
-	                var oldPosition = arrow.transform.position;
-	                var position = oldPosition;
+	                var position = arrow.transform.position;
 	                position.x = x;
 	                arrow.transform.position = position;
 	            }
 	        } else {
 	            {
-	                var oldPosition = transform.position;
-	                var position = oldPosition;
+	                var position = transform.position;
 	                // 0.2 units per physics step along direction; no speed scaling, so it moves
 	                // with the fixed timestep.
 	                position.x = (transform.position.x + 0.2f * direction);
 	                transform.position = position;
 	            }
 	            {
-	                var oldAngles = meteor.transform.eulerAngles;
-	                var angles = oldAngles;
-	                angles.z = (oldAngles.z - 7.5f * direction);
+	                var angles = meteor.transform.eulerAngles;
+	                angles.z = angles.z - 7.5f * direction;
 	                meteor.transform.eulerAngles = angles;
 	            }
 	            // Past these x bounds the meteor counts as off-level and is deactivated rather
@@ -166,14 +162,12 @@ public class meteor1 : MonoBehaviour
         // stopped so trails fade in place.
         meteor.SetActiveRecursively(false);
         {
-            var oldPosition = meteorFireLeft.transform.position;
-            var position = oldPosition;
+            var position = meteorFireLeft.transform.position;
             position.x = (meteorFireLeft.transform.position.x + 2);
             meteorFireLeft.transform.position = position;
         }
         {
-            var oldPosition = meteorFireRight.transform.position;
-            var position = oldPosition;
+            var position = meteorFireRight.transform.position;
             position.x = (meteorFireRight.transform.position.x - 2);
             meteorFireRight.transform.position = position;
         }
@@ -194,8 +188,7 @@ public class meteor1 : MonoBehaviour
         {
             direction = 1;
             {
-                var oldScale = arrow.transform.localScale;
-                var scale = oldScale;
+                var scale = arrow.transform.localScale;
                 scale.x = 1;
                 arrow.transform.localScale = scale;
             }
@@ -204,8 +197,7 @@ public class meteor1 : MonoBehaviour
         {
             direction = -1;
             {
-                var oldScale = arrow.transform.localScale;
-                var scale = oldScale;
+                var scale = arrow.transform.localScale;
                 scale.x = -1;
                 arrow.transform.localScale = scale;
             }

@@ -30,9 +30,8 @@ public class meteorDemoversion : MonoBehaviour
 
     public virtual void FixedUpdate()
     {        {
-            var oldAngles = meteor.transform.eulerAngles;
-            var angles = oldAngles;
-            angles.z = (oldAngles.z - 7.5f);
+            var angles = meteor.transform.eulerAngles;
+            angles.z = angles.z - 7.5f;
             meteor.transform.eulerAngles = angles;
         }
     }

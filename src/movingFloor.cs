@@ -23,8 +23,7 @@ public class movingFloor : MonoBehaviour
     {
 		if (!gc.gameplayPaused) {
         {
-                var oldAngles = gear.transform.eulerAngles;
-                var angles = oldAngles;
+                var angles = gear.transform.eulerAngles;
                 angles.z = (gear.transform.eulerAngles.z + -3 * direction) % 360;
                 gear.transform.eulerAngles = angles;
             }

@@ -69,16 +69,15 @@ public class powerUpGroup : MonoBehaviour
       // The group value 9, 10 or 11 is also the row used in gc.timers. Other values leave the
       // screen texture unchanged.
       group = theScreen;
-      int _sw1 = theScreen;
-      if (_sw1 == 9)
+      if (theScreen == 9)
       {
          powerUpScreen.renderer.material.SetTexture("_Detail", scaredRobotsScreen);
       }
-      else if (_sw1 == 10)
+      else if (theScreen == 10)
       {
          powerUpScreen.renderer.material.SetTexture("_Detail", sleepingRobotsScreen);
       }
-      else if (_sw1 == 11)
+      else if (theScreen == 11)
       {
          powerUpScreen.renderer.material.SetTexture("_Detail", decoyScreen);
       }
@@ -88,52 +87,51 @@ public class powerUpGroup : MonoBehaviour
    {
       // There are two columns of six slots, 0.04 apart vertically. Slots 0 to 5 sit at x 0.302 and
       // slots 6 to 11 at x 0.234. Other values leave the position unchanged.
-      int _sw2 = newPosition;
-      if (_sw2 == 0)
+      if (newPosition == 0)
       {
          transform.localPosition = new Vector3(0.302F, 0.255F, 0.99F);
       }
-      else if (_sw2 == 1)
+      else if (newPosition == 1)
       {
          transform.localPosition = new Vector3(0.302F, 0.215F, 0.99F);
       }
-      else if (_sw2 == 2)
+      else if (newPosition == 2)
       {
          transform.localPosition = new Vector3(0.302F, 0.175F, 0.99F);
       }
-      else if (_sw2 == 3)
+      else if (newPosition == 3)
       {
          transform.localPosition = new Vector3(0.302F, 0.135F, 0.99F);
       }
-      else if (_sw2 == 4)
+      else if (newPosition == 4)
       {
          transform.localPosition = new Vector3(0.302F, 0.095F, 0.99F);
       }
-      else if (_sw2 == 5)
+      else if (newPosition == 5)
       {
          transform.localPosition = new Vector3(0.302F, 0.055F, 0.99F);
       }
-      else if (_sw2 == 6)
+      else if (newPosition == 6)
       {
          transform.localPosition = new Vector3(0.234F, 0.255F, 0.99F);
       }
-      else if (_sw2 == 7)
+      else if (newPosition == 7)
       {
          transform.localPosition = new Vector3(0.234F, 0.215F, 0.99F);
       }
-      else if (_sw2 == 8)
+      else if (newPosition == 8)
       {
          transform.localPosition = new Vector3(0.234F, 0.175F, 0.99F);
       }
-      else if (_sw2 == 9)
+      else if (newPosition == 9)
       {
          transform.localPosition = new Vector3(0.234F, 0.135F, 0.99F);
       }
-      else if (_sw2 == 10)
+      else if (newPosition == 10)
       {
          transform.localPosition = new Vector3(0.234F, 0.095F, 0.99F);
       }
-      else if (_sw2 == 11)
+      else if (newPosition == 11)
       {
          transform.localPosition = new Vector3(0.234F, 0.055F, 0.99F);
       }
