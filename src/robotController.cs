@@ -1208,16 +1208,16 @@ public class robotController : MonoBehaviour
          if(robotStatus == walking)
          {
             if(collidingRobot.transform.position.x > transform.position.x)
-               directionHoriz = -1;
+               directionHoriz = left;
             else
-               directionHoriz = 1;
+               directionHoriz = right;
          }
          else if(robotStatus == climbing)
          {
             if(collidingRobot.transform.position.y > transform.position.y)
-               directionVert = -1;
+               directionVert = down;
             else
-               directionVert = 1;
+               directionVert = up;
          }
       }
       
@@ -2408,18 +2408,18 @@ public class robotController : MonoBehaviour
          // Tile x is scaled by 4 to compare in world units. When the target is exactly level with
          // the robot, it walks right.
          if(gc.decoyX * 4 >= transform.position.x)
-            directionHoriz = 1;
+            directionHoriz = right;
          else
-            directionHoriz = -1;
+            directionHoriz = left;
          animation.CrossFade("robotWalking", 0.3f);
       }
       else if(caughtPlayer == false && robotStatus != celebrating && robotStatus != collapsed)
       {
          robotStatus = walking;
          if(playerController.playerX * 4 >= transform.position.x)
-            directionHoriz = 1;
+            directionHoriz = right;
          else
-            directionHoriz = -1;
+            directionHoriz = left;
          animation.CrossFade("robotWalking", 0.3f);
       }
    }
@@ -2476,14 +2476,14 @@ public class robotController : MonoBehaviour
       // its climb and plays the climbing animation backwards.
       if(robotStatus == walking)
       {
-         if(directionHoriz == 1)
+         if(directionHoriz == right)
          {
             if(transform.position.x < playerScript.transform.position.x)
             {
                ReverseDirection(gameObject);
             }
          }
-         else if(directionHoriz == -1)
+         else if(directionHoriz == left)
          {
             if(transform.position.x > playerScript.transform.position.x)
             {
@@ -2493,19 +2493,19 @@ public class robotController : MonoBehaviour
       }
       else if(robotStatus == climbing)
       {
-         if(directionVert == 1)
+         if(directionVert == up)
          {
             if(transform.position.y < playerScript.transform.position.y)
             {
-               directionVert = -1;
+               directionVert = down;
                animation["robotClimbing"].speed = -1;
             }
          }
-         else if(directionVert == -1)
+         else if(directionVert == down)
          {
             if(transform.position.y > playerScript.transform.position.y)
             {
-               directionVert = 1;
+               directionVert = up;
                animation["robotClimbing"].speed = 1;
             }
          }
