@@ -224,18 +224,12 @@ public class levelSelectionMenuGS : MonoBehaviour
 		// second block is hidden to match.
 		if (levelPage == 5)
 		{
-			float num = -0.9f;
 			Vector3 localPosition = levels1To10.transform.localPosition;
-			float num2;
-			localPosition.y = (num2 = num);
-			Vector3 vector;
-			levels1To10.transform.localPosition = (vector = localPosition);
-			float num3 = 0.7f;
+			localPosition.y = -0.9f;
+			levels1To10.transform.localPosition = localPosition;
 			Vector3 localScale = levelsBG.transform.localScale;
-			float num4;
-			localScale.y = (num4 = num3);
-			Vector3 vector2;
-			levelsBG.transform.localScale = (vector2 = localScale);
+			localScale.y = 0.7f;
+			levelsBG.transform.localScale = localScale;
 			levels11To20.SetActiveRecursively(false);
 		}
 		// The billing object is found by name and created only if absent. Renaming the new object
@@ -267,12 +261,9 @@ public class levelSelectionMenuGS : MonoBehaviour
 			adsScript = (ads)ads.GetComponent("ads");
 			adsScript.RequestAd();
 			HUDcamera.orthographicSize = 4.85f;
-			float num5 = 0.78f;
 			Vector3 localPosition2 = HUDcamera.transform.localPosition;
-			float num6;
-			localPosition2.y = (num6 = num5);
-			Vector3 vector3;
-			HUDcamera.transform.localPosition = (vector3 = localPosition2);
+			localPosition2.y = 0.78f;
+			HUDcamera.transform.localPosition = localPosition2;
 		}
 	}
 
@@ -464,18 +455,12 @@ public class levelSelectionMenuGS : MonoBehaviour
 			// back from 0 reaches -1, which wraps to page 5.
 			if (levelPage == 0)
 			{
-				float num = -0.88f;
 				Vector3 localPosition = levelsBG.transform.localPosition;
-				float num2;
-				localPosition.y = (num2 = num);
-				Vector3 vector;
-				levelsBG.transform.localPosition = (vector = localPosition);
-				float num3 = 0.44f;
+				localPosition.y = -0.88f;
+				levelsBG.transform.localPosition = localPosition;
 				Vector3 localScale = levelsBG.transform.localScale;
-				float num4;
-				localScale.y = (num4 = num3);
-				Vector3 vector2;
-				levelsBG.transform.localScale = (vector2 = localScale);
+				localScale.y = 0.44f;
+				levelsBG.transform.localScale = localScale;
 				levelGroup.SetActiveRecursively(false);
 				cutscenesGroup.SetActiveRecursively(true);
 				startingCutsceneTileActive = false;
@@ -501,18 +486,12 @@ public class levelSelectionMenuGS : MonoBehaviour
 					levelPage = 5;
 				}
 				levels11To20.SetActiveRecursively(levelPage != 5);
-				float num5 = -1.01f;
 				Vector3 localPosition2 = levelsBG.transform.localPosition;
-				float num6;
-				localPosition2.y = (num6 = num5);
-				Vector3 vector3;
-				levelsBG.transform.localPosition = (vector3 = localPosition2);
-				float num7 = 1.06f;
+				localPosition2.y = -1.01f;
+				levelsBG.transform.localPosition = localPosition2;
 				Vector3 localScale2 = levelsBG.transform.localScale;
-				float num8;
-				localScale2.y = (num8 = num7);
-				Vector3 vector4;
-				levelsBG.transform.localScale = (vector4 = localScale2);
+				localScale2.y = 1.06f;
+				levelsBG.transform.localScale = localScale2;
 			}
 			UpdateActiveTile();
 			// Page 0 has no level tiles, so stars are refreshed only on level pages.
@@ -531,18 +510,12 @@ public class levelSelectionMenuGS : MonoBehaviour
 			// forward from 0 lands on page 1 and brings the level tiles back.
 			if (levelPage == 6)
 			{
-				float num9 = -0.88f;
 				Vector3 localPosition3 = levelsBG.transform.localPosition;
-				float num10;
-				localPosition3.y = (num10 = num9);
-				Vector3 vector5;
-				levelsBG.transform.localPosition = (vector5 = localPosition3);
-				float num11 = 0.44f;
+				localPosition3.y = -0.88f;
+				levelsBG.transform.localPosition = localPosition3;
 				Vector3 localScale3 = levelsBG.transform.localScale;
-				float num12;
-				localScale3.y = (num12 = num11);
-				Vector3 vector6;
-				levelsBG.transform.localScale = (vector6 = localScale3);
+				localScale3.y = 0.44f;
+				levelsBG.transform.localScale = localScale3;
 				levelGroup.SetActiveRecursively(false);
 				cutscenesGroup.SetActiveRecursively(true);
 				levelPage = 0;
@@ -559,18 +532,12 @@ public class levelSelectionMenuGS : MonoBehaviour
 					cutscenesGroup.SetActiveRecursively(false);
 				}
 				levels11To20.SetActiveRecursively(levelPage != 5);
-				float num13 = -1.01f;
 				Vector3 localPosition4 = levelsBG.transform.localPosition;
-				float num14;
-				localPosition4.y = (num14 = num13);
-				Vector3 vector7;
-				levelsBG.transform.localPosition = (vector7 = localPosition4);
-				float num15 = 1.06f;
+				localPosition4.y = -1.01f;
+				levelsBG.transform.localPosition = localPosition4;
 				Vector3 localScale4 = levelsBG.transform.localScale;
-				float num16;
-				localScale4.y = (num16 = num15);
-				Vector3 vector8;
-				levelsBG.transform.localScale = (vector8 = localScale4);
+				localScale4.y = 1.06f;
+				levelsBG.transform.localScale = localScale4;
 			}
 			UpdateActiveTile();
 			if (levelPage != 0)
@@ -933,28 +900,19 @@ public class levelSelectionMenuGS : MonoBehaviour
 			case 0:
 			{
 				MonoBehaviour.print("HERE");
-				float num3 = 0.7f;
 				Vector3 localScale2 = levelsBG.transform.localScale;
-				float num4;
-				localScale2.y = (num4 = num3);
-				Vector3 vector3;
-				levelsBG.transform.localScale = (vector3 = localScale2);
+				localScale2.y = 0.7f;
+				levelsBG.transform.localScale = localScale2;
 				break;
 			}
 			case 5:
 			{
-				float num7 = -0.9f;
 				Vector3 localPosition2 = levels1To10.transform.localPosition;
-				float num8;
-				localPosition2.y = (num8 = num7);
-				Vector3 vector7;
-				levels1To10.transform.localPosition = (vector7 = localPosition2);
-				float num9 = 0.7f;
+				localPosition2.y = -0.9f;
+				levels1To10.transform.localPosition = localPosition2;
 				Vector3 localScale4 = levelsBG.transform.localScale;
-				float num10;
-				localScale4.y = (num10 = num9);
-				Vector3 vector9;
-				levelsBG.transform.localScale = (vector9 = localScale4);
+				localScale4.y = 0.7f;
+				levelsBG.transform.localScale = localScale4;
 				levels11To20.SetActiveRecursively(false);
 				// On page 5 the remembered tile is folded into the ten-tile layout: 16–20 become
 				// 6–10 and 11–15 become 6–10. This keeps UpdateActiveTile from stopping a hidden
@@ -971,18 +929,12 @@ public class levelSelectionMenuGS : MonoBehaviour
 			}
 			default:
 			{
-				float num5 = 0f;
 				Vector3 localPosition = levels1To10.transform.localPosition;
-				float num6;
-				localPosition.y = (num6 = num5);
-				Vector3 vector;
-				levels1To10.transform.localPosition = (vector = localPosition);
-				float num11 = 0.885f;
+				localPosition.y = 0f;
+				levels1To10.transform.localPosition = localPosition;
 				Vector3 localScale6 = levelsBG.transform.localScale;
-				float num12;
-				localScale6.y = (num12 = num11);
-				Vector3 vector11;
-				levelsBG.transform.localScale = (vector11 = localScale6);
+				localScale6.y = 0.885f;
+				levelsBG.transform.localScale = localScale6;
 				levels11To20.SetActiveRecursively(true);
 				break;
 			}
@@ -1019,28 +971,19 @@ public class levelSelectionMenuGS : MonoBehaviour
 			{
 			case 0:
 			{
-				float num = 0.7f;
 				Vector3 localScale = levelsBG.transform.localScale;
-				float num2;
-				localScale.y = (num2 = num);
-				Vector3 vector2;
-				levelsBG.transform.localScale = (vector2 = localScale);
+				localScale.y = 0.7f;
+				levelsBG.transform.localScale = localScale;
 				break;
 			}
 			case 5:
 			{
-				float num7 = -0.9f;
 				Vector3 localPosition2 = levels1To10.transform.localPosition;
-				float num8;
-				localPosition2.y = (num8 = num7);
-				Vector3 vector5;
-				levels1To10.transform.localPosition = (vector5 = localPosition2);
-				float num9 = 0.7f;
+				localPosition2.y = -0.9f;
+				levels1To10.transform.localPosition = localPosition2;
 				Vector3 localScale4 = levelsBG.transform.localScale;
-				float num10;
-				localScale4.y = (num10 = num9);
-				Vector3 vector7;
-				levelsBG.transform.localScale = (vector7 = localScale4);
+				localScale4.y = 0.7f;
+				levelsBG.transform.localScale = localScale4;
 				levels11To20.SetActiveRecursively(false);
 				if (previousActiveTile > 15)
 				{
@@ -1054,17 +997,12 @@ public class levelSelectionMenuGS : MonoBehaviour
 			}
 			default:
 			{
-				float num3 = 0f;
 				Vector3 localPosition = levels1To10.transform.localPosition;
-				float num4;
-				localPosition.y = (num4 = num3);
-				Vector3 vector3;
-				levels1To10.transform.localPosition = (vector3 = localPosition);
+				localPosition.y = 0f;
+				levels1To10.transform.localPosition = localPosition;
 				Vector3 localScale2 = levelsBG.transform.localScale;
-				float num6;
-				localScale2.y = (num6 = 0.885f);
-				Vector3 vector6;
-				levelsBG.transform.localScale = (vector6 = localScale2);
+				localScale2.y = 0.885f;
+				levelsBG.transform.localScale = localScale2;
 				levels11To20.SetActiveRecursively(true);
 				break;
 			}
