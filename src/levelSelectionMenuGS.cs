@@ -390,12 +390,12 @@ public class levelSelectionMenuGS : MonoBehaviour
 	{
 		// Pages 1–4 hold twenty tiles, but page 5 holds only ten (levels 81–90). The loop bound
 		// therefore drops to 11.
-		int num = 21;
+		int endTile = 21;
 		if (levelPage == 5)
 		{
-			num = 11;
+			endTile = 11;
 		}
-		for (int i = 1; i < num; i++)
+		for (int i = 1; i < endTile; i++)
 		{
 			// Only page 1 produces numbers below 10, so only page 1 needs the zero-padded key. For
 			// example, page 3, tile 4 gives level 4 + 40 = 44 and key "b01l44".
@@ -1063,8 +1063,8 @@ public class levelSelectionMenuGS : MonoBehaviour
 			// empty string when absent.
 			PlayerPrefs.SetString("solution", PlayerPrefs.GetString(RuntimeServices.op_Addition("s_", currentLevel).ToString(), string.Empty));
 			levelData.currentLevel = currentLevel;
-			int num = 0;
-			int num2 = 0;
+			int start = 0;
+			int end = 0;
 			for (int i = 0; i < maxX; i++)
 			{
 				for (int j = 0; j < maxY; j++)
@@ -1075,16 +1075,16 @@ public class levelSelectionMenuGS : MonoBehaviour
 						// read it with x outermost, then y, then five values per cell, so 23 × 9 ×
 						// 5 = 1035 values fill tileData. Changing maxX, maxY or the layer count
 						// changes which value lands in which slot.
-						while (num2 < text.Length && !text.Substring(num2, 1).Equals(","))
+						while (end < text.Length && !text.Substring(end, 1).Equals(","))
 						{
-							num2++;
+							end++;
 						}
-						// num marks the start of the current value and num2 stops on the comma
+						// start is where the current value begins and end stops on the comma
 						// after it. Skipping past the comma then makes both point at the next
 						// value.
-						levelData.tileData[i, j, k] = UnityBuiltins.parseInt(text.Substring(num, num2 - num));
-						num2++;
-						num = num2;
+						levelData.tileData[i, j, k] = UnityBuiltins.parseInt(text.Substring(start, end - start));
+						end++;
+						start = end;
 					}
 				}
 			}
