@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 [Serializable]
 public class fps : MonoBehaviour
 {
@@ -36,7 +35,7 @@ public class fps : MonoBehaviour
         ++frames;
         if (timeleft <= 0)
         {
-            guiText.text = RuntimeServices.op_Addition(string.Empty, (accum / frames).ToString("f2"));
+            guiText.text = string.Empty + (accum / frames).ToString("f2");
             timeleft = updateInterval;
             accum = 0;
             frames = 0;

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 
@@ -184,11 +183,11 @@ public class levelSelectionMenuGS : MonoBehaviour
 		{
 			if (i <= 9)
 			{
-				selectionTiles[i] = GameObject.Find(RuntimeServices.op_Addition("level0", i).ToString());
+				selectionTiles[i] = GameObject.Find("level0" + i);
 			}
 			else
 			{
-				selectionTiles[i] = GameObject.Find(RuntimeServices.op_Addition("level", i).ToString());
+				selectionTiles[i] = GameObject.Find("level" + i);
 			}
 		}
 		// Stars must be counted before the tiles and the lock notice are updated, because
@@ -282,11 +281,11 @@ public class levelSelectionMenuGS : MonoBehaviour
 			{
 				// Level keys are "b01l" plus the level number, with a zero before numbers below
 				// 10. For example, level 7 uses "b01l07" and level 45 uses "b01l45".
-				totalStars += PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("b01l0", i), "stars"), 0);
+				totalStars += PlayerPrefs.GetInt("b01l0" + i + "stars", 0);
 			}
 			else
 			{
-				totalStars += PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("b01l", i), "stars"), 0);
+				totalStars += PlayerPrefs.GetInt("b01l" + i + "stars", 0);
 			}
 			if (i == 20)
 			{
@@ -310,7 +309,7 @@ public class levelSelectionMenuGS : MonoBehaviour
 			}
 		}
 		PlayerPrefs.SetInt("totalStars", totalStars);
-		starsTotalCollectedText.Text = RuntimeServices.op_Addition(string.Empty, totalStars).ToString();
+		starsTotalCollectedText.Text = string.Empty + totalStars;
 		// The saved highest level moves forward by one only when the player sits exactly on the
 		// last level of a section and has enough stars. The thresholds are 30, 60, 90 and 120, the
 		// same values PerformStarsCheck shows. Only the stored value changes; the highestLevel
@@ -333,11 +332,11 @@ public class levelSelectionMenuGS : MonoBehaviour
 		}
 		// The denominators are the most stars a section's labels allow: 60 for twenty levels and
 		// 30 for the ten levels of section five.
-		section1StarsText.Text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("SECTION\nONE\n", section1Stars), "/60").ToString();
-		section2StarsText.Text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("SECTION\nTWO\n", section2Stars), "/60").ToString();
-		section3StarsText.Text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("SECTION\nTHREE\n", section3Stars), "/60").ToString();
-		section4StarsText.Text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("SECTION\nFOUR\n", section4Stars), "/60").ToString();
-		section5StarsText.Text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("SECTION\nFIVE\n", section5Stars), "/30").ToString();
+		section1StarsText.Text = "SECTION\nONE\n" + section1Stars + "/60";
+		section2StarsText.Text = "SECTION\nTWO\n" + section2Stars + "/60";
+		section3StarsText.Text = "SECTION\nTHREE\n" + section3Stars + "/60";
+		section4StarsText.Text = "SECTION\nFOUR\n" + section4Stars + "/60";
+		section5StarsText.Text = "SECTION\nFIVE\n" + section5Stars + "/30";
 		// Each rank covers a band of totals, for example 0–30 and 31–60. The last bands narrow to
 		// 241–255 and 256–269, and any total of 270 or more gets the top rank.
 		if (totalStars < 31)
@@ -401,11 +400,11 @@ public class levelSelectionMenuGS : MonoBehaviour
 			// example, page 3, tile 4 gives level 4 + 40 = 44 and key "b01l44".
 			if (i <= 9 && levelPage == 1)
 			{
-				selectionTiles[i].SendMessage("UpdateStars", RuntimeServices.op_Addition("b01l0", i + 20 * (levelPage - 1)));
+				selectionTiles[i].SendMessage("UpdateStars", "b01l0" + (i + 20 * (levelPage - 1)));
 			}
 			else
 			{
-				selectionTiles[i].SendMessage("UpdateStars", RuntimeServices.op_Addition("b01l", i + 20 * (levelPage - 1)));
+				selectionTiles[i].SendMessage("UpdateStars", "b01l" + (i + 20 * (levelPage - 1)));
 			}
 			selectionTiles[i].SendMessage("UpdateNumber", i + 20 * (levelPage - 1));
 		}
@@ -558,11 +557,11 @@ public class levelSelectionMenuGS : MonoBehaviour
 				inputActive = false;
 				if (currentActiveTile <= 9 && levelPage == 1)
 				{
-					PlayNewLevel(RuntimeServices.op_Addition("b01l0", currentActiveTile + 20 * (levelPage - 1)).ToString());
+					PlayNewLevel("b01l0" + (currentActiveTile + 20 * (levelPage - 1)));
 				}
 				else
 				{
-					PlayNewLevel(RuntimeServices.op_Addition("b01l", currentActiveTile + 20 * (levelPage - 1)).ToString());
+					PlayNewLevel("b01l" + (currentActiveTile + 20 * (levelPage - 1)));
 				}
 			}
 		}
@@ -951,7 +950,7 @@ public class levelSelectionMenuGS : MonoBehaviour
 		{
 			GetComponent<AudioSource>().PlayOneShot(menuMove);
 			levelPage++;
-			MonoBehaviour.print(RuntimeServices.op_Addition("levelPage:", levelPage));
+			MonoBehaviour.print("levelPage:" + levelPage);
 			if (levelPage == 6)
 			{
 				levelGroup.SetActiveRecursively(false);
@@ -1038,11 +1037,11 @@ public class levelSelectionMenuGS : MonoBehaviour
 			PlayerPrefs.SetInt("currentLevelPage", levelPage);
 			if (currentActiveTile <= 9 && levelPage == 1)
 			{
-				PlayNewLevel(RuntimeServices.op_Addition("b01l0", currentActiveTile + 20 * (levelPage - 1)).ToString());
+				PlayNewLevel("b01l0" + (currentActiveTile + 20 * (levelPage - 1)));
 			}
 			else
 			{
-				PlayNewLevel(RuntimeServices.op_Addition("b01l", currentActiveTile + 20 * (levelPage - 1)).ToString());
+				PlayNewLevel("b01l" + (currentActiveTile + 20 * (levelPage - 1)));
 			}
 		}
 	}
@@ -1061,7 +1060,7 @@ public class levelSelectionMenuGS : MonoBehaviour
 			PlayerPrefs.SetString("currentLevel", currentLevel);
 			// The solution is stored under the level key with an "s_" prefix. It falls back to an
 			// empty string when absent.
-			PlayerPrefs.SetString("solution", PlayerPrefs.GetString(RuntimeServices.op_Addition("s_", currentLevel).ToString(), string.Empty));
+			PlayerPrefs.SetString("solution", PlayerPrefs.GetString("s_" + currentLevel, string.Empty));
 			levelData.currentLevel = currentLevel;
 			int start = 0;
 			int end = 0;
@@ -1104,7 +1103,7 @@ public class levelSelectionMenuGS : MonoBehaviour
 		loadingText.SetActiveRecursively(true);
 		while (!async.isDone)
 		{
-			loadingPercentText.Text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, Mathf.RoundToInt(async.progress * 100f)), "%").ToString();
+			loadingPercentText.Text = string.Empty + Mathf.RoundToInt(async.progress * 100f) + "%";
 			yield return null;
 		}
 	}

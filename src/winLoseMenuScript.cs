@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 [Serializable]
 public class winLoseMenuScript : MonoBehaviour
 {
@@ -60,7 +59,7 @@ public class winLoseMenuScript : MonoBehaviour
         }
         else if (gc.coins == gc.coinsCollected)
         {
-            PlayerPrefs.SetInt(RuntimeServices.op_Addition(PlayerPrefs.GetString("currentLevel"), "stars"), 3);
+            PlayerPrefs.SetInt(PlayerPrefs.GetString("currentLevel") + "stars", 3);
             perfectText.active = true;
             iTween.ScaleFrom(perfectText, iTween.Hash("scale", new Vector3(0, 0, 0), "time", 0.5F, "islocal", true, "easetype", "easeoutback", "delay", 1.2F));
             star1.active = true;
@@ -72,9 +71,9 @@ public class winLoseMenuScript : MonoBehaviour
         }
         else if (!(((float)((float)gc.coinsCollected / (float)gc.coins)) < 0.5F))
         {
-            if (PlayerPrefs.GetInt(RuntimeServices.op_Addition(PlayerPrefs.GetString("currentLevel"), "stars")) < 2)
+            if (PlayerPrefs.GetInt(PlayerPrefs.GetString("currentLevel") + "stars") < 2)
             {
-                PlayerPrefs.SetInt(RuntimeServices.op_Addition(PlayerPrefs.GetString("currentLevel"), "stars"), 2);
+                PlayerPrefs.SetInt(PlayerPrefs.GetString("currentLevel") + "stars", 2);
             }
 
             greatText.active = true;
@@ -86,9 +85,9 @@ public class winLoseMenuScript : MonoBehaviour
         }
         else
         {
-            if (PlayerPrefs.GetInt(RuntimeServices.op_Addition(PlayerPrefs.GetString("currentLevel"), "stars")) < 1)
+            if (PlayerPrefs.GetInt(PlayerPrefs.GetString("currentLevel") + "stars") < 1)
             {
-                PlayerPrefs.SetInt(RuntimeServices.op_Addition(PlayerPrefs.GetString("currentLevel"), "stars"), 1);
+                PlayerPrefs.SetInt(PlayerPrefs.GetString("currentLevel") + "stars", 1);
             }
 
             niceText.active = true;
