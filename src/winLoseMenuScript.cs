@@ -35,16 +35,13 @@ public class winLoseMenuScript : MonoBehaviour
 
     public virtual void ShowWinMenu()
     {
-        float dagY;
-        dagY = 0.011f;
         Vector3 localPosition = transform.localPosition;
-        localPosition.y = dagY;
+        localPosition.y = 0.011f;
         transform.localPosition = localPosition;
         iTween.ScaleFrom(gameObject, iTween.Hash("scale", new Vector3(0, 0, 0), "time", 0.5F, "islocal", true, "easetype", "easeoutback"));
         menu.SetActive(true);
-        dagY = 0.0467f;
         Vector3 menuScale = menu.transform.localScale;
-        menuScale.y = dagY;
+        menuScale.y = 0.0467f;
         menu.transform.localScale = menuScale;
         iTween.MoveTo(menu, iTween.Hash("position", new Vector3(0, -0.0067f, 0.009f), "time", 0.5F, "islocal", true));
         winButtons.SetActiveRecursively(true);
@@ -69,7 +66,7 @@ public class winLoseMenuScript : MonoBehaviour
             star3.active = true;
             iTween.ScaleTo(star3, iTween.Hash("scale", new Vector3(0.88f, 1.1f, 0.88f), "time", 0.6F, "islocal", true, "delay", 0.8F, "oncompletetarget", gameObject, "oncomplete", "Star1InPlace", "easetype", "easeoutback"));
         }
-        else if (!(((float)((float)gc.coinsCollected / (float)gc.coins)) < 0.5F))
+        else if (!((float)gc.coinsCollected / gc.coins < 0.5F))
         {
             if (PlayerPrefs.GetInt(PlayerPrefs.GetString("currentLevel") + "stars") < 2)
             {
@@ -101,16 +98,14 @@ public class winLoseMenuScript : MonoBehaviour
 
     public virtual void ShowLoseMenu()
     {
-        var dagY = 0f;
         Vector3 localPosition = transform.localPosition;
-        localPosition.y = dagY;
+        localPosition.y = 0f;
         transform.localPosition = localPosition;
         iTween.ScaleFrom(gameObject, iTween.Hash("scale", new Vector3(0, 0, 0), "time", 0.5F, "islocal", true, "easetype", "easeoutback"));
         menu.active = true;
         starHolderGroup.SetActiveRecursively(false);
-        dagY = 0.029f;
         Vector3 menuScale = menu.transform.localScale;
-        menuScale.y = dagY;
+        menuScale.y = 0.029f;
         menu.transform.localScale = menuScale;
         iTween.MoveTo(menu, iTween.Hash("position", new Vector3(0, 0.037f, 0.013f), "time", 0.5F, "islocal", true));
         loseButtons.SetActiveRecursively(true);
