@@ -33,16 +33,14 @@ public class AndromedaModelSystem : MonoBehaviour
 	{
 		transform.Rotate(Vector3.right * rotateSpeed);
 		transform.Rotate(Vector3.up * rotateSpeed, Space.Self);
-		int reset = 0;
 		Quaternion rotation = transform.rotation;
 		Vector3 angles = rotation.eulerAngles;
-		angles.x = reset;
+		angles.x = 0;
 		rotation.eulerAngles = angles;
 		transform.rotation = rotation;
-		reset = 0;
 		rotation = transform.rotation;
 		angles = rotation.eulerAngles;
-		angles.z = reset;
+		angles.z = 0;
 		rotation.eulerAngles = angles;
 		transform.rotation = rotation;
 

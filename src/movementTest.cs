@@ -12,8 +12,7 @@ public class movementTest : MonoBehaviour
 
     public virtual void Update()
     {        {
-            var oldPosition = transform.position;
-            var position = oldPosition;
+            var position = transform.position;
             position.x = (transform.position.x + movement * Time.deltaTime);
             transform.position = position;
         }

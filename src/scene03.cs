@@ -82,8 +82,7 @@ public class scene03: MonoBehaviour {
 			if(Mathf.Floor(robot1.transform.eulerAngles.y) != 90) {
 				robot1.transform.eulerAngles = new Vector3(robot1.transform.eulerAngles.x, (robot1.transform.eulerAngles.y - 12), robot1.transform.eulerAngles.z);
 				if(robot1.transform.eulerAngles.y < 90) {
-					int v = 90;
-					robot1.transform.eulerAngles = new Vector3(robot1.transform.eulerAngles.x, v, robot1.transform.eulerAngles.z);
+					robot1.transform.eulerAngles = new Vector3(robot1.transform.eulerAngles.x, 90, robot1.transform.eulerAngles.z);
 				}
 			}	
 		}
@@ -152,13 +151,11 @@ public class scene03: MonoBehaviour {
 		robot1.animation.CrossFade("robotCollapsing", 0.1f);
 		
 		// Both robots face yaw 0 while they collapse.
-		int v = 0;
-		robot1.transform.eulerAngles = new Vector3(robot1.transform.eulerAngles.x, v, robot1.transform.eulerAngles.z);
+		robot1.transform.eulerAngles = new Vector3(robot1.transform.eulerAngles.x, 0, robot1.transform.eulerAngles.z);
 		
 		robot2.animation.CrossFade("robotCollapsing", 0.1f);
 		
-		int v1 = 0;
-		robot2.transform.eulerAngles = new Vector3(robot2.transform.eulerAngles.x, v1, robot2.transform.eulerAngles.z);
+		robot2.transform.eulerAngles = new Vector3(robot2.transform.eulerAngles.x, 0, robot2.transform.eulerAngles.z);
 	}
 	
 	public void TurnRobot1() {
@@ -184,19 +181,16 @@ public class scene03: MonoBehaviour {
 			// The 0 to 1 ValueTo only acts as a one second timer before ShowContinue.
 			iTween.ValueTo(gameObject, iTween.Hash("from", 0, "to", 1, "time", 1, "onupdate", "", "onComplete","ShowContinue"));
 			theText.Text = "Our Hero, having watched every \"aliens attacking Earth\" movie ever made, has a plan.";
-			int v1 = 7;
-			player.transform.position = new Vector3(player.transform.position.x, v1, player.transform.position.z);
+			player.transform.position = new Vector3(player.transform.position.x, 7, player.transform.position.z);
 			player.SendMessage("StartRunning", -1);
 		}
 		else if(currentStage == 2) {
 			currentStage = 3;
 			robot1Direction = -1;
-			int v = 270;
-			robot1.transform.eulerAngles = new Vector3(robot1.transform.eulerAngles.x, v, robot1.transform.eulerAngles.z);
+			robot1.transform.eulerAngles = new Vector3(robot1.transform.eulerAngles.x, 270, robot1.transform.eulerAngles.z);
 			
 			// Robot 1 is restarted off screen at x -28, facing 270, for the stage 3 walk.
-			int v1 = -28;
-			robot1.transform.position = new Vector3(v1, robot1.transform.position.y, robot1.transform.position.z);
+			robot1.transform.position = new Vector3(-28, robot1.transform.position.y, robot1.transform.position.z);
 			
 			iTween.ValueTo(gameObject, iTween.Hash("from", 0, "to", 1, "time", 4.5f, "onupdate", "", "onComplete","ShowContinue"));
 			theText.Text = "By hacking the computers, our Hero switches the energy flow and causes the pods to be a power drain!";

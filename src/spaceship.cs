@@ -32,7 +32,6 @@ public class spaceship : MonoBehaviour {
 	}
 	
 	public void UpdateBeam (float theVal) {
-		int v = Random.Range(0, 360);
-		beam.transform.localEulerAngles = new Vector3(beam.transform.localEulerAngles.x, v, beam.transform.localEulerAngles.z);
+		beam.transform.localEulerAngles = new Vector3(beam.transform.localEulerAngles.x, Random.Range(0, 360), beam.transform.localEulerAngles.z);
 	}
 }
