@@ -233,130 +233,128 @@ public class camera : MonoBehaviour
 		// The grid counts as wide when its width in units (4 per column) exceeds its height in
 		// units (7 per row) plus 6. In that case width picks the depth, otherwise height does.
 		if(horizontalSize*4>verticalSize*7+6){
-		    var expr = horizontalSize;
-			if (expr == 1 ||
-				expr == 2) {
+			if (horizontalSize == 1 ||
+				horizontalSize == 2) {
 				// For 1 or 2 columns only maxZ is set. topMotion and bottomMotion keep their
 				// earlier values.
 				maxZ=-20;
-			} else if (expr == 3) {
+			} else if (horizontalSize == 3) {
 				maxZ=-25;
-			} else if (expr == 4) {
+			} else if (horizontalSize == 4) {
 				maxZ=-31;
 				topMotion=3;
 		       	bottomMotion=5.25f;
-			} else if (expr == 5) {
+			} else if (horizontalSize == 5) {
 				maxZ=-38;
 				topMotion=4;
 		       	bottomMotion=6.75f;
-			} else if (expr == 6) {
+			} else if (horizontalSize == 6) {
 				maxZ=-43;
 				topMotion=4.5f;
 		       	bottomMotion=7.5f;
-			} else if (expr == 7) {
+			} else if (horizontalSize == 7) {
 				maxZ=-49;
 				topMotion=5.25f;
 		        bottomMotion=8.5f;
-			} else if (expr == 8) {
+			} else if (horizontalSize == 8) {
 				maxZ=-54;
 				topMotion=5.75f;
 		        bottomMotion=9.5f;
-			} else if (expr == 9) {
+			} else if (horizontalSize == 9) {
 				maxZ=-59;
 				topMotion=6.25f;
 		        bottomMotion=10.25f;
-			} else if (expr == 10) {
+			} else if (horizontalSize == 10) {
 				maxZ=-65;
 				topMotion=7;
 		        bottomMotion=11.25f;
-			} else if (expr == 11) {
+			} else if (horizontalSize == 11) {
 				maxZ=-72;
 				topMotion=7.5f;
 		        bottomMotion=12.5f;
-			} else if (expr == 12) {
+			} else if (horizontalSize == 12) {
 				maxZ=-78;
 		        topMotion=8.25f;
 		        bottomMotion=13.75f;
-			} else if (expr == 13) {
+			} else if (horizontalSize == 13) {
 				 maxZ=-84;
 				 topMotion=9;
 		        bottomMotion=14.75f;
-			} else if (expr == 14) {
+			} else if (horizontalSize == 14) {
 		        maxZ=-89;
 		        topMotion=9.5f;
 		        bottomMotion=15.5f;
-			} else if (expr == 15) {
+			} else if (horizontalSize == 15) {
 		        maxZ=-96;
 				topMotion=10;
 		        bottomMotion=16.75f;
-			} else if (expr == 16) {
+			} else if (horizontalSize == 16) {
 				 maxZ=-102;
 		         topMotion=10.75f;
 		        bottomMotion=18;
-			} else if (expr == 17) {
+			} else if (horizontalSize == 17) {
 				maxZ=-109;
 				topMotion=11.75f;
 		        bottomMotion=19;
-			} else if (expr == 18) {
+			} else if (horizontalSize == 18) {
 				maxZ=-114;
 		        topMotion=12;
 		        bottomMotion=20;
-			} else if (expr == 19) {
+			} else if (horizontalSize == 19) {
 				 maxZ=-121;
 				 topMotion=12.5f;
 		        bottomMotion=21.25f;
-			} else if (expr == 20) {
+			} else if (horizontalSize == 20) {
 				 maxZ=-125;
 		         topMotion=13;
 		        bottomMotion=22;
-			} else if (expr == 21) {
+			} else if (horizontalSize == 21) {
 				 maxZ=-130;
 				 topMotion=14;
 		         bottomMotion=22.5f;
-			} else if (expr == 22) {
+			} else if (horizontalSize == 22) {
 				 maxZ=-136;
 				 topMotion=14.5f;
 		         bottomMotion=23.75f;
-			} else if (expr == 23) {
+			} else if (horizontalSize == 23) {
 				 maxZ=-143;
 		         topMotion=15;
 		        bottomMotion=25;
 			} 
 		}else{
-		    int expr = verticalSize;
-			if (expr == 1) {
+			if (verticalSize == 1) {
 				 maxZ=-30;
 		         topMotion=3.25f;
 		         bottomMotion=5.25f;
-			} else if (expr == 2) {
+			} else if (verticalSize == 2) {
 				maxZ=-40;
 		         topMotion=4.25f;
 		        bottomMotion=7.25f;
-			} else if (expr == 3) {
+			} else if (verticalSize == 3) {
 				 maxZ=-45;
 		         topMotion=4.75f;
 		         bottomMotion=7.5f;
-			} else if (expr == 4) {
+			} else if (verticalSize == 4) {
 				maxZ=-60;
 				topMotion=6.5f;
 		        bottomMotion=10.5f;
-			} else if (expr == 5) {
+			} else if (verticalSize == 5) {
 				maxZ=-75;
 				topMotion=8.5f;
 		        bottomMotion=13;
-			} else if (expr == 6) {
+			} else if (verticalSize == 6) {
 				 maxZ=-90;
 			     topMotion=10.5f;
 		         bottomMotion=15.5f;
-			} else if (expr == 7) {
+			} else if (verticalSize == 7) {
 				 maxZ=-106;
 				 topMotion=11.5f;
 		        bottomMotion=19;
-			} else if (expr == 8) {
+			} else if (verticalSize == 8) {
 				 maxZ=-115;
 		         topMotion=12;
 		        bottomMotion=21.5f;
-			} else if (expr == 9) {
+			} else if (verticalSize == 9) {
 				 maxZ=-132;
 				 topMotion=15;
 		         bottomMotion=24.25f;

@@ -134,13 +134,12 @@ public class cameraOld : MonoBehaviour
 		// Compares width at 4 units per column against height at 7 per row, with no extra margin.
 		if(horizontalSize*4>verticalSize*7){
 			print("horiz camera calc");
-			var expr =  horizontalSize;
-			if (expr == 1 || 
-				expr == 2 ) {
+			if (horizontalSize == 1 || 
+				horizontalSize == 2 ) {
 				maxZ=-20;
-			} else if (expr == 3) {
+			} else if (horizontalSize == 3) {
 				maxZ=-23;
-			} else if (expr == 4) {
+			} else if (horizontalSize == 4) {
 				maxZ=-30;
 			} else {
 				// For widths of 5 or more, depth grows 6 per column: 10 columns give -66.
@@ -149,24 +148,23 @@ public class cameraOld : MonoBehaviour
 		}else{
 			print ("vert camera calc");
 		    // Heights above 9 leave maxZ unchanged.
-		    var expr2 = verticalSize;
-			if (expr2 == 1) {
+			if (verticalSize == 1) {
 				maxZ=-30;
-			} else if (expr2 == 2) {
+			} else if (verticalSize == 2) {
 				maxZ=-40;
-			} else if (expr2 == 3) {
+			} else if (verticalSize == 3) {
 				maxZ=-50;
-			} else if (expr2 == 4) {
+			} else if (verticalSize == 4) {
 				maxZ=-60;
-			} else if (expr2 == 5) {
+			} else if (verticalSize == 5) {
 				maxZ=-75;
-			} else if (expr2 == 6) {
+			} else if (verticalSize == 6) {
 				maxZ=-85;
-			} else if (expr2 == 7) {
+			} else if (verticalSize == 7) {
 				maxZ=-100;
-			} else if (expr2 == 8) {
+			} else if (verticalSize == 8) {
 				maxZ=-115;
-			} else if (expr2 == 9) {
+			} else if (verticalSize == 9) {
 				maxZ=-138;
 			} 
 		}
