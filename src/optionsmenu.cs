@@ -74,13 +74,13 @@ public class optionsMenu : MonoBehaviour
 	public virtual void OnFingerDown(FingerDownEvent e)
 	{
 		// A tap that hits no collider carries no selection and is ignored.
-		if (((FingerEvent)e).Selection == null)
+		if (e.Selection == null)
 		{
 			return;
 		}
 		// Only the entry's GameObject name decides the action, so renaming musicText, creditsText
 		// or doneText in the scene silently disables that entry.
-		string selectedName = ((GameObject)((FingerEvent)e).Selection).name;
+		string selectedName = e.Selection.name;
 		if (selectedName == "musicText")
 		{
 			this.selection = 1;
@@ -161,7 +161,7 @@ public class optionsMenu : MonoBehaviour
 		{
 			return null;
 		}
-		return ((Component)hit.collider).gameObject;
+		return hit.collider.gameObject;
 	}
 	
 	public virtual void Main()
