@@ -85,26 +85,25 @@ public class tutorialMenu : MonoBehaviour
     {
         print("tutorial level:" + level);
         {
-            string _switch8 = level;
-            if (_switch8 == "b01l01") tutorialText.Text = "place pods in their matching holders.";
-            else if (_switch8 == "b01l02") tutorialText.Text = "ROBOTS\n\nRobots will follow you up and down as you move from floor to floor.";
-            else if (_switch8 == "b01l04") tutorialText.Text = "POD TUBES\n\nYou can't carry pods on ladders. Use the pod tubes to move them from floor to floor.";
-            else if (_switch8 == "b01l08") tutorialText.Text = "JET TUBES\n\nUnlike pod tubes, jet tubes allow you to carry pods from floor to floor.";
-            else if (_switch8 == "b01l10") tutorialText.Text = "Computers control same colored items. Look for flashing indicators to see what they control.";
-            else if (_switch8 == "b01l13") tutorialText.Text = "Some computers have a timer. When the timer runs out, the corresponding items switch back.";
-            else if (_switch8 == "b01l16") tutorialText.Text = "Smoking computers will break after one use.";
-            else if (_switch8 == "b01l42") tutorialText.Text = "Doors are great for keeping things in and keeping things out.\n\nAlso, watch out for dormant robots!";
-            else if (_switch8 == "b01l44") tutorialText.Text = "Automatic triggers are activated by anything that passes through them.\n\nFlashing triggers will short out after one use.";
-            else if (_switch8 == "b01l46") tutorialText.Text = "Transporters allow you to jump to areas that are not normally accessible";
-            else if (_switch8 == "b01l48") tutorialText.Text = "Power-ups are one use items that you can trigger.  Try out the hammer power-up.\n\nAlso, hiding places are a perfect tool for dodging robots.";
-            else if (_switch8 == "b01l50") tutorialText.Text = "Zappers are great for taking out robots.\n\nJust make sure you don't get too close or you'll get zapped as well!";
-            else if (_switch8 == "b01l53") tutorialText.Text = "Moving sidewalks allow you to move in only one direction.  Watch the wheel to find which direction it's moving.";
-            else if (_switch8 == "b01l57") tutorialText.Text = "Crushers make quick work of nearby robots.\n\nBut they'll do the same to you!";
-            else if (_switch8 == "b01l62") tutorialText.Text = "Magnet power-ups will strand a robot until another robot frees it.";
-            else if (_switch8 == "b01l66") tutorialText.Text = "Activate the 'arm pod' power up when holding a pod.  The pod will explode when it makes contact with a wall or other object.";
-            else if (_switch8 == "b01l72") tutorialText.Text = "Meteors are great for taking out robots and walls.  They will also disable doors.";
-            else if (_switch8 == "b01l78") tutorialText.Text = "The sleeping power-up will freeze robots in their tracks and allow you to pass right through them for a short time.";
-            else if (_switch8 == "b01l83") tutorialText.Text = "The decoy power-up will make robots ignore you completely and only chase the decoy for a short time.";
+            if (level == "b01l01") tutorialText.Text = "place pods in their matching holders.";
+            else if (level == "b01l02") tutorialText.Text = "ROBOTS\n\nRobots will follow you up and down as you move from floor to floor.";
+            else if (level == "b01l04") tutorialText.Text = "POD TUBES\n\nYou can't carry pods on ladders. Use the pod tubes to move them from floor to floor.";
+            else if (level == "b01l08") tutorialText.Text = "JET TUBES\n\nUnlike pod tubes, jet tubes allow you to carry pods from floor to floor.";
+            else if (level == "b01l10") tutorialText.Text = "Computers control same colored items. Look for flashing indicators to see what they control.";
+            else if (level == "b01l13") tutorialText.Text = "Some computers have a timer. When the timer runs out, the corresponding items switch back.";
+            else if (level == "b01l16") tutorialText.Text = "Smoking computers will break after one use.";
+            else if (level == "b01l42") tutorialText.Text = "Doors are great for keeping things in and keeping things out.\n\nAlso, watch out for dormant robots!";
+            else if (level == "b01l44") tutorialText.Text = "Automatic triggers are activated by anything that passes through them.\n\nFlashing triggers will short out after one use.";
+            else if (level == "b01l46") tutorialText.Text = "Transporters allow you to jump to areas that are not normally accessible";
+            else if (level == "b01l48") tutorialText.Text = "Power-ups are one use items that you can trigger.  Try out the hammer power-up.\n\nAlso, hiding places are a perfect tool for dodging robots.";
+            else if (level == "b01l50") tutorialText.Text = "Zappers are great for taking out robots.\n\nJust make sure you don't get too close or you'll get zapped as well!";
+            else if (level == "b01l53") tutorialText.Text = "Moving sidewalks allow you to move in only one direction.  Watch the wheel to find which direction it's moving.";
+            else if (level == "b01l57") tutorialText.Text = "Crushers make quick work of nearby robots.\n\nBut they'll do the same to you!";
+            else if (level == "b01l62") tutorialText.Text = "Magnet power-ups will strand a robot until another robot frees it.";
+            else if (level == "b01l66") tutorialText.Text = "Activate the 'arm pod' power up when holding a pod.  The pod will explode when it makes contact with a wall or other object.";
+            else if (level == "b01l72") tutorialText.Text = "Meteors are great for taking out robots and walls.  They will also disable doors.";
+            else if (level == "b01l78") tutorialText.Text = "The sleeping power-up will freeze robots in their tracks and allow you to pass right through them for a short time.";
+            else if (level == "b01l83") tutorialText.Text = "The decoy power-up will make robots ignore you completely and only chase the decoy for a short time.";
         }
     }
 
@@ -115,9 +114,9 @@ public class tutorialMenu : MonoBehaviour
             // Taps land only after the delay set in Awake has passed.
             if (objectSelected && !(Time.time <= delayInput))
             {
-                string _switch9 = objectSelected.name;
+                string selectedName = objectSelected.name;
                 // Tapping the hint, the dark backdrop or the controller square all close the hint.
-                if (_switch9 == "tutorialMenu" || _switch9 == "blackTransparent" || _switch9 == "controllerSquare")
+                if (selectedName == "tutorialMenu" || selectedName == "blackTransparent" || selectedName == "controllerSquare")
                 {
                     fingerPressSquare.active = true;
                     blackTransparent.active = false;
