@@ -122,7 +122,7 @@ public class levelSelectionMenu : MonoBehaviour {
 	public virtual void ContinueDelay (float theValue) {}
 	
 	public virtual void EndDelay () {
-		delayInput = false;;
+		delayInput = false;
 	}
 	
 	// Called when object becomes enabled and active
