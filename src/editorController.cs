@@ -2360,7 +2360,7 @@ public class editorController : MonoBehaviour
 					{
 						Object.Destroy(editorController.tileObject[x, y, i]);
 					}
-					editorController.tileObject[x, y, 0] = (GameObject)Object.Instantiate(this.editorTile, new Vector3((float)(4 * x), (float)(7 * y), (float)0), Quaternion.identity);
+					editorController.tileObject[x, y, 0] = (GameObject)Object.Instantiate(this.editorTile, new Vector3(4 * x, 7 * y, 0), Quaternion.identity);
 					for (int i = 0; i < 5; i++)
 					{
 						for (; workData.Substring(nextComma, 1) != "," && nextComma < workData.Length; nextComma++)
