@@ -210,7 +210,7 @@ public class editorController : MonoBehaviour
 	/// </summary>
 	public virtual void Start()
 	{
-		editorController.currentEditMode = 1;
+		editorController.currentEditMode = editorController.modeAdd;
 		this.currentTile = this.player;
 		editorController.playerAdded = false;
 		this.ChangeEditorMode();
@@ -576,7 +576,7 @@ public class editorController : MonoBehaviour
 						data[x, y, 0] = -(robot * 100 + floor);
 						AddEdges(x, y);
 					}
-					else if (Mathf.Abs(data[x, y, 0] / 100) == 6)
+					else if (Mathf.Abs(data[x, y, 0] / 100) == robot)
 					{
 						data[x, y, 0] = data[x, y, 0] * -1;
 					}
@@ -586,7 +586,7 @@ public class editorController : MonoBehaviour
 						// starts negative: a pole 3 becomes -603.
 						data[x, y, 0] = -(robot * 100 + Mathf.Abs(data[x, y, 0] - data[x, y, 0] / 100 * 100));
 					}
-					if (Mathf.Abs(data[x, y, 0] / 100) == 6)
+					if (Mathf.Abs(data[x, y, 0] / 100) == robot)
 					{
 						angles = obj.transform.eulerAngles;
 						if (data[x, y, 0] > 0)
@@ -1409,44 +1409,44 @@ public class editorController : MonoBehaviour
 			obj = tileObject[x, y, 14] = (GameObject)Object.Instantiate(wallColliderObject, tilePos, Quaternion.identity);
 			obj.name = "wallCollider";
 			int powerUp = currentTile;
-			if (powerUp == 21)
+			if (powerUp == armCrate)
 			{
 				tileObject[x, y, 2].SendMessage("SelectScreen", 0);
 				data[x, y, 0] = armCrate;
 				data[x, y, 2] = 0;
 			}
-			else if (powerUp == 22)
+			else if (powerUp == this.hammer)
 			{
 				tileObject[x, y, 2].SendMessage("SelectScreen", 1);
 				data[x, y, 0] = this.hammer;
 				data[x, y, 2] = 0;
 			}
-			else if (powerUp == 23)
+			else if (powerUp == scaredRobots)
 			{
 				tileObject[x, y, 2].SendMessage("SelectScreen", 2);
 				data[x, y, 0] = scaredRobots;
 				// Only fresh placements reset the value, so a rebuild keeps the saved one.
 				if (!rebuildingLevel) data[x, y, 2] = 10;
 			}
-			else if (powerUp == 24)
+			else if (powerUp == sleepingRobots)
 			{
 				tileObject[x, y, 2].SendMessage("SelectScreen", 3);
 				data[x, y, 0] = sleepingRobots;
 				if (!rebuildingLevel) data[x, y, 2] = 10;
 			}
-			else if (powerUp == 25)
+			else if (powerUp == this.magnet)
 			{
 				tileObject[x, y, 2].SendMessage("SelectScreen", 4);
 				data[x, y, 0] = this.magnet;
 				data[x, y, 2] = 0;
 			}
-			else if (powerUp == 26)
+			else if (powerUp == this.decoy)
 			{
 				tileObject[x, y, 2].SendMessage("SelectScreen", 5);
 				data[x, y, 0] = this.decoy;
 				if (!rebuildingLevel) data[x, y, 2] = 10;
 			}
-			else if (powerUp == 27)
+			else if (powerUp == robotToCrate)
 			{
 				tileObject[x, y, 2].SendMessage("SelectScreen", 6);
 				data[x, y, 0] = robotToCrate;
@@ -1993,7 +1993,7 @@ public class editorController : MonoBehaviour
 		{
 			edgeLeft = true;
 		}
-		else if (data[x - 1, y, 0] == 0 || data[x - 1, y, 0] == this.meteor)
+		else if (data[x - 1, y, 0] == unused || data[x - 1, y, 0] == this.meteor)
 		{
 			edgeLeft = true;
 		}
@@ -2005,7 +2005,7 @@ public class editorController : MonoBehaviour
 		{
 			edgeRight = true;
 		}
-		else if (data[x + 1, y, 0] == 0 || data[x + 1, y, 0] == this.meteor)
+		else if (data[x + 1, y, 0] == unused || data[x + 1, y, 0] == this.meteor)
 		{
 			edgeRight = true;
 		}
@@ -2244,7 +2244,7 @@ public class editorController : MonoBehaviour
 		{
 			for (int y = 0; y < maxY; y++)
 			{
-				if (data[x, y, 0] != 0)
+				if (data[x, y, 0] != unused)
 				{
 					if (Mathf.Abs(data[x, y, 0]) < 100)
 					{

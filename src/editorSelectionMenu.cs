@@ -351,8 +351,8 @@ public class editorSelectionMenu : MonoBehaviour {
         // page.
         UpdateTileIcon(tileContent[selectedTile]);
 
-        // Mode 1 is set before ChangeEditorMode so that the switch goes to this mode.
-        editorController.currentEditMode        = 1;
+        // Add mode is set before ChangeEditorMode so that the switch goes to this mode.
+        editorController.currentEditMode        = editorController.modeAdd;
         ec.ChangeEditorMode();
     }
 
