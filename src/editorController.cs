@@ -91,8 +91,8 @@ public class editorController : MonoBehaviour
 	[System.NonSerialized]
 	public static int modeSave = 7;
 	/// <summary>
-	/// The grid is 23 columns by 9 rows. SetupGrid allocates tileObject with the same literals, so
-	/// changing these alone leaves the arrays and the save format out of step.
+	/// The grid is 23 columns by 9 rows, as the saved level string is; SetupGrid sizes tileObject
+	/// by them.
 	/// </summary>
 	[System.NonSerialized]
 	public static int maxX = 23;
@@ -386,7 +386,7 @@ public class editorController : MonoBehaviour
 	/// </summary>
 	public virtual void SetupGrid()
 	{
-		editorController.tileObject = new GameObject[23, 9, 15];
+		editorController.tileObject = new GameObject[editorController.maxX, editorController.maxY, 15];
 		for (int y = 0; y < editorController.maxY; y++)
 		{
 			for (int x = 0; x < editorController.maxX; x++)
