@@ -68,8 +68,7 @@ public class crateEditor : MonoBehaviour
 		GameObject checkGC = GameObject.Find("gameController");
 		if(checkGC != null){
 			gc = (gc) checkGC.GetComponent("gc");
-			GameObject player = null;
-			player = GameObject.Find("player");
+			GameObject player = GameObject.Find("player");
 			playerScript = (playerController)player.GetComponent("playerController");
 		}
 		
