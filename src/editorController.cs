@@ -1693,9 +1693,9 @@ public class editorController : MonoBehaviour
 	/// Recreates a crate from data[4] during a rebuild; the colour is the value minus 10, so 13
 	/// gives colour 3.
 	/// </summary>
-	public virtual void AdditionalObject(int selectedTile, int x, int y)
+	public virtual void AdditionalObject(int crateState, int x, int y)
 	{
-		if (selectedTile / 10 == 1)
+		if (crateState / 10 == 1)
 		{
 			GameObject obj = tileObject[x, y, 6] = (GameObject)Object.Instantiate(crateObject, new Vector3(4 * x, 7 * y, -3), Quaternion.identity);
 			obj.name = "crate";

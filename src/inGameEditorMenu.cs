@@ -41,11 +41,11 @@ public virtual void Update () {
 	
 	public virtual Vector3 GetWorldPos (Vector2 screenPos) {
 	
-		Camera camera2 = Camera.main;
+		Camera mainCamera = Camera.main;
 		// Depth is the main camera's distance to the z = 0 plane, so the result lies on that
 		// plane; a camera at z = -10 gives depth 10.
-		Vector3 screenPosition = new Vector3 (screenPos.x, screenPos.y, -camera2.transform.position.z);
-		Vector3 worldPosition = camera2.ScreenToWorldPoint(screenPosition); 
+		Vector3 screenPosition = new Vector3 (screenPos.x, screenPos.y, -mainCamera.transform.position.z);
+		Vector3 worldPosition = mainCamera.ScreenToWorldPoint(screenPosition); 
 		return worldPosition;
 	
 	}
