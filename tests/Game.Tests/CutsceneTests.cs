@@ -1,4 +1,4 @@
-// J3 intro, J14 outro and the Escape key that leaves them.
+// The intro, the outro and the Escape key that leaves them.
 using System.Linq;
 using UnityEngine;
 using Xunit;

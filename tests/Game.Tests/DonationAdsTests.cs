@@ -1,4 +1,4 @@
-// J19 donations, J20 ads and the rules they rest on: the donation count restore
+// Donations, ads and the rules they rest on: the donation count restore
 // (uniBill.onTransactionsRestored) and the schedule parse (ads.cs UpdateAds and SortAds).
 using System;
 using System.Linq;

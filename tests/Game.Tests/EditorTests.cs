@@ -1,4 +1,4 @@
-// J15 level editor, J16 upload, J17 accounts, J18 level statistics, and the rules they rest on:
+// The level editor, upload, accounts, level statistics, and the rules they rest on:
 // AddObject's columns, test-play, the upload's empty name and the statistics started by their holders.
 using System;
 using System.Linq;

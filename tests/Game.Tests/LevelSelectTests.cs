@@ -1,4 +1,4 @@
-// J4 level select, with the rules it rests on: locks and stars,
+// The level select, with the rules it rests on: locks and stars,
 // the star gates, and the layout parse.
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// J1 start, J2 main menu, J21 analytics and the rules they rest on.
+// The start, the main menu, analytics and the rules they rest on.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// J7-J11: crates, devices, robots, power-ups, transporters and hiding, played through the host on
+// Crates, devices, robots, power-ups, transporters and hiding, played through the host on
 // levels built in the layout format, and the rules they rest on.
 using System.Linq;
 using System.Reflection;
@@ -134,7 +134,7 @@ public class MechanicsTests
 	[Fact]
 	public void J10_EachPowerUpTakesEffectAndItsHudCountdownEndsIt()
 	{
-		// Scare and sleep for 2 s, a hammer, a decoy for 2 s and two robots (the arm-crate power-up is in J7).
+		// Scare and sleep for 2 s, a hammer, a decoy for 2 s and two robots (the arm-crate power-up is in the crate test).
 		using var play = Level(Cell(1, 0, 5), Cell(2, 0, 23, -1, 2), Cell(3, 0, 24, -1, 2), Cell(4, 0, 22), Cell(5, 0, 26, -1, 2), Cell(9, 0, 6), Cell(10, 0, 6));
 		void Next(Play p, params string[] then) => p.Do("hold RightArrow", "wait 0.5", "release RightArrow", Act).Do(then);
 		Next(play, "wait 0.1");

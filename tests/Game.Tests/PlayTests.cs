@@ -1,4 +1,4 @@
-// J5 level build, J6 player control, J12 win and lose, J13 pause and level flow, and the rules they
+// Level build, player control, win and lose, pause and level flow, and the rules they
 // rest on: the win menu's stars, the unlock, the solution's run-length form, the layout's packed codes.
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// J22: the HUD and scenery in the scenes that hold them.
+// The HUD and scenery in the scenes that hold them.
 using System.Linq;
 using Xunit;
 
