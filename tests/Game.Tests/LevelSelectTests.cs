@@ -69,7 +69,7 @@ public class LevelSelectTests
 	public void TheStarGateOpensTheNextSectionOnlyFromItsLastLevelWithEnoughStars(int highest, int stars, int stored)
 	{
 		var prefs = new (string, object)[] { ("highestLevel", highest) }
-			.Concat(Enumerable.Range(1, (stars + 2) / 3).Select(i => ((string)$"b01l{i:00}stars", (object)(i * 3 <= stars ? 3 : stars % 3)))).ToArray();
+			.Concat(Enumerable.Range(1, (stars + 2) / 3).Select(i => ($"b01l{i:00}stars", (object)(i * 3 <= stars ? 3 : stars % 3)))).ToArray();
 		using var play = new Play(prefs).Start("loader");
 		Assert.Equal(stars, PlayerPrefs.GetInt("totalStars"));
 		Assert.Equal(stored, PlayerPrefs.GetInt("highestLevel"));
