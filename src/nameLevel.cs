@@ -20,7 +20,7 @@ public class nameLevel : MonoBehaviour
 
     public virtual void FixedUpdate()
     {
-        if (cursorOn) nameLevelDisplayedText.Text = RuntimeServices.op_Addition(nameLevelText.Text, "I");
+        if (cursorOn) nameLevelDisplayedText.Text = nameLevelText.Text + "I";
         if (!cursorOn) nameLevelDisplayedText.Text = nameLevelText.Text;
         // Focus is forced back every step so text always goes to this field.
         if (!RuntimeServices.EqualityOperator(UIManager.instance.FocusObject, nameLevelField)) UIManager.instance.FocusObject = nameLevelField;

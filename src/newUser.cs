@@ -45,17 +45,17 @@ public class newUser : MonoBehaviour
         switch (activeField)
         {
         case "userNameField":
-            if (cursorOn) userNameDisplayedText.Text = RuntimeServices.op_Addition(userNameText.Text, "I");
+            if (cursorOn) userNameDisplayedText.Text = userNameText.Text + "I";
             if (!cursorOn) userNameDisplayedText.Text = userNameText.Text;
             if (!RuntimeServices.EqualityOperator(UIManager.instance.FocusObject, newUserName)) UIManager.instance.FocusObject = newUserName;
             break;
         case "userEmailField":
-            if (cursorOn) userEmailDisplayedText.Text = RuntimeServices.op_Addition(userEmailText.Text, "I");
+            if (cursorOn) userEmailDisplayedText.Text = userEmailText.Text + "I";
             if (!cursorOn) userEmailDisplayedText.Text = userEmailText.Text;
             if (!RuntimeServices.EqualityOperator(UIManager.instance.FocusObject, newUserEmail)) UIManager.instance.FocusObject = newUserEmail;
             break;
         case "userEmailRepeatField":
-            if (cursorOn) userEmailRepeatDisplayedText.Text = RuntimeServices.op_Addition(userEmailRepeatText.Text, "I");
+            if (cursorOn) userEmailRepeatDisplayedText.Text = userEmailRepeatText.Text + "I";
             if (!cursorOn) userEmailRepeatDisplayedText.Text = userEmailRepeatText.Text;
             if (!RuntimeServices.EqualityOperator(UIManager.instance.FocusObject, newUserEmailRepeat)) UIManager.instance.FocusObject = newUserEmailRepeat;
             break;
@@ -196,7 +196,7 @@ public class newUser : MonoBehaviour
             {
                 formText = w.text;
                 w.Dispose();
-                Debug.Log(RuntimeServices.op_Addition("Error code from login verification: ", formText));
+                Debug.Log("Error code from login verification: " + formText);
                 // The server replies with a numeric code; 1 means registered, anything else is
                 // reported as a taken name.
                 errorCode = UnityBuiltins.parseInt(formText);

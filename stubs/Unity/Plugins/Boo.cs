@@ -36,10 +36,6 @@ namespace Boo.Lang.Runtime
 {
 	public static class RuntimeServices
 	{
-		/// <summary>The + of a dynamically typed expression: joins the two as text.</summary>
-		public static string op_Addition(string lhs, object rhs) => lhs + rhs;
-		public static string op_Addition(string lhs, string rhs) => lhs + rhs;
-
 		public static bool EqualityOperator(object lhs, object rhs) =>
 			lhs is UnityEngine.Object || rhs is UnityEngine.Object ? (lhs as UnityEngine.Object) == (rhs as UnityEngine.Object) : Equals(lhs, rhs);
 	}
@@ -57,10 +53,5 @@ namespace UnityScript.Lang
 			while (i < value.Length && char.IsDigit(value[i])) i++;
 			return int.TryParse(value.Substring(0, i), out int n) ? n : 0;
 		}
-	}
-
-	public static class Extensions
-	{
-		public static int get_length(string value) => value.Length;
 	}
 }
