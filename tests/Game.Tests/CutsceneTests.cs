@@ -6,7 +6,7 @@ using Xunit;
 public class CutsceneTests
 {
 	[Fact]
-	public void J3_ContinueAdvancesTheThreePartsAndTheEndLoadsTheLevelSelect()
+	public void ContinueAdvancesTheThreePartsAndTheEndLoadsTheLevelSelect()
 	{
 		using var play = new Play().Start("intro");
 		play.Do("wait 1.6", "tap continueButton", "wait 1.1", "tap continueButton");
@@ -24,7 +24,7 @@ public class CutsceneTests
 	}
 
 	[Fact]
-	public void J14_TheEndingPlaysItsStepsOnContinueKeepsOutroPlayedAndReturnsToTheLevelSelect()
+	public void TheEndingPlaysItsStepsOnContinueKeepsOutroPlayedAndReturnsToTheLevelSelect()
 	{
 		using var play = new Play().Start("outro");
 		play.Do("wait 2.8", "tap continueButton");

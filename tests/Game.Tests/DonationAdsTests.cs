@@ -13,7 +13,7 @@ public class DonationAdsTests
 	[Theory]
 	[InlineData("mainMenu")]
 	[InlineData("loader")]
-	public void J19_TheStoreNeverPaysByItselfAndAPaidDonationThanksAndRemovesTheAd(string scene)
+	public void TheStoreNeverPaysByItselfAndAPaidDonationThanksAndRemovesTheAd(string scene)
 	{
 		using var served = new Served(GameServer.DefaultAdsSchedule);
 		using var play = new Play().Start(scene);
@@ -40,7 +40,7 @@ public class DonationAdsTests
 	}
 
 	[Fact]
-	public void J20_TheMenusRequestAdsByTheServedScheduleRemoveTheBannerOnLeavingAndNoneWhenOff()
+	public void TheMenusRequestAdsByTheServedScheduleRemoveTheBannerOnLeavingAndNoneWhenOff()
 	{
 		using var served = new Served("2|inmobi|10|10|admob|0|0");
 		using (var play = new Play(("introPlayed", 1)).Start("mainMenu"))

@@ -34,7 +34,7 @@ public class EditorTests
 	static string LevelName => Play.Script<SpriteText>("levelNameText").Text;
 
 	[Fact]
-	public void J15_PiecesArePlacedTurnedRecolouredGroupedAndRemovedAndTheLevelIsSavedReopenedTestedAndCopied()
+	public void PiecesArePlacedTurnedRecolouredGroupedAndRemovedAndTheLevelIsSavedReopenedTestedAndCopied()
 	{
 		using var play = Editor();
 		var ec = Play.Script<editorController>("editorController");
@@ -82,7 +82,7 @@ public class EditorTests
 	}
 
 	[Fact]
-	public void J16_TheSavedLevelIsUploadedWithTheUsersNameOnceAndAnEmptyNameIsRefusedWithTheFormBack()
+	public void TheSavedLevelIsUploadedWithTheUsersNameOnceAndAnEmptyNameIsRefusedWithTheFormBack()
 	{
 		using var served = new Served(GameServer.DefaultAdsSchedule);
 		using var play = Editor(("userName", "ann"), ("loggedIn", 1));
@@ -109,7 +109,7 @@ public class EditorTests
 	}
 
 	[Fact]
-	public void J17_AnAccountIsMadeWithMatchingEmailsAndLogsInWithItsEmailAndIsKept()
+	public void AnAccountIsMadeWithMatchingEmailsAndLogsInWithItsEmailAndIsKept()
 	{
 		using var served = new Served(GameServer.DefaultAdsSchedule);
 		using var play = Editor();
@@ -143,7 +143,7 @@ public class EditorTests
 	[Theory]
 	[InlineData(true)]
 	[InlineData(false)]
-	public void J17_TheAccessCheckOfGameAndEditorRefusesAndShowsItsMessage(bool forGame)
+	public void TheAccessCheckOfGameAndEditorRefusesAndShowsItsMessage(bool forGame)
 	{
 		using var served = new Served(GameServer.DefaultAdsSchedule);
 		// The gate stands before the game and the editor, in a scene of its own that the game never loads.
@@ -157,7 +157,7 @@ public class EditorTests
 	}
 
 	[Fact]
-	public void J18_APlayedLevelSendsItsTimeAndAWonLevelItsStarsAndTime()
+	public void APlayedLevelSendsItsTimeAndAWonLevelItsStarsAndTime()
 	{
 		using var served = new Served(GameServer.DefaultAdsSchedule);
 		using var play = new Play().Start("loader");

@@ -8,7 +8,7 @@ using static Play;
 public class LevelSelectTests
 {
 	[Fact]
-	public void J4_AnUnlockedTileLoadsItsLayoutAndStartsTheLevelAndALockedOneDoesNothing()
+	public void AnUnlockedTileLoadsItsLayoutAndStartsTheLevelAndALockedOneDoesNothing()
 	{
 		using var play = new Play().Start("loader");
 		play.Do("wait 0.5", "tap level02");
@@ -22,7 +22,7 @@ public class LevelSelectTests
 	}
 
 	[Fact]
-	public void J4_PagesTurnAndTheCutSceneAndMainMenuTilesLoadTheirScenes()
+	public void PagesTurnAndTheCutSceneAndMainMenuTilesLoadTheirScenes()
 	{
 		using var play = new Play(("highestLevel", 91)).Start("loader");
 		play.Do("wait 0.5", "tap nextGroup");

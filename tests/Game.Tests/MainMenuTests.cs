@@ -5,7 +5,7 @@ using Xunit;
 public class MainMenuTests
 {
 	[Fact]
-	public void J1_TheMenuOpensWithFadeSlideAndMusicAndKeepsOneBillingAndAdsObject()
+	public void TheMenuOpensWithFadeSlideAndMusicAndKeepsOneBillingAndAdsObject()
 	{
 		using var play = new Play().Start("mainMenu");
 		GameObject music = Play.Find("music");
@@ -23,7 +23,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void J2_PlayClimbsTheLadderThenLoadsTheIntroOnceAndTheLevelSelectAfter()
+	public void PlayClimbsTheLadderThenLoadsTheIntroOnceAndTheLevelSelectAfter()
 	{
 		using var play = new Play().Start("mainMenu");
 		play.Do("wait 1", "tap playButton", "wait 0.6");
@@ -36,7 +36,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void J2_OptionsToggleTheMusicAndKeepItAndCreditsComeAndGo()
+	public void OptionsToggleTheMusicAndKeepItAndCreditsComeAndGo()
 	{
 		using var play = new Play().Start("mainMenu");
 		play.Do("wait 1", "tap mmOptionsButton", "tap musicText");
@@ -56,7 +56,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void J2_MoreGamesOpensTheStoreAndQuitAndEscapeQuit()
+	public void MoreGamesOpensTheStoreAndQuitAndEscapeQuit()
 	{
 		using var play = new Play().Start("mainMenu");
 		play.Do("wait 1", "tap moreGamesButton");
@@ -69,7 +69,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void J21_SessionsAndEventsArePrinted()
+	public void SessionsAndEventsArePrinted()
 	{
 		using var play = new Play().Start("mainMenu");
 		play.Do("wait 1", "tap moreGamesButton");

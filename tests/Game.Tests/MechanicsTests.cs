@@ -19,7 +19,7 @@ public class MechanicsTests
 	const string Act = "key JoystickButton14";
 
 	[Fact]
-	public void J7_ACrateIsCarriedDroppedAndLockedToWinRidesACrateTubeAndExplodesArmed()
+	public void ACrateIsCarriedDroppedAndLockedToWinRidesACrateTubeAndExplodesArmed()
 	{
 		// Player, a crate and a cage of colour 2.
 		using var play = Level(Cell(1, 0, 5), Cell(3, 0, 8, 2), Cell(6, 0, 9, 2));
@@ -57,7 +57,7 @@ public class MechanicsTests
 	}
 
 	[Fact]
-	public void J8_AComputerAndATriggerPlateToggleEveryDeviceOfTheirGroupAndATimedComputerTogglesBack()
+	public void AComputerAndATriggerPlateToggleEveryDeviceOfTheirGroupAndATimedComputerTogglesBack()
 	{
 		// Group 1: a trigger plate, the player on a 2 s single-use computer, a zapper, a closed door, a crusher, a
 		// treadmill, a cradle, a tube going up and a meteor.
@@ -98,7 +98,7 @@ public class MechanicsTests
 	}
 
 	[Fact]
-	public void J9_ARobotPatrolsClimbsTowardThePlayerCatchesHimAndTheOthersCelebrate()
+	public void ARobotPatrolsClimbsTowardThePlayerCatchesHimAndTheOthersCelebrate()
 	{
 		// A robot walking left, a ladder up to the player and another robot.
 		using var play = Level(Cell(3, 0, 6, 0, 0, -1), Cell(4, 1, 5), Cell(5, 0, 2, 0, -1), Cell(5, 1, 2, 0, 1), Cell(6, 1, 6));
@@ -132,7 +132,7 @@ public class MechanicsTests
 	}
 
 	[Fact]
-	public void J10_EachPowerUpTakesEffectAndItsHudCountdownEndsIt()
+	public void EachPowerUpTakesEffectAndItsHudCountdownEndsIt()
 	{
 		// Scare and sleep for 2 s, a hammer, a decoy for 2 s and two robots (the arm-crate power-up is in the crate test).
 		using var play = Level(Cell(1, 0, 5), Cell(2, 0, 23, -1, 2), Cell(3, 0, 24, -1, 2), Cell(4, 0, 22), Cell(5, 0, 26, -1, 2), Cell(9, 0, 6), Cell(10, 0, 6));
@@ -171,7 +171,7 @@ public class MechanicsTests
 	}
 
 	[Fact]
-	public void J11_TheActionOnATransporterTakesThePlayerOutOfTheOtherAndOnAHidingPlaceHeHidesAndComesOut()
+	public void TheActionOnATransporterTakesThePlayerOutOfTheOtherAndOnAHidingPlaceHeHidesAndComesOut()
 	{
 		// The player on a transporter, the other one and a hiding place.
 		using var play = Level(Cell(1, 0, 520), Cell(5, 0, 20), Cell(6, 0, 12));

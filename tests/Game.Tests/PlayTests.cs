@@ -20,7 +20,7 @@ public class PlayTests
 		"hold RightArrow", "wait 1", "release RightArrow", "contact player crateCage0", "key JoystickButton14", "wait 3");
 
 	[Fact]
-	public void J5_TheStoredLayoutBecomesTheLevelWithItsCounterEdgesAndTutorials()
+	public void TheStoredLayoutBecomesTheLevelWithItsCounterEdgesAndTutorials()
 	{
 		using var play = new Play().Start("loader").Do("wait 0.2", "tap level01", "wait 1.5");
 		Assert.Equal(9, gc.tileData[11, 4, 0]);
@@ -42,7 +42,7 @@ public class PlayTests
 	}
 
 	[Fact]
-	public void J6_KeysAndThePadMoveThePlayerOnFloorsLaddersAndTubesTheZoomBarZoomsAndTheCameraFollows()
+	public void KeysAndThePadMoveThePlayerOnFloorsLaddersAndTubesTheZoomBarZoomsAndTheCameraFollows()
 	{
 		using var play = new Play().Level("b01l05", Of(Floor(1, 0, 12).Concat(Floor(2, 0, 12))
 			.Append(Cell(2, 1, 501)).Append(Cell(5, 1, 2, 0, -1)).Append(Cell(5, 2, 2, 0, 1))
@@ -68,7 +68,7 @@ public class PlayTests
 	}
 
 	[Fact]
-	public void J6_ATapActsOnWhatThePlayerStandsBy()
+	public void ATapActsOnWhatThePlayerStandsBy()
 	{
 		using var play = new Play().Level("b01l05", ShortLevel());
 		play.Do("contact player crateGroup", "tap floor", "wait 0.6");
@@ -76,7 +76,7 @@ public class PlayTests
 	}
 
 	[Fact]
-	public void J12_WinningGivesStarsByTheCoinsAndUnlocksAndLosingShowsATip()
+	public void WinningGivesStarsByTheCoinsAndUnlocksAndLosingShowsATip()
 	{
 		using var play = new Play().Level("b01l05", ShortLevel(7, 8));
 		play.Do("contact player coin");
@@ -101,7 +101,7 @@ public class PlayTests
 	}
 
 	[Fact]
-	public void J13_PauseContinueRestartRetryNextLevelAndLevelSelect()
+	public void PauseContinueRestartRetryNextLevelAndLevelSelect()
 	{
 		using var play = new Play().Level("b01l05", ShortLevel());
 		play.Do("tap pauseButton");
@@ -128,7 +128,7 @@ public class PlayTests
 	}
 
 	[Fact]
-	public void J13_ShowSolutionRestartsTheLevelAndPlaysTheStoredSolutionUntilAKeyTakesOver()
+	public void ShowSolutionRestartsTheLevelAndPlaysTheStoredSolutionUntilAKeyTakesOver()
 	{
 		using var play = new Play(("s_b01l05", "-50,8,-50,0,")).Level("b01l05", ShortLevel());
 		play.Do("tap pauseButton", "tap showSolutionText", "wait 0.1");

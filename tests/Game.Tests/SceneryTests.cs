@@ -5,7 +5,7 @@ using Xunit;
 public class SceneryTests
 {
 	[Fact]
-	public void J22_ALevelsFpsCountersShowARateAndTheIntrosEarthSpins()
+	public void ALevelsFpsCountersShowARateAndTheIntrosEarthSpins()
 	{
 		using var play = new Play().Start("loader").Do("wait 0.2", "tap level01", "wait 1.5");
 		Assert.Equal("50.00", Play.Find("fps").guiText.text);
