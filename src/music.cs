@@ -10,8 +10,7 @@ public class music : MonoBehaviour
 
     public virtual void Start()
     {
-        // Float Range(1, 7) returns 1 to 7 inclusive, so after rounding 7 can come up, match no
-        // case and leave newSong null.
+        // Range(1, 7) on ints returns 1 to 6, one of the six stage tunes.
         var song = ((int) Mathf.Round(UnityEngine.Random.Range(1, 7)));
         AudioClip newSong = null;
         switch (song)
